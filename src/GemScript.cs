@@ -1,7 +1,6 @@
 using System.Collections;
 using UnityEngine;
 using System;
-using Assets.KODOVI_ZA_PAZAR;
 
 
 public class GemScript : MonoBehaviour

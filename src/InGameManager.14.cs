@@ -2,10 +2,8 @@ using UnityEngine;
 using System;
 using ArabicSupport;
 using UnityEngine.SceneManagement;
-using MovementEffects;
 using System.Xml.Linq;
 using System.Collections.Generic;
-using UnityStandardAssets.Effects;
 using System.Linq;
 
 

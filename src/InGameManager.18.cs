@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.IO;
 using System.Xml.Linq;
-using MaterialUI;
 using System.Globalization;
 using UnityEngine.SceneManagement;
 

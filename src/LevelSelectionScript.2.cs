@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System;
-using SimpleJSON;
 using System.Linq;
 using System.Threading;
 
@@ -356,241 +355,7 @@ GameObject.Find("coinNeeded2").GetComponent<Renderer>().material = GameObject.Fi
             PlayerPrefs.SetInt("world1star1", 0);
             PlayerPrefs.Save();
         }
-        // Each world has 20 levels. An entry is -1 when its key is absent and the stored rating
-        // otherwise. Totals add only present entries. For example, star1=3, star2=2 and the rest
-        // missing give [3,2,-1,...] and a total of 5.
-        starsWorld1 = new int[20];
-        starsWorld2 = new int[20];
-        starsWorld3 = new int[20];
-        starsWorld4 = new int[20];
-        starsWorld5 = new int[20];
-        starsWorld6 = new int[20];
-        starsWorld7 = new int[20];
-        starsWorld8 = new int[20];
-        starsWorld9 = new int[20];
-        starsWorld10 = new int[20];
-        starsWorld11 = new int[20];
-
-        totalStars1 = totalStars2 = totalStars3 = totalStars4 = totalStars5 = totalStars6 = totalStars7 = totalStars8 = totalStars9 = totalStars10 = totalStars11 = 0;
-
-        for (int i = 0; i < 20; i++)
-        {
-            if (PlayerPrefs.HasKey("world1star" + (i + 1)))
-            {
-                starsWorld1[i] = PlayerPrefs.GetInt("world1star" + (i + 1));
-                totalStars1 += starsWorld1[i];
-            }
-            else
-            {
-                starsWorld1[i] = -1;
-            }
-        }
-        Debug.Log("world1star##" + totalStars1);
-        for (int j = 0; j < 20; j++)
-        {
-            // Once world 2 is unlocked, its first level is seeded before the reads below. With
-            // j=0, the seeded 0 is read in the same pass, so level 1 shows as present immediately.
-            if (PlayerPrefs.HasKey("world2Unlocked"))
-            {
-                if (!PlayerPrefs.HasKey("world2star1"))
-                {
-                    PlayerPrefs.SetInt("world2star1", 0);
-                    PlayerPrefs.Save();
-                }
-            }
-            if (PlayerPrefs.HasKey("world2star" + (j + 1)))
-            {
-                starsWorld2[j] = PlayerPrefs.GetInt("world2star" + (j + 1));
-                totalStars2 += starsWorld2[j];
-            }
-            else
-            {
-                starsWorld2[j] = -1;
-            }
-        }
-        for (int j = 0; j < 20; j++)
-        {
-            if (PlayerPrefs.HasKey("world3Unlocked"))
-            {
-                if (!PlayerPrefs.HasKey("world3star1"))
-                {
-                    PlayerPrefs.SetInt("world3star1", 0);
-                    PlayerPrefs.Save();
-                }
-            }
-            if (PlayerPrefs.HasKey("world3star" + (j + 1)))
-            {
-                starsWorld3[j] = PlayerPrefs.GetInt("world3star" + (j + 1));
-                totalStars3 += starsWorld3[j];
-            }
-            else
-            {
-                starsWorld3[j] = -1;
-            }
-        }
-        for (int j = 0; j < 20; j++)
-        {
-            if (PlayerPrefs.HasKey("world4Unlocked"))
-            {
-                if (!PlayerPrefs.HasKey("world4star1"))
-                {
-                    PlayerPrefs.SetInt("world4star1", 0);
-                    PlayerPrefs.Save();
-                }
-            }
-
-            if (PlayerPrefs.HasKey("world4star" + (j + 1)))
-            {
-                starsWorld4[j] = PlayerPrefs.GetInt("world4star" + (j + 1));
-                totalStars4 += starsWorld4[j];
-            }
-            else
-            {
-                starsWorld4[j] = -1;
-            }
-        }
-        for (int j = 0; j < 20; j++)
-        {
-            if (PlayerPrefs.HasKey("world5Unlocked"))
-            {
-                if (!PlayerPrefs.HasKey("world5star1"))
-                {
-                    PlayerPrefs.SetInt("world5star1", 0);
-                    PlayerPrefs.Save();
-                }
-            }
-            if (PlayerPrefs.HasKey("world5star" + (j + 1)))
-            {
-                starsWorld5[j] = PlayerPrefs.GetInt("world5star" + (j + 1));
-                totalStars5 += starsWorld5[j];
-            }
-            else
-            {
-                starsWorld5[j] = -1;
-            }
-        }
-        for (int j = 0; j < 20; j++)
-        {
-            if (PlayerPrefs.HasKey("world6Unlocked"))
-            {
-                if (!PlayerPrefs.HasKey("world6star1"))
-                {
-                    PlayerPrefs.SetInt("world6star1", 0);
-                    PlayerPrefs.Save();
-                }
-            }
-            if (PlayerPrefs.HasKey("world6star" + (j + 1)))
-            {
-                starsWorld6[j] = PlayerPrefs.GetInt("world6star" + (j + 1));
-                totalStars6 += starsWorld6[j];
-            }
-            else
-            {
-                starsWorld6[j] = -1;
-            }
-        }
-        for (int j = 0; j < 20; j++)
-        {
-            if (PlayerPrefs.HasKey("world7Unlocked"))
-            {
-                if (!PlayerPrefs.HasKey("world7star1"))
-                {
-                    PlayerPrefs.SetInt("world7star1", 0);
-                    PlayerPrefs.Save();
-                }
-            }
-            if (PlayerPrefs.HasKey("world7star" + (j + 1)))
-            {
-                starsWorld7[j] = PlayerPrefs.GetInt("world7star" + (j + 1));
-                totalStars7 += starsWorld7[j];
-            }
-            else
-            {
-                starsWorld7[j] = -1;
-            }
-        }
-        for (int j = 0; j < 20; j++)
-        {
-            if (PlayerPrefs.HasKey("world8Unlocked"))
-            {
-                if (!PlayerPrefs.HasKey("world8star1"))
-                {
-                    PlayerPrefs.SetInt("world8star1", 0);
-                    PlayerPrefs.Save();
-                }
-            }
-            if (PlayerPrefs.HasKey("world8star" + (j + 1)))
-            {
-                starsWorld8[j] = PlayerPrefs.GetInt("world8star" + (j + 1));
-                totalStars8 += starsWorld8[j];
-            }
-            else
-            {
-                starsWorld8[j] = -1;
-            }
-        }
-        for (int j = 0; j < 20; j++)
-        {
-            if (PlayerPrefs.HasKey("world9Unlocked"))
-            {
-                if (!PlayerPrefs.HasKey("world9star1"))
-                {
-                    PlayerPrefs.SetInt("world9star1", 0);
-                    PlayerPrefs.Save();
-                }
-            }
-            if (PlayerPrefs.HasKey("world9star" + (j + 1)))
-            {
-                starsWorld9[j] = PlayerPrefs.GetInt("world9star" + (j + 1));
-                totalStars9 += starsWorld9[j];
-            }
-            else
-            {
-                starsWorld9[j] = -1;
-            }
-        }
-        for (int j = 0; j < 20; j++)
-        {
-            if (PlayerPrefs.HasKey("world10Unlocked"))
-            {
-                if (!PlayerPrefs.HasKey("world10star1"))
-                {
-                    PlayerPrefs.SetInt("world10star1", 0);
-                    PlayerPrefs.Save();
-                }
-            }
-            if (PlayerPrefs.HasKey("world10star" + (j + 1)))
-            {
-                starsWorld10[j] = PlayerPrefs.GetInt("world10star" + (j + 1));
-                totalStars10 += starsWorld10[j];
-            }
-            else
-            {
-                starsWorld10[j] = -1;
-            }
-        }
-        for (int j = 0; j < 20; j++)
-        {
-            if (PlayerPrefs.HasKey("world11Unlocked"))
-            {
-                if (!PlayerPrefs.HasKey("world11star1"))
-                {
-                    PlayerPrefs.SetInt("world11star1", 0);
-                    PlayerPrefs.Save();
-                }
-            }
-            if (PlayerPrefs.HasKey("world11star" + (j + 1)))
-            {
-                starsWorld11[j] = PlayerPrefs.GetInt("world11star" + (j + 1));
-                totalStars11 += starsWorld11[j];
-            }
-            else
-            {
-                starsWorld11[j] = -1;
-            }
-        }
-        // totalStars is the sum of the eleven world totals and drives every star threshold below.
-        totalStars = totalStars1 + totalStars2 + totalStars3 + totalStars4 + totalStars5 + totalStars6 + totalStars7 + totalStars8 + totalStars9 + totalStars10 + totalStars11;
+        LoadStars();
 
         // This pass runs only when arriving from the Intro scene. Thresholds are 20 for world 2
         // and 50 for world 3, then rise by 40 per world up to 370 for world 11. The "Unlocked" key
@@ -736,33 +501,6 @@ GameObject.Find("coinNeeded2").GetComponent<Renderer>().material = GameObject.Fi
                 PlayerPrefs.SetInt("world11UnlockedMoreStars", 3);
             }
         }
-        // 660 is 11 worlds times 60 stars.
-        GameObject.Find("zvezdceUkupnoL").TextMesh().text = totalStars + "/660";
-        GameObject.Find("zvezdceUkupnoL").TextMesh().AdjustFontSize(false, (LanguageManager.chosenLanguage == "_jp" ? false : true), true);
-        // The counter reads its cap from the stored state: /60 only at state 3, otherwise /20. For
-        // example, 14 stars in state 2 shows "14/20".
-        GameObject.Find("skupljeneZvezde1").TextMesh().text = totalStars1 + (PlayerPrefs.GetInt("world" + 1 + "UnlockedMoreStars") != 3 ? "/20" : "/60");
-        GameObject.Find("skupljeneZvezde1").transform.GetChild(0).TextMesh().text = totalStars1 + (PlayerPrefs.GetInt("world" + 1 + "UnlockedMoreStars") != 3 ? "/20" : "/60");
-        GameObject.Find("skupljeneZvezde2").TextMesh().text = totalStars2 + (PlayerPrefs.GetInt("world" + 2 + "UnlockedMoreStars") != 3 ? "/20" : "/60");
-        GameObject.Find("skupljeneZvezde2").transform.GetChild(0).TextMesh().text = totalStars2 + (PlayerPrefs.GetInt("world" + 2 + "UnlockedMoreStars") != 3 ? "/20" : "/60");
-        GameObject.Find("skupljeneZvezde3").TextMesh().text = totalStars3 + (PlayerPrefs.GetInt("world" + 3 + "UnlockedMoreStars") != 3 ? "/20" : "/60");
-        GameObject.Find("skupljeneZvezde3").transform.GetChild(0).TextMesh().text = totalStars3 + (PlayerPrefs.GetInt("world" + 3 + "UnlockedMoreStars") != 3 ? "/20" : "/60");
-        GameObject.Find("skupljeneZvezde4").TextMesh().text = totalStars4 + (PlayerPrefs.GetInt("world" + 4 + "UnlockedMoreStars") != 3 ? "/20" : "/60");
-        GameObject.Find("skupljeneZvezde4").transform.GetChild(0).TextMesh().text = totalStars4 + (PlayerPrefs.GetInt("world" + 4 + "UnlockedMoreStars") != 3 ? "/20" : "/60");
-        GameObject.Find("skupljeneZvezde5").TextMesh().text = totalStars5 + (PlayerPrefs.GetInt("world" + 5 + "UnlockedMoreStars") != 3 ? "/20" : "/60");
-        GameObject.Find("skupljeneZvezde5").transform.GetChild(0).TextMesh().text = totalStars5 + (PlayerPrefs.GetInt("world" + 5 + "UnlockedMoreStars") != 3 ? "/20" : "/60");
-        GameObject.Find("skupljeneZvezde6").TextMesh().text = totalStars6 + (PlayerPrefs.GetInt("world" + 6 + "UnlockedMoreStars") != 3 ? "/20" : "/60");
-        GameObject.Find("skupljeneZvezde6").transform.GetChild(0).TextMesh().text = totalStars6 + (PlayerPrefs.GetInt("world" + 6 + "UnlockedMoreStars") != 3 ? "/20" : "/60");
-        GameObject.Find("skupljeneZvezde7").TextMesh().text = totalStars7 + (PlayerPrefs.GetInt("world" + 7 + "UnlockedMoreStars") != 3 ? "/20" : "/60");
-        GameObject.Find("skupljeneZvezde7").transform.GetChild(0).TextMesh().text = totalStars7 + (PlayerPrefs.GetInt("world" + 7 + "UnlockedMoreStars") != 3 ? "/20" : "/60");
-        GameObject.Find("skupljeneZvezde8").TextMesh().text = totalStars8 + (PlayerPrefs.GetInt("world" + 8 + "UnlockedMoreStars") != 3 ? "/20" : "/60");
-        GameObject.Find("skupljeneZvezde8").transform.GetChild(0).TextMesh().text = totalStars8 + (PlayerPrefs.GetInt("world" + 8 + "UnlockedMoreStars") != 3 ? "/20" : "/60");
-        GameObject.Find("skupljeneZvezde9").TextMesh().text = totalStars9 + (PlayerPrefs.GetInt("world" + 9 + "UnlockedMoreStars") != 3 ? "/20" : "/60");
-        GameObject.Find("skupljeneZvezde9").transform.GetChild(0).TextMesh().text = totalStars9 + (PlayerPrefs.GetInt("world" + 9 + "UnlockedMoreStars") != 3 ? "/20" : "/60");
-        GameObject.Find("skupljeneZvezde10").TextMesh().text = totalStars10 + (PlayerPrefs.GetInt("world" + 10 + "UnlockedMoreStars") != 3 ? "/20" : "/60");
-        GameObject.Find("skupljeneZvezde10").transform.GetChild(0).TextMesh().text = totalStars10 + (PlayerPrefs.GetInt("world" + 10 + "UnlockedMoreStars") != 3 ? "/20" : "/60");
-        GameObject.Find("skupljeneZvezde11").TextMesh().text = totalStars11 + (PlayerPrefs.GetInt("world" + 11 + "UnlockedMoreStars") != 3 ? "/20" : "/60");
-        GameObject.Find("skupljeneZvezde11").transform.GetChild(0).TextMesh().text = totalStars11 + (PlayerPrefs.GetInt("world" + 11 + "UnlockedMoreStars") != 3 ? "/20" : "/60");
 
         // With the unlock key already stored, the world is shown opened straight away. Without it,
         // the key is written and the unlock animation is started instead.
@@ -1581,5 +1319,271 @@ GameObject.Find("coinNeeded2").GetComponent<Renderer>().material = GameObject.Fi
             animiranjeOtkljucavanja = loadSvetUcitavanje;
             StartCoroutine("OtkljucajZvezde");
         }
+    }
+
+    void LoadStars()
+    {
+        // Each world has 20 levels. An entry is -1 when its key is absent and the stored rating
+        // otherwise. Totals add only present entries. For example, star1=3, star2=2 and the rest
+        // missing give [3,2,-1,...] and a total of 5.
+        starsWorld1 = new int[20];
+        starsWorld2 = new int[20];
+        starsWorld3 = new int[20];
+        starsWorld4 = new int[20];
+        starsWorld5 = new int[20];
+        starsWorld6 = new int[20];
+        starsWorld7 = new int[20];
+        starsWorld8 = new int[20];
+        starsWorld9 = new int[20];
+        starsWorld10 = new int[20];
+        starsWorld11 = new int[20];
+
+        totalStars1 = totalStars2 = totalStars3 = totalStars4 = totalStars5 = totalStars6 = totalStars7 = totalStars8 = totalStars9 = totalStars10 = totalStars11 = 0;
+
+        for (int i = 0; i < 20; i++)
+        {
+            if (PlayerPrefs.HasKey("world1star" + (i + 1)))
+            {
+                starsWorld1[i] = PlayerPrefs.GetInt("world1star" + (i + 1));
+                totalStars1 += starsWorld1[i];
+            }
+            else
+            {
+                starsWorld1[i] = -1;
+            }
+        }
+        Debug.Log("world1star##" + totalStars1);
+        for (int j = 0; j < 20; j++)
+        {
+            // Once world 2 is unlocked, its first level is seeded before the reads below. With
+            // j=0, the seeded 0 is read in the same pass, so level 1 shows as present immediately.
+            if (PlayerPrefs.HasKey("world2Unlocked"))
+            {
+                if (!PlayerPrefs.HasKey("world2star1"))
+                {
+                    PlayerPrefs.SetInt("world2star1", 0);
+                    PlayerPrefs.Save();
+                }
+            }
+            if (PlayerPrefs.HasKey("world2star" + (j + 1)))
+            {
+                starsWorld2[j] = PlayerPrefs.GetInt("world2star" + (j + 1));
+                totalStars2 += starsWorld2[j];
+            }
+            else
+            {
+                starsWorld2[j] = -1;
+            }
+        }
+        for (int j = 0; j < 20; j++)
+        {
+            if (PlayerPrefs.HasKey("world3Unlocked"))
+            {
+                if (!PlayerPrefs.HasKey("world3star1"))
+                {
+                    PlayerPrefs.SetInt("world3star1", 0);
+                    PlayerPrefs.Save();
+                }
+            }
+            if (PlayerPrefs.HasKey("world3star" + (j + 1)))
+            {
+                starsWorld3[j] = PlayerPrefs.GetInt("world3star" + (j + 1));
+                totalStars3 += starsWorld3[j];
+            }
+            else
+            {
+                starsWorld3[j] = -1;
+            }
+        }
+        for (int j = 0; j < 20; j++)
+        {
+            if (PlayerPrefs.HasKey("world4Unlocked"))
+            {
+                if (!PlayerPrefs.HasKey("world4star1"))
+                {
+                    PlayerPrefs.SetInt("world4star1", 0);
+                    PlayerPrefs.Save();
+                }
+            }
+
+            if (PlayerPrefs.HasKey("world4star" + (j + 1)))
+            {
+                starsWorld4[j] = PlayerPrefs.GetInt("world4star" + (j + 1));
+                totalStars4 += starsWorld4[j];
+            }
+            else
+            {
+                starsWorld4[j] = -1;
+            }
+        }
+        for (int j = 0; j < 20; j++)
+        {
+            if (PlayerPrefs.HasKey("world5Unlocked"))
+            {
+                if (!PlayerPrefs.HasKey("world5star1"))
+                {
+                    PlayerPrefs.SetInt("world5star1", 0);
+                    PlayerPrefs.Save();
+                }
+            }
+            if (PlayerPrefs.HasKey("world5star" + (j + 1)))
+            {
+                starsWorld5[j] = PlayerPrefs.GetInt("world5star" + (j + 1));
+                totalStars5 += starsWorld5[j];
+            }
+            else
+            {
+                starsWorld5[j] = -1;
+            }
+        }
+        for (int j = 0; j < 20; j++)
+        {
+            if (PlayerPrefs.HasKey("world6Unlocked"))
+            {
+                if (!PlayerPrefs.HasKey("world6star1"))
+                {
+                    PlayerPrefs.SetInt("world6star1", 0);
+                    PlayerPrefs.Save();
+                }
+            }
+            if (PlayerPrefs.HasKey("world6star" + (j + 1)))
+            {
+                starsWorld6[j] = PlayerPrefs.GetInt("world6star" + (j + 1));
+                totalStars6 += starsWorld6[j];
+            }
+            else
+            {
+                starsWorld6[j] = -1;
+            }
+        }
+        for (int j = 0; j < 20; j++)
+        {
+            if (PlayerPrefs.HasKey("world7Unlocked"))
+            {
+                if (!PlayerPrefs.HasKey("world7star1"))
+                {
+                    PlayerPrefs.SetInt("world7star1", 0);
+                    PlayerPrefs.Save();
+                }
+            }
+            if (PlayerPrefs.HasKey("world7star" + (j + 1)))
+            {
+                starsWorld7[j] = PlayerPrefs.GetInt("world7star" + (j + 1));
+                totalStars7 += starsWorld7[j];
+            }
+            else
+            {
+                starsWorld7[j] = -1;
+            }
+        }
+        for (int j = 0; j < 20; j++)
+        {
+            if (PlayerPrefs.HasKey("world8Unlocked"))
+            {
+                if (!PlayerPrefs.HasKey("world8star1"))
+                {
+                    PlayerPrefs.SetInt("world8star1", 0);
+                    PlayerPrefs.Save();
+                }
+            }
+            if (PlayerPrefs.HasKey("world8star" + (j + 1)))
+            {
+                starsWorld8[j] = PlayerPrefs.GetInt("world8star" + (j + 1));
+                totalStars8 += starsWorld8[j];
+            }
+            else
+            {
+                starsWorld8[j] = -1;
+            }
+        }
+        for (int j = 0; j < 20; j++)
+        {
+            if (PlayerPrefs.HasKey("world9Unlocked"))
+            {
+                if (!PlayerPrefs.HasKey("world9star1"))
+                {
+                    PlayerPrefs.SetInt("world9star1", 0);
+                    PlayerPrefs.Save();
+                }
+            }
+            if (PlayerPrefs.HasKey("world9star" + (j + 1)))
+            {
+                starsWorld9[j] = PlayerPrefs.GetInt("world9star" + (j + 1));
+                totalStars9 += starsWorld9[j];
+            }
+            else
+            {
+                starsWorld9[j] = -1;
+            }
+        }
+        for (int j = 0; j < 20; j++)
+        {
+            if (PlayerPrefs.HasKey("world10Unlocked"))
+            {
+                if (!PlayerPrefs.HasKey("world10star1"))
+                {
+                    PlayerPrefs.SetInt("world10star1", 0);
+                    PlayerPrefs.Save();
+                }
+            }
+            if (PlayerPrefs.HasKey("world10star" + (j + 1)))
+            {
+                starsWorld10[j] = PlayerPrefs.GetInt("world10star" + (j + 1));
+                totalStars10 += starsWorld10[j];
+            }
+            else
+            {
+                starsWorld10[j] = -1;
+            }
+        }
+        for (int j = 0; j < 20; j++)
+        {
+            if (PlayerPrefs.HasKey("world11Unlocked"))
+            {
+                if (!PlayerPrefs.HasKey("world11star1"))
+                {
+                    PlayerPrefs.SetInt("world11star1", 0);
+                    PlayerPrefs.Save();
+                }
+            }
+            if (PlayerPrefs.HasKey("world11star" + (j + 1)))
+            {
+                starsWorld11[j] = PlayerPrefs.GetInt("world11star" + (j + 1));
+                totalStars11 += starsWorld11[j];
+            }
+            else
+            {
+                starsWorld11[j] = -1;
+            }
+        }
+        // totalStars is the sum of the eleven world totals and drives every star threshold below.
+        totalStars = totalStars1 + totalStars2 + totalStars3 + totalStars4 + totalStars5 + totalStars6 + totalStars7 + totalStars8 + totalStars9 + totalStars10 + totalStars11;
+        // 660 is 11 worlds times 60 stars.
+        GameObject.Find("zvezdceUkupnoL").TextMesh().text = totalStars + "/660";
+        GameObject.Find("zvezdceUkupnoL").TextMesh().AdjustFontSize(false, (LanguageManager.chosenLanguage == "_jp" ? false : true), true);
+        // The counter reads its cap from the stored state: /60 only at state 3, otherwise /20. For
+        // example, 14 stars in state 2 shows "14/20".
+        GameObject.Find("skupljeneZvezde1").TextMesh().text = totalStars1 + (PlayerPrefs.GetInt("world" + 1 + "UnlockedMoreStars") != 3 ? "/20" : "/60");
+        GameObject.Find("skupljeneZvezde1").transform.GetChild(0).TextMesh().text = totalStars1 + (PlayerPrefs.GetInt("world" + 1 + "UnlockedMoreStars") != 3 ? "/20" : "/60");
+        GameObject.Find("skupljeneZvezde2").TextMesh().text = totalStars2 + (PlayerPrefs.GetInt("world" + 2 + "UnlockedMoreStars") != 3 ? "/20" : "/60");
+        GameObject.Find("skupljeneZvezde2").transform.GetChild(0).TextMesh().text = totalStars2 + (PlayerPrefs.GetInt("world" + 2 + "UnlockedMoreStars") != 3 ? "/20" : "/60");
+        GameObject.Find("skupljeneZvezde3").TextMesh().text = totalStars3 + (PlayerPrefs.GetInt("world" + 3 + "UnlockedMoreStars") != 3 ? "/20" : "/60");
+        GameObject.Find("skupljeneZvezde3").transform.GetChild(0).TextMesh().text = totalStars3 + (PlayerPrefs.GetInt("world" + 3 + "UnlockedMoreStars") != 3 ? "/20" : "/60");
+        GameObject.Find("skupljeneZvezde4").TextMesh().text = totalStars4 + (PlayerPrefs.GetInt("world" + 4 + "UnlockedMoreStars") != 3 ? "/20" : "/60");
+        GameObject.Find("skupljeneZvezde4").transform.GetChild(0).TextMesh().text = totalStars4 + (PlayerPrefs.GetInt("world" + 4 + "UnlockedMoreStars") != 3 ? "/20" : "/60");
+        GameObject.Find("skupljeneZvezde5").TextMesh().text = totalStars5 + (PlayerPrefs.GetInt("world" + 5 + "UnlockedMoreStars") != 3 ? "/20" : "/60");
+        GameObject.Find("skupljeneZvezde5").transform.GetChild(0).TextMesh().text = totalStars5 + (PlayerPrefs.GetInt("world" + 5 + "UnlockedMoreStars") != 3 ? "/20" : "/60");
+        GameObject.Find("skupljeneZvezde6").TextMesh().text = totalStars6 + (PlayerPrefs.GetInt("world" + 6 + "UnlockedMoreStars") != 3 ? "/20" : "/60");
+        GameObject.Find("skupljeneZvezde6").transform.GetChild(0).TextMesh().text = totalStars6 + (PlayerPrefs.GetInt("world" + 6 + "UnlockedMoreStars") != 3 ? "/20" : "/60");
+        GameObject.Find("skupljeneZvezde7").TextMesh().text = totalStars7 + (PlayerPrefs.GetInt("world" + 7 + "UnlockedMoreStars") != 3 ? "/20" : "/60");
+        GameObject.Find("skupljeneZvezde7").transform.GetChild(0).TextMesh().text = totalStars7 + (PlayerPrefs.GetInt("world" + 7 + "UnlockedMoreStars") != 3 ? "/20" : "/60");
+        GameObject.Find("skupljeneZvezde8").TextMesh().text = totalStars8 + (PlayerPrefs.GetInt("world" + 8 + "UnlockedMoreStars") != 3 ? "/20" : "/60");
+        GameObject.Find("skupljeneZvezde8").transform.GetChild(0).TextMesh().text = totalStars8 + (PlayerPrefs.GetInt("world" + 8 + "UnlockedMoreStars") != 3 ? "/20" : "/60");
+        GameObject.Find("skupljeneZvezde9").TextMesh().text = totalStars9 + (PlayerPrefs.GetInt("world" + 9 + "UnlockedMoreStars") != 3 ? "/20" : "/60");
+        GameObject.Find("skupljeneZvezde9").transform.GetChild(0).TextMesh().text = totalStars9 + (PlayerPrefs.GetInt("world" + 9 + "UnlockedMoreStars") != 3 ? "/20" : "/60");
+        GameObject.Find("skupljeneZvezde10").TextMesh().text = totalStars10 + (PlayerPrefs.GetInt("world" + 10 + "UnlockedMoreStars") != 3 ? "/20" : "/60");
+        GameObject.Find("skupljeneZvezde10").transform.GetChild(0).TextMesh().text = totalStars10 + (PlayerPrefs.GetInt("world" + 10 + "UnlockedMoreStars") != 3 ? "/20" : "/60");
+        GameObject.Find("skupljeneZvezde11").TextMesh().text = totalStars11 + (PlayerPrefs.GetInt("world" + 11 + "UnlockedMoreStars") != 3 ? "/20" : "/60");
+        GameObject.Find("skupljeneZvezde11").transform.GetChild(0).TextMesh().text = totalStars11 + (PlayerPrefs.GetInt("world" + 11 + "UnlockedMoreStars") != 3 ? "/20" : "/60");
     }
 }

@@ -33,6 +33,7 @@ public partial class LevelSelectionScript : MonoBehaviour {
 	private bool levelInfoOut; //Check if levelInfo is out
 	private bool LoadingActive;
 	public GameObject loadingStuff;
+	private TextAsset tableLevel;
 
 	public int animiranjeOtkljucavanja = -1;
 

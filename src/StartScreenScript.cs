@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System;
-using Mundo;
-using BalkanianLanugageTools;
 
 
 public class StartScreenScript : MonoBehaviour

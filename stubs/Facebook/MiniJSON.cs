@@ -1,0 +1,57 @@
+// Stand-in for the Facebook SDK's Facebook.MiniJSON.Json, handing on to System.Text.Json: objects
+// become Dictionary<string,object>, arrays List<object>, then string, long, double, bool, null.
+// Text that is not JSON gives null, as MiniJSON does.
+using System.Collections.Generic;
+using System.Text.Json;
+
+namespace Facebook.MiniJSON
+{
+	public static class Json
+	{
+		public static object Deserialize(string json)
+		{
+			if (json == null)
+				return null;
+			try
+			{
+				using (JsonDocument doc = JsonDocument.Parse(json))
+					return Value(doc.RootElement);
+			}
+			catch (JsonException)
+			{
+				return null;
+			}
+		}
+
+		static object Value(JsonElement e)
+		{
+			switch (e.ValueKind)
+			{
+				case JsonValueKind.Object:
+					Dictionary<string, object> dict = new Dictionary<string, object>();
+					foreach (JsonProperty p in e.EnumerateObject())
+						dict[p.Name] = Value(p.Value);
+					return dict;
+				case JsonValueKind.Array:
+					List<object> list = new List<object>();
+					foreach (JsonElement item in e.EnumerateArray())
+						list.Add(Value(item));
+					return list;
+				case JsonValueKind.String: return e.GetString();
+				case JsonValueKind.Number:
+					long l;
+					if (e.TryGetInt64(out l))
+						return l;
+					return e.GetDouble();
+				case JsonValueKind.True: return true;
+				case JsonValueKind.False: return false;
+				default: return null;
+			}
+		}
+
+		public static string Serialize(object obj)
+		{
+			return JsonSerializer.Serialize(obj);
+		}
+	}
+}

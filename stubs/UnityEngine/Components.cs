@@ -1,0 +1,292 @@
+// Stand-in for Unity's engine components and assets (UnityEngine): renderers, texts, animation,
+// audio, particles, colliders, camera. They keep their state and make no sound or picture;
+// animations run for a fixed time and tell the host when a clip ends.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public class Shader : Object { public static Shader Find(string name) => new Shader { name = name }; }
+	public class Material : Object
+	{
+		public Color color = Color.white;
+		public Texture mainTexture;
+		public Vector2 mainTextureScale = Vector2.one, mainTextureOffset;
+		public int renderQueue;
+		public Shader shader;
+		public Material() { }
+		public Material(Material m) { color = m.color; mainTexture = m.mainTexture; mainTextureScale = m.mainTextureScale; name = m.name; }
+		public void SetColor(string n, Color c) => color = c;
+		public Color GetColor(string n) => color;
+		public void SetFloat(string n, float f) { }
+		public void SetTexture(string n, Texture t) => mainTexture = t;
+	}
+	public class Texture : Object { public int width = 1, height = 1; }
+	public class Texture2D : Texture
+	{
+		public Texture2D() { }
+		public Texture2D(int w, int h) { width = w; height = h; }
+		public bool LoadImage(byte[] data) => data != null && data.Length > 0;
+	}
+	public class Sprite : Object
+	{
+		public Texture2D texture = new Texture2D();
+		public Bounds bounds => new Bounds(Vector3.zero, Vector3.one);
+		public static Sprite Create(Texture2D t, Rect r, Vector2 pivot) => new Sprite { texture = t, name = t?.name };
+		public static Sprite Create(Texture2D t, Rect r, Vector2 pivot, float ppu) => Create(t, r, pivot);
+	}
+	public class Font : Object { }
+	public class AudioClip : Object { public float length = 1; }
+	public class TextAsset : Object
+	{
+		public string text { get; internal set; } = "";
+		public byte[] bytes => System.Text.Encoding.UTF8.GetBytes(text);
+		public override string ToString() => text;
+	}
+
+	public class Renderer : Component
+	{
+		public bool enabled = true;
+		Material _material;
+		public Material material { get => _material ??= new Material { name = name }; set => _material = value; }
+		public Material sharedMaterial { get => material; set => material = value; }
+		public Material[] materials { get => new[] { material }; set => material = value.FirstOrDefault(); }
+		public int sortingOrder;
+		public string sortingLayerName = "Default";
+		public bool isVisible => enabled && gameObject.activeInHierarchy;
+		public virtual Bounds bounds
+		{
+			get
+			{
+				var tm = gameObject.components.OfType<TextMesh>().FirstOrDefault();
+				var s = transform.lossyScale;
+				float w = tm == null ? 1 : (tm.text ?? "").Split('\n').Max(l => l.Length) * tm.characterSize * 0.1f * (tm.fontSize == 0 ? 13 : tm.fontSize) / 13f;
+				float h = tm == null ? 1 : (tm.text ?? "").Split('\n').Length * tm.characterSize * 0.15f * (tm.fontSize == 0 ? 13 : tm.fontSize) / 13f;
+				return new Bounds(transform.position, new Vector3(Math.Abs(w * s.x), Math.Abs(h * s.y), 0));
+			}
+		}
+		internal override void CopyState() { if (_material != null) _material = new Material(_material); }
+	}
+	public class MeshRenderer : Renderer { }
+	public class SpriteRenderer : Renderer
+	{
+		public Sprite sprite;
+		public Color color = Color.white;
+		public bool flipX, flipY;
+	}
+
+	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+	public enum TextAlignment { Left, Center, Right }
+	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
+	public class TextMesh : Component
+	{
+		public string text = "";
+		public Font font;
+		public float characterSize = 1, lineSpacing = 1, offsetZ;
+		public int fontSize;
+		public Color color = Color.white;
+		public TextAnchor anchor;
+		public TextAlignment alignment;
+		public FontStyle fontStyle;
+		public bool richText = true;
+		internal override void Created() { if (gameObject.components.OfType<Renderer>().All(r => r.destroyed)) gameObject.AddComponent<MeshRenderer>(); }
+	}
+	public class GUIText : Behaviour
+	{
+		public string text = "";
+		public Material material = new Material();
+		public int fontSize;
+		public Color color = Color.white;
+	}
+
+	public enum WrapMode { Default, Once, Loop, PingPong = 4, ClampForever = 8 }
+	public enum PlayMode { StopSameLayer, StopAll }
+	public class AnimationClip : Object { public float length = AnimationState.ClipLength; }
+	public class AnimationState
+	{
+		public const float ClipLength = 1f;
+		public string name;
+		public float speed = 1, time, weight = 1;
+		public int layer;
+		public bool enabled;
+		public WrapMode wrapMode;
+		public float length => ClipLength;
+		public AnimationClip clip => new AnimationClip { name = name };
+		public float normalizedTime { get => time / ClipLength; set => time = value * ClipLength; }
+	}
+	public class Animation : Behaviour, IAnimated, System.Collections.IEnumerable
+	{
+		Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
+		public AnimationClip clip;
+		public bool playAutomatically = true;
+		public WrapMode wrapMode;
+		public AnimationState this[string name]
+		{
+			get
+			{
+				if (!states.TryGetValue(name, out var s)) states[name] = s = new AnimationState { name = name };
+				return s;
+			}
+		}
+		public bool isPlaying => states.Values.Any(s => s.enabled);
+		public bool IsPlaying(string name) => states.TryGetValue(name, out var s) && s.enabled;
+		string Default => clip != null ? clip.name : (object)clip != null ? clip.name : states.Keys.FirstOrDefault() ?? name;
+		public bool Play() => Play(Default);
+		public bool Play(PlayMode mode) => Play();
+		public bool Play(string name, PlayMode mode = PlayMode.StopSameLayer)
+		{
+			var s = this[name];
+			foreach (var o in states.Values) if (o != s && o.layer == s.layer) Stop(o);
+			if (!s.enabled && s.speed < 0 && s.time <= 0) s.time = AnimationState.ClipLength;
+			s.enabled = true;
+			return true;
+		}
+		public void CrossFade(string name, float fade = 0.3f, PlayMode mode = PlayMode.StopSameLayer) => Play(name, mode);
+		public AnimationState PlayQueued(string name, QueueMode q = QueueMode.CompleteOthers, PlayMode mode = PlayMode.StopSameLayer)
+		{
+			if (q == QueueMode.PlayNow || !isPlaying) Play(name); else queue.Add(name);
+			return this[name];
+		}
+		readonly List<string> queue = new List<string>();
+		public void Stop() { foreach (var s in states.Values) Stop(s); queue.Clear(); }
+		public void Stop(string name) => Stop(this[name]);
+		static void Stop(AnimationState s) { s.enabled = false; s.time = 0; }
+		public void Rewind(string name) => this[name].time = 0;
+		public void Rewind() { foreach (var s in states.Values) s.time = 0; }
+		public void Sample() { }
+		public void Tick(float dt)
+		{
+			if (!enabled) return;
+			foreach (var s in states.Values.Where(s => s.enabled).ToList())
+			{
+				s.time += dt * s.speed;
+				if (s.wrapMode == WrapMode.Loop || wrapMode == WrapMode.Loop) { s.time = (s.time % s.length + s.length) % s.length; continue; }
+				if (s.time < s.length && s.time > 0) continue;
+				if (s.wrapMode == WrapMode.ClampForever) { s.time = Mathf.Clamp(s.time, 0, s.length); continue; }
+				Stop(s);
+				Host.ClipEnded(this, s.name);
+				if (queue.Count > 0 && !isPlaying) { var n = queue[0]; queue.RemoveAt(0); Play(n); }
+			}
+		}
+		internal override void CopyState()
+		{
+			states = states.ToDictionary(k => k.Key, k => new AnimationState { name = k.Key, speed = k.Value.speed, layer = k.Value.layer, wrapMode = k.Value.wrapMode });
+		}
+		public System.Collections.IEnumerator GetEnumerator() => states.Values.ToList().GetEnumerator();
+	}
+	public enum QueueMode { CompleteOthers, PlayNow = 2 }
+
+	public struct AnimatorStateInfo
+	{
+		internal string state;
+		public float normalizedTime, length;
+		public bool IsName(string name) => state == name || (state != null && state.EndsWith("." + name));
+	}
+	public class RuntimeAnimatorController : Object { }
+	public class Animator : Behaviour, IAnimated
+	{
+		string state;
+		float time;
+		bool ended = true;
+		Dictionary<string, object> parameters = new Dictionary<string, object>();
+		public float speed = 1;
+		public RuntimeAnimatorController runtimeAnimatorController;
+		public void Play(string name, int layer = -1, float normalizedTime = 0)
+		{
+			state = name;
+			time = (float.IsNegativeInfinity(normalizedTime) ? 0 : normalizedTime) * AnimationState.ClipLength;
+			ended = false;
+		}
+		public void CrossFade(string name, float d, int layer = -1, float t = 0) => Play(name, layer, t);
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) =>
+			new AnimatorStateInfo { state = state, normalizedTime = time / AnimationState.ClipLength, length = AnimationState.ClipLength };
+		public void SetBool(string n, bool v) => parameters[n] = v;
+		public void SetFloat(string n, float v) => parameters[n] = v;
+		public void SetInteger(string n, int v) => parameters[n] = v;
+		public void SetTrigger(string n) => parameters[n] = true;
+		public void ResetTrigger(string n) => parameters.Remove(n);
+		public bool GetBool(string n) => parameters.TryGetValue(n, out var v) && v is bool b && b;
+		public void Tick(float dt)
+		{
+			if (!enabled || state == null) return;
+			time += dt * speed;
+			if (!ended && time >= AnimationState.ClipLength) { ended = true; Host.ClipEnded(this, state); }
+		}
+		internal override void CopyState() { parameters = new Dictionary<string, object>(parameters); }
+	}
+
+	public class AudioSource : Behaviour
+	{
+		public AudioClip clip;
+		public float volume = 1, pitch = 1, time;
+		public bool loop, mute, playOnAwake = true;
+		public bool isPlaying { get; private set; }
+		public void Play() => isPlaying = true;
+		public void Play(ulong delay) => isPlaying = true;
+		public void Stop() => isPlaying = false;
+		public void Pause() => isPlaying = false;
+		public void PlayOneShot(AudioClip c, float volume = 1) { }
+	}
+	public class AudioListener : Behaviour { public static float volume = 1; public static bool pause; }
+
+	public class ParticleSystem : Component
+	{
+		public float startSpeed = 5, startSize = 1, startLifetime = 5, emissionRate = 10, playbackSpeed = 1;
+		public Color startColor = Color.white;
+		public bool loop = true, enableEmission = true;
+		public int particleCount { get; private set; }
+		public bool isPlaying { get; private set; }
+		public bool isStopped => !isPlaying;
+		public void Emit(int count) => particleCount += count;
+		public void Play() => isPlaying = true;
+		public void Play(bool withChildren) => isPlaying = true;
+		public void Stop() => isPlaying = false;
+		public void Stop(bool withChildren) => isPlaying = false;
+		public void Clear() => particleCount = 0;
+		public void Pause() => isPlaying = false;
+	}
+
+	public class Collider : Component
+	{
+		public bool enabled = true, isTrigger;
+		internal virtual Vector3 Size => Vector3.one;
+		internal virtual Vector3 Center => Vector3.zero;
+		public Bounds bounds => new Bounds(transform.TransformPoint(Center), new Vector3(Math.Abs(Size.x * transform.lossyScale.x), Math.Abs(Size.y * transform.lossyScale.y), Math.Abs(Size.z * transform.lossyScale.z)));
+	}
+	public class BoxCollider : Collider
+	{
+		public Vector3 size = Vector3.one, center;
+		internal override Vector3 Size => size;
+		internal override Vector3 Center => center;
+	}
+	public class SphereCollider : Collider { public float radius = 0.5f; internal override Vector3 Size => Vector3.one * radius * 2; }
+	public class Rigidbody : Component
+	{
+		public Vector3 velocity;
+		public bool isKinematic, useGravity = true;
+		public void AddForce(Vector3 f) => velocity += f;
+	}
+
+	public enum CameraClearFlags { Skybox = 1, SolidColor, Depth, Nothing }
+	public class Camera : Behaviour
+	{
+		public float orthographicSize = 5, depth, fieldOfView = 60;
+		public bool orthographic = true;
+		public Color backgroundColor;
+		public CameraClearFlags clearFlags;
+		public int cullingMask = -1;
+		public float aspect => (float)Screen.width / Screen.height;
+		public static Camera main => GameObject.FindWithTag("MainCamera")?.GetComponent<Camera>();
+		Vector3 HalfSize => new Vector3(orthographicSize * aspect, orthographicSize, 0);
+		public Vector3 ScreenToWorldPoint(Vector3 p) => new Vector3(
+			transform.position.x + (p.x / Screen.width * 2 - 1) * HalfSize.x,
+			transform.position.y + (p.y / Screen.height * 2 - 1) * HalfSize.y, transform.position.z + p.z);
+		public Vector3 WorldToScreenPoint(Vector3 p) => new Vector3(
+			((p.x - transform.position.x) / HalfSize.x + 1) / 2 * Screen.width,
+			((p.y - transform.position.y) / HalfSize.y + 1) / 2 * Screen.height, p.z - transform.position.z);
+		public Vector3 ScreenToViewportPoint(Vector3 p) => new Vector3(p.x / Screen.width, p.y / Screen.height, p.z);
+		public Ray ScreenPointToRay(Vector3 p) { var w = ScreenToWorldPoint(p); w.z = transform.position.z; return new Ray(w, Vector3.forward); }
+	}
+	public class Light : Behaviour { public float intensity = 1; public Color color = Color.white; }
+}

@@ -1,0 +1,224 @@
+// Stand-in for Unity's static services (UnityEngine): Time, Input, Physics, Application, PlayerPrefs
+// (one JSON file), Resources (text files beside the build, the host's prefabs, blank assets), Debug,
+// WWW (real HTTP, pointed at the web stand-in by Host.WebBase), Screen, SystemInfo and the Android
+// Java bridge (no Java side).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net.Http;
+using System.Text.Json;
+
+namespace UnityEngine
+{
+	public static class Time
+	{
+		public static float timeScale = 1;
+		public static float deltaTime => Host.FrameTime * timeScale;
+		public static float unscaledDeltaTime => Host.FrameTime;
+		public static float time => Host.time;
+		public static float timeSinceLevelLoad => Host.time;
+		public static float realtimeSinceStartup => Host.realTime;
+		public static int frameCount => Host.frame;
+	}
+
+	public enum KeyCode { None, Escape = 27, Space = 32, Return = 13, Backspace = 8, Menu = 319 }
+	public static class Input
+	{
+		public static Vector3 mousePosition => Host.Pointer;
+		public static bool GetMouseButtonDown(int b) => b == 0 && Host.PointerDown;
+		public static bool GetMouseButtonUp(int b) => b == 0 && Host.PointerUp;
+		public static bool GetMouseButton(int b) => b == 0 && Host.PointerHeld;
+		public static bool GetKeyDown(KeyCode k) => Host.KeysDown.Contains(k);
+		public static bool GetKeyUp(KeyCode k) => Host.KeysUp.Contains(k);
+		public static bool GetKey(KeyCode k) => Host.KeysDown.Contains(k);
+		public static Vector3 acceleration => Vector3.zero;
+		public static bool multiTouchEnabled { get; set; }
+		public static int touchCount => 0;
+	}
+
+	public struct RaycastHit
+	{
+		public Collider collider;
+		public Vector3 point;
+		public float distance;
+		public Transform transform => collider?.transform;
+		public Rigidbody rigidbody => collider?.GetComponent<Rigidbody>();
+	}
+	public static class Physics
+	{
+		public const int DefaultRaycastLayers = ~(1 << 2);
+		public static bool Raycast(Ray ray, out RaycastHit hit, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
+		{
+			hit = default;
+			var t = Host.ClickTarget;
+			if (!ReferenceEquals(t, null) && !t.destroyed)
+			{
+				if (!t.activeInHierarchy || !(t.placeholder || (layerMask & (1 << t.layer)) != 0)) return false;
+				var c = t.components.OfType<Collider>().FirstOrDefault();
+				if (!t.placeholder && (c == null || !c.enabled)) return false;
+				hit = new RaycastHit { collider = c ?? t.GetComponent<Collider>(), point = t.transform.position };
+				return true;
+			}
+			var best = Host.Live().Where(g => g.activeInHierarchy && !g.placeholder && (layerMask & (1 << g.layer)) != 0)
+				.SelectMany(g => g.components.OfType<Collider>()).Where(c => c.enabled && !c.placeholder && c.bounds.Contains(ray.origin))
+				.OrderBy(c => c.bounds.center.z).FirstOrDefault();
+			if (best == null) return false;
+			hit = new RaycastHit { collider = best, point = new Vector3(ray.origin.x, ray.origin.y, best.bounds.center.z), distance = best.bounds.center.z - ray.origin.z };
+			return true;
+		}
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) =>
+			Raycast(new Ray(origin, direction), out hit, distance, layerMask);
+	}
+
+	public enum RuntimePlatform { OSXEditor, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, WebGLPlayer = 17 }
+	public static class Application
+	{
+		public static int targetFrameRate = -1;
+		public static bool runInBackground;
+		public static string loadedLevelName => Host.sceneIndex < 0 ? "" : Host.SceneName(Host.sceneIndex);
+		public static int loadedLevel => Host.sceneIndex;
+		public static RuntimePlatform platform => RuntimePlatform.Android;
+		public static bool isEditor => false;
+		public static string persistentDataPath => Path.GetDirectoryName(Path.GetFullPath(Host.PrefsPath));
+		public static void LoadLevel(string name) => Host.LoadScene(name);
+		public static void LoadLevel(int index) => Host.LoadScene(index);
+		public static void OpenURL(string url) => Console.WriteLine("OpenURL " + url);
+		public static void Quit()
+		{
+			Host.SendAll("OnApplicationQuit", null);
+			PlayerPrefs.Save();
+			Host.Quit = true;
+			Console.WriteLine("Application.Quit");
+		}
+	}
+
+	public static class PlayerPrefs
+	{
+		static Dictionary<string, JsonElement> data;
+		static Dictionary<string, JsonElement> Data
+		{
+			get
+			{
+				if (data == null)
+					data = File.Exists(Host.PrefsPath) ? JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(File.ReadAllText(Host.PrefsPath)) : new Dictionary<string, JsonElement>();
+				return data;
+			}
+		}
+		internal static void Unload() => data = null;
+		static void Set(string k, object v) => Data[k] = JsonSerializer.SerializeToElement(v);
+		public static void SetInt(string k, int v) => Set(k, v);
+		public static void SetFloat(string k, float v) => Set(k, v);
+		public static void SetString(string k, string v) => Set(k, v);
+		public static int GetInt(string k, int d = 0) => Data.TryGetValue(k, out var v) && v.ValueKind == JsonValueKind.Number && v.TryGetInt32(out int i) ? i : d;
+		public static float GetFloat(string k, float d = 0) => Data.TryGetValue(k, out var v) && v.ValueKind == JsonValueKind.Number ? v.GetSingle() : d;
+		public static string GetString(string k, string d = "") => Data.TryGetValue(k, out var v) && v.ValueKind == JsonValueKind.String ? v.GetString() : d;
+		public static bool HasKey(string k) => Data.ContainsKey(k);
+		public static void DeleteKey(string k) => Data.Remove(k);
+		public static void DeleteAll() => Data.Clear();
+		public static void Save() => File.WriteAllText(Host.PrefsPath, JsonSerializer.Serialize(Data, new JsonSerializerOptions { WriteIndented = true }));
+	}
+
+	public static class Resources
+	{
+		public static string Folder = Path.Combine(AppContext.BaseDirectory, "Resources");
+		public static Object Load(string path) => Load(path, typeof(Object));
+		public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
+		public static Object Load(string path, Type t)
+		{
+			if (t == typeof(Object) || t == typeof(TextAsset))
+			{
+				var file = new[] { ".txt", ".xml", ".json", ".bytes", "" }.Select(e => Path.Combine(Folder, path + e)).FirstOrDefault(File.Exists);
+				if (file != null) return new TextAsset { name = Path.GetFileName(path), text = File.ReadAllText(file) };
+				if (t == typeof(TextAsset)) return null;
+			}
+			if (t == typeof(Object) || t == typeof(GameObject)) return Host.FindPrefab(path) ?? Host.FindPrefab(Path.GetFileName(path)) ?? Host.Blank(typeof(GameObject), path);
+			return Host.Blank(t, path);
+		}
+		public static void UnloadUnusedAssets() { }
+	}
+
+	public static class Debug
+	{
+		public static void Log(object o) => Console.WriteLine(o);
+		public static void Log(object o, Object context) => Console.WriteLine(o);
+		public static void LogWarning(object o) => Console.WriteLine(o);
+		public static void LogError(object o) => Console.WriteLine(o);
+		public static void LogException(Exception e) => Host.Report(e);
+	}
+
+	public static class Screen
+	{
+		public static int width = 720, height = 1280;
+		public static int sleepTimeout;
+		public static bool fullScreen;
+	}
+	public static class SleepTimeout { public const int NeverSleep = -1; }
+	public static class SystemInfo
+	{
+		public static int systemMemorySize = 2048;
+		public static string operatingSystem = "Android OS 9 / API-28";
+		public static string deviceUniqueIdentifier = "stand-in-device";
+		public static string deviceModel = "stand-in";
+	}
+	public static class QualitySettings { public static int masterTextureLimit; }
+
+	public class WWWForm
+	{
+		internal readonly Dictionary<string, string> fields = new Dictionary<string, string>();
+		public void AddField(string k, string v) => fields[k] = v;
+		public void AddField(string k, int v) => fields[k] = v.ToString();
+	}
+	/// Real HTTP, done when made (a frame of the simulation waits for it), so runs are repeatable.
+	public class WWW : IDisposable
+	{
+		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
+		public readonly string url;
+		public string text { get; private set; } = "";
+		public byte[] bytes { get; private set; } = new byte[0];
+		public string error { get; private set; }
+		public bool isDone => true;
+		public float progress => 1;
+		public WWW(string url) : this(url, (WWWForm)null) { }
+		public WWW(string url, WWWForm form)
+		{
+			this.url = url;
+			if (Host.WebBase == null) { error = "Could not resolve host"; return; }
+			try
+			{
+				var u = new Uri(url);
+				var target = Host.WebBase.TrimEnd('/') + u.PathAndQuery;
+				var resp = form == null ? client.GetAsync(target).Result : client.PostAsync(target, new FormUrlEncodedContent(form.fields)).Result;
+				bytes = resp.Content.ReadAsByteArrayAsync().Result;
+				text = System.Text.Encoding.UTF8.GetString(bytes);
+				if (!resp.IsSuccessStatusCode) error = (int)resp.StatusCode + " " + resp.ReasonPhrase;
+			}
+			catch (Exception e) { error = e.InnerException?.Message ?? e.Message; }
+		}
+		public Texture2D texture => new Texture2D { name = url };
+		public void Dispose() { }
+		public static string EscapeURL(string s) => Uri.EscapeDataString(s);
+	}
+
+	public class AndroidJavaObject : IDisposable
+	{
+		public AndroidJavaObject(string className, params object[] args) { }
+		public void Call(string method, params object[] args) => Console.WriteLine("Android " + method);
+		public T Call<T>(string method, params object[] args) { Console.WriteLine("Android " + method); return default; }
+		public T Get<T>(string field) => default;
+		public T GetStatic<T>(string field) => default;
+		public void CallStatic(string method, params object[] args) => Console.WriteLine("Android " + method);
+		public T CallStatic<T>(string method, params object[] args) { Console.WriteLine("Android " + method); return default; }
+		public void Dispose() { }
+	}
+	public class AndroidJavaClass : AndroidJavaObject { public AndroidJavaClass(string className) : base(className) { } }
+}
+
+namespace UnityEngine.SceneManagement
+{
+	public static class SceneManager { public static void LoadScene(string name) => Host.LoadScene(name); public static void LoadScene(int i) => Host.LoadScene(i); }
+}
+namespace UnityEngine.UI
+{
+	public class Text : Component { public string text = ""; }
+}
