@@ -351,6 +351,14 @@ public class Gem {
 			return false;
 	}
 
+	public bool CanBeShuffled()
+	{
+		if (gemType == GemTypeEnum.NonSpecial || gemType == GemTypeEnum.SpecialSuper || gemType == GemTypeEnum.Bomb || gemType == GemTypeEnum.SpecialHorizontal || gemType == GemTypeEnum.SpecialVertical || gemType == GemTypeEnum.Chameleon)
+			return true;
+		else
+			return false;
+	}
+
 	public bool IsStone()
 	{
 		if (gemType == GemTypeEnum.Stone || gemType == GemTypeEnum.Stone2 || gemType == GemTypeEnum.Stone3)

@@ -44,6 +44,7 @@ public class GemScript : MonoBehaviour
     public bool jumperStun = false;
     [HideInInspector]
     public bool dontShuffle =false;
+    public bool spustam = false;
 
     static public bool clickStarted = false;
     static public Vector2 currentClick = Vector2.one * -1;
@@ -1723,6 +1724,39 @@ public class GemScript : MonoBehaviour
     }
 
     /// <summary>
+    /// Drops the gem from where it is into its own cell. spustam stays set until it lands.
+    /// </summary>
+    public void SpustiInPlace()
+    {
+        spustam = true;
+        StartCoroutine("SpustiSe");
+    }
+
+    IEnumerator SpustiSe()
+    {
+        Vector3 novpolozaj = new Vector3(targetPolozajUmatrici.x, targetPolozajUmatrici.y, 0f);
+        while (myTransform.position != novpolozaj)
+        {
+            myTransform.position = Vector3.MoveTowards(myTransform.position, novpolozaj, 20 * Time.deltaTime);
+            yield return null;
+        }
+        spustam = false;
+    }
+
+    /// <summary>
+    /// Sends the gem to another cell through the path mode of Update, first along its row and then
+    /// along the new column. krecemSe stays set until it arrives.
+    /// </summary>
+    public void MoveToAnother(Vector2 polje)
+    {
+        targetPolozajUmatrici = polje;
+        Path = new Vector2[] { new Vector2(polje.x, polozajUmatrici.y), polje };
+        currentPointOnPath = 0;
+        smerKretanja = new Vector2(Mathf.Clamp(polje.x - polozajUmatrici.x, -1, 1), 0);
+        krecemSe = true;
+    }
+
+    /// <summary>
     /// Stones take several hits: Stone3 becomes Stone2, Stone2 becomes Stone, and Stone is cleared.
     /// Only the last tier counts toward collect goals.
     /// </summary>
@@ -2800,6 +2834,14 @@ public class GemScript : MonoBehaviour
         {
             sprtRenderer.sprite = _root_.Sprites[(int)tipLoptice.GemColor + (6 * ((int)tipLoptice.GemType))];
         }
+    }
+
+    /// <summary>
+    /// Enum-typed version of the level-data painter, used by the refill.
+    /// </summary>
+    public void OfarbajSe(int boja, GemTypeEnum tip)
+    {
+        OfarbajSe(boja, (int)tip);
     }
 
     /// <summary>

@@ -23,11 +23,10 @@ public partial class InGameManager : MonoBehaviour
 				{
 					if(teleporteri != null)
 					{
-						// Teleporter keys are column and row concatenated with no separator, so
-						// column 1 row 12 and column 11 row 2 both give "112".
-						if(teleporteri.ContainsKey(indKol+""+(vrstaIznad-1)))
+						// Teleporter keys are column and row joined by ':', e.g. "1:12".
+						if(teleporteri.ContainsKey(indKol+":"+(vrstaIznad-1)))
 						{
-							 TeleporterClass teleporter = teleporteri[indKol+""+(vrstaIznad-1)];
+							 TeleporterClass teleporter = teleporteri[indKol+":"+(vrstaIznad-1)];
 							 
 							System.Text.StringBuilder pomocna = FindPathToFallRecursion(teleporter.x1, teleporter.y1, false, (++total));
 							// If the route found through the teleporter already passes this same
@@ -178,9 +177,9 @@ public partial class InGameManager : MonoBehaviour
 				{
 					if(teleporteri !=null)
 					{
-						if(teleporteri.ContainsKey(indKol+""+(vrstaIznad-1)))
+						if(teleporteri.ContainsKey(indKol+":"+(vrstaIznad-1)))
 						{
-							 TeleporterClass teleporter = teleporteri[indKol+""+(vrstaIznad-1)];
+							 TeleporterClass teleporter = teleporteri[indKol+":"+(vrstaIznad-1)];
 							 
 							pomocna = FindPathToFallRecursion(teleporter.x1, teleporter.y1, false,  (++total));
 							if(!pomocna.ToString().Contains("|teleport|"+indKol+":"+(vrstaIznad-1)))
@@ -303,15 +302,15 @@ public partial class InGameManager : MonoBehaviour
 			// this column.
 			if(teleporteri !=null)
 			{
-				if(teleporteri.ContainsKey(indKol+""+(vrstaIznad-1)))
+				if(teleporteri.ContainsKey(indKol+":"+(vrstaIznad-1)))
 				{
 					// The exit cell holds a gem: a stone-like one blocks the teleporter, any other
 					// is searched from the exit cell itself.
-					if(glavnaMatrica[teleporteri[indKol+""+(vrstaIznad-1)].x1, teleporteri[indKol+""+(vrstaIznad-1)].y1] != null)
+					if(glavnaMatrica[teleporteri[indKol+":"+(vrstaIznad-1)].x1, teleporteri[indKol+":"+(vrstaIznad-1)].y1] != null)
 					{
-						if(!glavnaMatrica[teleporteri[indKol+""+(vrstaIznad-1)].x1, teleporteri[indKol+""+(vrstaIznad-1)].y1].tipLoptice.IsLikeStone())
+						if(!glavnaMatrica[teleporteri[indKol+":"+(vrstaIznad-1)].x1, teleporteri[indKol+":"+(vrstaIznad-1)].y1].tipLoptice.IsLikeStone())
 						{
-							 TeleporterClass teleporter = teleporteri[indKol+""+(vrstaIznad-1)];
+							 TeleporterClass teleporter = teleporteri[indKol+":"+(vrstaIznad-1)];
 							
 							System.Text.StringBuilder pomocna = FindPathToFallRecursion(teleporter.x1, teleporter.y1, false,  (++total));
 							
@@ -333,7 +332,7 @@ public partial class InGameManager : MonoBehaviour
 					}
 					else
 					{
-						 TeleporterClass teleporter = teleporteri[indKol+""+(vrstaIznad-1)];
+						 TeleporterClass teleporter = teleporteri[indKol+":"+(vrstaIznad-1)];
 						 
 						// An empty exit cell is skipped, so the search starts one row above it.
 						System.Text.StringBuilder pomocna = FindPathToFallRecursion(teleporter.x1,	teleporter.y1+1, false,  (++total));

@@ -237,13 +237,13 @@ public partial class InGameManager : MonoBehaviour
             AnimiranjeKrajaFail();
             shuffling = false;
             shufflingStart = 0;
-            StopCoroutine("ShuffleBoard");
+            StopCoroutine("Shuffle");
             shuffling = false;
             shufflingStart = 0;
         }
         else if (!shuffling && !restarting && jumping == 0)
         {
-            StartCoroutine("ShuffleBoard");
+            StartCoroutine("Shuffle");
             toRememberShuffle++;
         }
         return false;

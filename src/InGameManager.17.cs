@@ -261,38 +261,6 @@ public partial class InGameManager : MonoBehaviour
     }
 
 
-    public static bool potezDozvoljen = false;
-
-    public static float brzinaPada = 0.025f;
-    public static float brzinaRokade = 0.5f;
-    private static Vector2[] pomereneLoptice = new Vector2[2];
-    private static int brojPomerenihLoptica;
-    private static Vector2 selektovanaLoptica;
-    public static List<GemScript> brojLopticaKojeSeKrecu;
-    bool proveriLanceSmall = false, kupovinaSrca = false;
-
-    private Vector2 objectToCheck1;
-    private Vector2 objectToCheck2;
-
-    public Sprite[] comboSprites;
-    private SpriteRenderer comboSpriteRenderer;
-    
-    public Sprite shuffleActiveSprite;
-   
-    public GameObject HolderShuffle;
-    
-    private Animator listicZaPoteze;
-    bool rocketEndMove = false, onece = false, setRocket = false;
-    bool onlyOnce = false;
-
-    public AudioSource soundReplaceWrong;
-    bool shuffleInThisMove = false, oneMove = false, skipOnce = false;
-    int popuniTabluBezPoteza = 0;
-    bool destroyedContagious = false;
-    int pointsInTurn = 0;
-
-    private Vector3 scaleSave;
-
     /// <summary>
     /// Handles both taps of a swap. With isStart true it only records the first piece and returns
     /// true if it can be picked. With isStart false it either re-picks, performs a swap that makes
@@ -584,13 +552,6 @@ public partial class InGameManager : MonoBehaviour
         pointsInTurn = 0;
     }
 
-    public int brojVrsta;
-    public int brojKolona;
-    public GemScript[,] glavnaMatrica;
-  
-    private int comboMultiplier;
-    public static int movesSoFar = 0;
-    
     
     
     /// <summary>

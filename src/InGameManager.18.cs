@@ -12,6 +12,83 @@ using UnityEngine.SceneManagement;
 
 public partial class InGameManager : MonoBehaviour
 {
+	/// <summary>
+	/// First start of a level, from Awake. UcitajTablu expects the goal types and the sizes of the
+	/// goal lists to be known, and a restart keeps them, so they are read here from the goal names
+	/// and the goal lines for the chosen star count; then the board and the goals are built as on
+	/// a restart, and the tutorials that belong to the level are started.
+	/// </summary>
+	private void InicijalizujTablu()
+	{
+		string[] lines = (Resources.Load("Tables/TableLevel"+((LoadWorld-1)*20 + LoadLevel)) as TextAsset).text.Split('\n');
+		int kolona = int.Parse(lines[0]);
+		int vrsta = int.Parse(lines[1]);
+		int lineCounter = 3;
+		if (lines[lineCounter].Contains("#"))
+			numberOfMissions = int.Parse(lines[lineCounter++].Remove(0,1));
+		lineCounter += vrsta;
+		tipNivoa = new GameTypes[numberOfMissions];
+		collectCandyRegular = collectCandyRocket = collectCandy = collectCandy2 = new CandyForCollecting[0];
+		bringDownStartPos = new int[kolona];
+		bringDownEndPos = new int[kolona];
+		for (int i = 0; i < kolona; i++)
+			bringDownStartPos[i] = bringDownEndPos[i] = -1;
+		totalCollect = 0;
+		for (int i = 0; i < numberOfMissions; i++)
+		{
+			// "ScoreInTurns" names GameTypes.PointsTurns, "CollectInTime" CollectTime, and so on.
+			tipNivoa[i] = (GameTypes)System.Enum.Parse(typeof(GameTypes), lines[lineCounter].Trim().Replace("Score", "Points").Replace("In", ""));
+			string[] cilj = lines[lineCounter + startStars].Split('/');
+			// In collect levels collectCandy is the same list, since jumpers take their colour
+			// from it.
+			if (tipNivoa[i] == GameTypes.CollectTurns || tipNivoa[i] == GameTypes.CollectTime)
+				collectCandy = collectCandyRegular = NapraviCiljeve(cilj[0], 0);
+			if (tipNivoa[i] == GameTypes.RocketTurns || tipNivoa[i] == GameTypes.RocketTime)
+				collectCandyRocket = NapraviCiljeve(cilj[0], 0);
+			if (tipNivoa[i] == GameTypes.BalanceTurns || tipNivoa[i] == GameTypes.BalanceTime)
+			{
+				collectCandy = NapraviCiljeve(cilj[0], 0);
+				collectCandy2 = NapraviCiljeve(cilj[1], collectCandy.Length);
+			}
+			// The next goal name follows this goal's lines, counted as UcitajTablu reads them.
+			if (tipNivoa[i] == GameTypes.JellyTurns || tipNivoa[i] == GameTypes.JellyTime)
+				lineCounter += 4 + vrsta;
+			else if (tipNivoa[i] == GameTypes.BringDownTurns || tipNivoa[i] == GameTypes.BringDownTime)
+				lineCounter += 5 + vrsta;
+			else if (tipNivoa[i] == GameTypes.BalanceTurns || tipNivoa[i] == GameTypes.BalanceTime || tipNivoa[i] == GameTypes.DigTurns || tipNivoa[i] == GameTypes.DigTime)
+				lineCounter += 6;
+			else
+				lineCounter += 5;
+		}
+		rotateDeadDig = IsDigMission();
+		SetUpMissionText();
+		// The scale pans are shown before UcitajTablu fills the jar.
+		if (LevelTypeContains(GameTypes.BalanceTurns) || LevelTypeContains(GameTypes.BalanceTime))
+			EnableScale();
+		StartCoroutine(UcitajTablu());
+		startBringDown = bringDownNumber;
+		// The same test as Intro2Wait, which then leaves the mission info to the tutorial.
+		if (startStars == 1 && LoadWorld == 1 && LoadLevel < 7 && !PlayerPrefs.HasKey("tutorijalNivo" + LoadLevel))
+			TutorialHandler();
+		if (glavnaMatrica.Cast<GemScript>().Any(gem => gem != null && gem.tipLoptice.GemType == GemTypeEnum.Jumper))
+			JumperTutorial();
+	}
+
+	/// <summary>
+	/// One goal per ';' entry. Entry q is colour prvaBoja + q; its count, without a trailing type
+	/// letter, adds to totalCollect. UcitajTablu sets the counts and types.
+	/// </summary>
+	private CandyForCollecting[] NapraviCiljeve(string linija, int prvaBoja)
+	{
+		string[] delovi = linija.Split(';');
+		CandyForCollecting[] ciljevi = new CandyForCollecting[delovi.Length];
+		for (int q = 0; q < delovi.Length; q++)
+		{
+			ciljevi[q].boja = (GemColorEnum)(prvaBoja + q);
+			totalCollect += int.Parse(delovi[q].TrimEnd('A', 'Q', 'H', 'V', 'S', 'B', 'T'));
+		}
+		return ciljevi;
+	}
 
 	private IEnumerator restartLevel()
 	{
@@ -79,7 +156,7 @@ public partial class InGameManager : MonoBehaviour
 		shuffling = false;
 		shufflingStart = 0;
 		// Stopping by name works only on a coroutine started with the same string name.
-		StopCoroutine("ShuffleBoard");
+		StopCoroutine("Shuffle");
 		shuffling = false;
 		shufflingStart = 0;
 		if (listaZaShuffle != null)
@@ -241,6 +318,16 @@ public partial class InGameManager : MonoBehaviour
 		yield return new WaitForSeconds(.2f);//2
 
 		yield return new WaitForSeconds(.2f);//1
+		yield return StartCoroutine(UcitajTablu());
+	}
+
+	/// <summary>
+	/// Reads the level table and builds the board and the goals from it. restartLevel runs it after
+	/// clearing the old board; InicijalizujTablu runs it on the first start. It never waits, so it
+	/// is done when StartCoroutine returns.
+	/// </summary>
+	private IEnumerator UcitajTablu()
+	{
 		InGameManager.score = 0;
 		// The score label is reset together with the score, before any new goals are loaded.
 		GameObject.Find("scoreText").GetComponent<TextMesh>().text = InGameManager.score.ToString();

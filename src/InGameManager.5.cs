@@ -244,7 +244,7 @@ public partial class InGameManager : MonoBehaviour {
 		// not leave the flags set.
 		shuffling = false;
 		shufflingStart = 0;
-		StopCoroutine ("ShuffleBoard");
+		StopCoroutine ("Shuffle");
 		shuffling = false;
 		shufflingStart = 0;
 		GameObject.Find ("ContinueButton").GetComponent<Collider> ().enabled = true;

@@ -6,40 +6,6 @@ using System;
 
 public partial class InGameManager : MonoBehaviour {
 
-	public GemScript[,] glavnaMatrica;
-	public static List<GemScript> brojLopticaKojeSeKrecu = new List<GemScript>();
-	public bool proveriRupe;
-	
-
-    #region Combo
-    public Sprite[] comboSprites;
-    SpriteRenderer comboSpriteRenderer;
-    Animator listicZaPoteze;
-    #endregion
-
-   
-
-	#region End of Level
-    public bool win = false;
-	bool animiranjeDoKraja = false;
-	bool pustiPrase = false;
-	#endregion
-
-	public int brojVrsta=6;
-	public int brojKolona=6;
-	
-	#region Level Info
-	public static int LoadWorld;
-	public static int LoadLevel;
-	public static int startStars;
-	#endregion
-	
-	#region Stats
-	public static int score;
-	public static int movesSoFar;
-	public static int secondsSoFar;
-	#endregion
-	
 
     IEnumerator PomocnoAnimiranjeKrajaPobeda()
     {

@@ -426,7 +426,7 @@ public partial class InGameManager : MonoBehaviour
                 GameObject.Find("Interfejs Gameplay_time").GetComponent<Animation>()["izlazi win"].normalizedTime = 1;
                 GameObject.Find("Interfejs Gameplay_time").GetComponent<Animation>()["izlazi win"].speed = -1;
                 GameObject.Find("Interfejs Gameplay_time").GetComponent<Animation>().Play("izlazi win");
-                StartCoroutine("RestartBoard");
+                StartCoroutine("restartLevel");
             }
             return;
         }
@@ -633,7 +633,7 @@ public partial class InGameManager : MonoBehaviour
                                 if (!shuffling && potezDozvoljen && jumping == 0)
                                 {
 
-                                    StartCoroutine("ShuffleBoard");
+                                    StartCoroutine("Shuffle");
                                 }
                                 shuffleInThisMove = true;
                                 // The shuffle button turns off after one use. Code not in this
@@ -1298,7 +1298,7 @@ public partial class InGameManager : MonoBehaviour
                             GameObject.Find("Bonus marker").GetComponent<Animation>()["Bonus marker izlazi"].normalizedTime = 1;
                             GameObject.Find("Bonus marker").GetComponent<Animation>().Play("Bonus marker izlazi");
                             pauzaHolder.GetComponent<SpriteRenderer>().enabled = true;
-                            StartCoroutine("RestartBoard");
+                            StartCoroutine("restartLevel");
                             GameObject.Find("Interfejs Gameplay_Kraj win").GetComponent<Animation>()["izlazi win"].normalizedTime = 1;
                             GameObject.Find("Interfejs Gameplay_Kraj win").GetComponent<Animation>()["izlazi win"].speed = -1;
                             GameObject.Find("Interfejs Gameplay_Kraj win").GetComponent<Animation>().Play("izlazi win");
@@ -1326,7 +1326,7 @@ public partial class InGameManager : MonoBehaviour
                             {
                                 GameObject.Find("LifeManager").SendMessage("ReduceLife");
                                 paused = false;
-                                StartCoroutine("RestartBoard");
+                                StartCoroutine("restartLevel");
                                 pauzaHolder.GetComponent<Animation>()["Izlazi Pauza gameplay"].normalizedTime = 1;
 
                                 pauzaHolder.GetComponent<Animation>()["Izlazi Pauza gameplay"].speed = -1;
@@ -1364,7 +1364,7 @@ public partial class InGameManager : MonoBehaviour
 
                         pauzaHolder.GetComponent<SpriteRenderer>().enabled = true;
                         if (!restarting)
-                            StartCoroutine("RestartBoard");
+                            StartCoroutine("restartLevel");
                         if (SoundManager.musicOn)
                             GameObject.Find("musicGame" + whatMusic).GetComponent<AudioSource>().Play();
 

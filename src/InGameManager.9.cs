@@ -105,10 +105,9 @@ public partial class InGameManager : MonoBehaviour
 		return returV;
 	}
 	private List<Vector2> NastaviListu(int i,int j, List<Vector2> nastavak){
-		// The teleporter dictionary is keyed by the decimal column and row joined with no
-		// separator, e.g. column 1 row 12 gives "112"; column 11 row 2 gives the same key.
-		int ii = teleporteri [i + string.Empty + j].x1;
-		int jj = teleporteri [i + string.Empty + j].y1;
+		// The teleporter dictionary is keyed by the column and row joined by ':', e.g. "1:12".
+		int ii = teleporteri [i + ":" + j].x1;
+		int jj = teleporteri [i + ":" + j].y1;
 		bool isti = false;
 		bool istiB = false;
 		int brojac = 0;
@@ -128,7 +127,7 @@ public partial class InGameManager : MonoBehaviour
 					if (pom.Value.x1 == ii && pom.Value.y1 == js) {
 						istiB = true;
 					}
-					if (pom.Key == ii + string.Empty + js) {
+					if (pom.Key == ii + ":" + js) {
 						isti = true;
 					}
 				}

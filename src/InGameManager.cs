@@ -215,17 +215,11 @@ public partial class InGameManager : MonoBehaviour
     public Sprite[] comboSprites;
     #endregion
 
-    [System.Serializable]
-    public struct CandyForCollecting
-    {
-        public GemColorEnum boja;
-        public int tip;                 //predstavlja da li je under, upper 
-        public int number;              //koliko kom se skuplja
-    }
     public CandyForCollecting[] collectCandyRegular;
     public CandyForCollecting[] collectCandyRocket;
     public CandyForCollecting[] collectCandy;
     public CandyForCollecting[] collectCandy2;
+    private string[] collectPartBalance, collectPartRegular, rocketPart;
 
     public int totalCollect;      // za objective je ukupan broj preostalih skupljenja, tacnije sabrani ostakli collect objectives
 

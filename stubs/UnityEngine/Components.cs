@@ -36,7 +36,7 @@ namespace UnityEngine
 		public static Sprite Create(Texture2D t, Rect r, Vector2 pivot) => new Sprite { texture = t, name = t?.name };
 		public static Sprite Create(Texture2D t, Rect r, Vector2 pivot, float ppu) => Create(t, r, pivot);
 	}
-	public class Font : Object { }
+	public class Font : Object { public Material material = new Material(); }
 	public class AudioClip : Object { public float length = 1; }
 	public class TextAsset : Object
 	{
@@ -206,6 +206,7 @@ namespace UnityEngine
 		public void SetInteger(string n, int v) => parameters[n] = v;
 		public void SetTrigger(string n) => parameters[n] = true;
 		public void ResetTrigger(string n) => parameters.Remove(n);
+		public void StopPlayback() { }
 		public bool GetBool(string n) => parameters.TryGetValue(n, out var v) && v is bool b && b;
 		public void Tick(float dt)
 		{
@@ -261,11 +262,13 @@ namespace UnityEngine
 		internal override Vector3 Center => center;
 	}
 	public class SphereCollider : Collider { public float radius = 0.5f; internal override Vector3 Size => Vector3.one * radius * 2; }
+	public enum ForceMode { Force, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
 		public bool isKinematic, useGravity = true;
-		public void AddForce(Vector3 f) => velocity += f;
+		public void AddForce(Vector3 f, ForceMode m = ForceMode.Force) => velocity += f;
+		public void AddForce(float x, float y, float z, ForceMode m = ForceMode.Force) => velocity += new Vector3(x, y, z);
 	}
 
 	public enum CameraClearFlags { Skybox = 1, SolidColor, Depth, Nothing }

@@ -39,6 +39,7 @@ namespace UnityEngine
 		public override int GetHashCode() => base.GetHashCode();
 
 		public static void Destroy(Object o, float t = 0) { if (!ReferenceEquals(o, null)) Host.DestroyLater(o, t); }
+		public static void DestroyObject(Object o, float t = 0) => Destroy(o, t);
 		public static void DestroyImmediate(Object o) { if (!ReferenceEquals(o, null)) Host.DestroyNow(o); }
 		public static void DontDestroyOnLoad(Object o)
 		{

@@ -144,6 +144,7 @@ namespace UnityEngine
 						f.SetValue(b, a);
 					}
 					else if (v == null && ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(b, Activator.CreateInstance(ft));
+					else if (v == null && ft.IsClass && ft.IsDefined(typeof(SerializableAttribute), false) && ft.GetConstructor(Type.EmptyTypes) != null) f.SetValue(b, Activator.CreateInstance(ft));
 				}
 		}
 		static bool Serialized(FieldInfo f) => !f.IsInitOnly && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField)));
@@ -332,8 +333,8 @@ namespace UnityEngine
 			{
 				foreach (var g in Tree(go).ToList())
 				{
-					foreach (var c in g.components.ToList()) DestroyNow(c);
-					g.destroyed = true;
+					foreach (var c in g.components.Where(c => !(c is Transform)).ToList()) DestroyNow(c);
+					g.destroyed = g.transform.destroyed = true;
 					all.Remove(g);
 				}
 				go.transform.parent?.children.Remove(go.transform);
