@@ -132,7 +132,7 @@ namespace UnityEngine
 				if (file != null) return new TextAsset { name = Path.GetFileName(path), text = File.ReadAllText(file) };
 				if (t == typeof(TextAsset)) return null;
 			}
-			if (t == typeof(Object) || t == typeof(GameObject)) return Host.FindPrefab(path) ?? Host.FindPrefab(Path.GetFileName(path)) ?? Host.Blank(typeof(GameObject), path);
+			if (t == typeof(Object) || t == typeof(GameObject)) return Host.FindPrefab(path) ?? Host.FindPrefab(Path.GetFileName(path));
 			return Host.Blank(t, path);
 		}
 		public static void UnloadUnusedAssets() { }
