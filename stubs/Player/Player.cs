@@ -1,7 +1,9 @@
 // Stand-in for the Unity player (the host's part): builds the game's scenes (Scenes.cs) and plays
 // them on simulated time, driven by commands: click, press/move/release, key, wait, show, quit.
 using System;
+using System.Collections;
 using System.Collections.Generic;
+using System.Reflection;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -9,9 +11,34 @@ using UnityEngine;
 
 public static class Player
 {
+	static Dictionary<FieldInfo, object> statics;
+
+	/// A new run of the program: the game's static fields go back to their first values.
+	static void ResetStatics()
+	{
+		var fields = new[] { typeof(InGameManager), typeof(ZenvirixCMS) }.SelectMany(t => t.Assembly.GetTypes())
+			.Where(t => !t.ContainsGenericParameters)
+			.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+			.Where(f => !f.IsLiteral && !f.Name.Contains("<"));
+		if (statics == null)
+		{
+			statics = new Dictionary<FieldInfo, object>();
+			foreach (var f in fields) statics[f] = Copy(f.GetValue(null));
+			return;
+		}
+		foreach (var (f, v) in statics)
+		{
+			if (!f.IsInitOnly) f.SetValue(null, Copy(v));
+			else if (f.GetValue(null) is IList l && v is IList o && !l.IsFixedSize) { l.Clear(); foreach (var x in o) l.Add(x); }
+			else if (f.GetValue(null) is IDictionary d && v is IDictionary od) { d.Clear(); foreach (DictionaryEntry x in od) d[x.Key] = x.Value; }
+		}
+	}
+	static object Copy(object v) => v is Array a ? a.Clone() : v is ICollection && v.GetType().IsGenericType ? Activator.CreateInstance(v.GetType(), v) : v;
+
 	public static void Boot(string prefs, string web = null, int seed = 0)
 	{
 		Host.Reset();
+		ResetStatics();
 		Host.PrefsPath = prefs;
 		Host.WebBase = web;
 		UnityEngine.Random.seed = seed;
