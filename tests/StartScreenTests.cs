@@ -1,0 +1,138 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+/// The start screen ("Intro"), each job as a new user plays it.
+public class StartScreenTests
+{
+	static string Chosen(string flag = "_en")
+	{
+		var prefs = Game.Start();
+		Game.Run("wait 2", "click " + flag, "wait 1");
+		return prefs;
+	}
+
+	[Fact]
+	public void StartShowsTheTextsAndOpensTheLanguageListOnAFirstRun()
+	{
+		Game.Start();
+		Game.Run("wait 1.8");
+		Assert.True(Game.Get<Animation>("Languages_0").IsPlaying("Language ulazi"));
+		var shown = Game.Run("show");
+		Assert.StartsWith("scene Intro", shown);
+		foreach (var text in new[] { "lifes (0, 0) \"5\"", "lifeTimer (0, 0) \"max\"", "ButtonFBLoginText (-50, 0) \"Login\"", "\"Daily Reward!\"", "\"Free Coins\"" })
+			Assert.Contains(text, shown);
+	}
+
+	[Fact]
+	public void AFlagLoadsItsLanguageAndTheChoiceStays()
+	{
+		var prefs = Chosen("_srb");
+		Assert.Contains("\"Prijava\"", Game.Run("show ButtonFBLoginText"));
+		Game.Start(prefs: prefs);
+		Game.Run("wait 1");
+		Assert.Equal("_srb", LanguageManager.chosenLanguage);
+		Assert.Contains("\"Prijava\"", Game.Run("show ButtonFBLoginText"));
+		Assert.False(Game.Get<Animation>("Languages_0").IsPlaying("Language ulazi"));
+	}
+
+	[Fact]
+	public void SoundAndMusicButtonsFlip()
+	{
+		Chosen();
+		Game.Run("click ButtonSound", "click ButtonMusic");
+		Assert.False(SoundManager.soundOn);
+		Assert.False(SoundManager.musicOn);
+		Assert.Contains("ButtonSound (-52.81, -5) [soundOff]", Game.Run("show ButtonSound"));
+		Assert.Contains("[musicOff]", Game.Run("show ButtonMusic"));
+		Game.Run("click ButtonSound");
+		Assert.True(SoundManager.soundOn);
+	}
+
+	[Fact]
+	public void OptionsOpensAndCloses()
+	{
+		Chosen();
+		var holder = Game.Get<Animation>("ButtonsBotomLeftHolder");
+		Game.Run("click Options");
+		Assert.True(holder.IsPlaying("Options pretisnut sound"));
+		Assert.Equal(1, holder["Options pretisnut sound"].speed);
+		Game.Run("wait 1.5", "click Options");
+		Assert.Equal(-1, holder["Options pretisnut sound"].speed);
+	}
+
+	[Fact]
+	public void LivesCountDownAreBoughtAndComeBack()
+	{
+		Chosen();
+		var life = Game.Find("LifeManager");
+		life.SendMessage("ReduceLife");
+		Game.Run("wait 2.1");
+		Assert.Equal("4", Game.Text("lifes"));
+		Assert.Equal("29:58", Game.Text("lifeTimer"));
+
+		Game.Run("click addLife");
+		Assert.True(Game.Get<Animation>("zivot kupovina").IsPlaying("Srce shop izlazi"));
+		Game.Run("wait 1", "click buyLife", "wait 0.1");
+		Assert.Equal("5", Game.Text("lifes"));
+		Assert.Equal(300 - LifeManager.lifePrice, CoinManager.coins);
+
+		life.SendMessage("ReduceLife");
+		CoinManager.SetCoins(LifeManager.lifePrice - 1, false);
+		var printed = new StringWriter();
+		var stdout = System.Console.Out;
+		System.Console.SetOut(printed);
+		Game.Run("wait 1.1", "click addLife", "click buyLife");
+		System.Console.SetOut(stdout);
+		Assert.Contains("Tapjoy", printed.ToString());
+		Assert.True(Game.Get<Animator>("inAppScreen").GetCurrentAnimatorStateInfo(0).IsName("Inapp izlazi"));
+		Assert.Equal(LifeManager.lifePrice - 1, CoinManager.coins);
+		Assert.Equal("4", Game.Text("lifes"));
+
+		LifeManager.startCount = 2;
+		Game.Run("wait 3.1");
+		Assert.Equal("5", Game.Text("lifes"));
+		Assert.Equal(5, PlayerPrefs.GetInt("LIVES"));
+	}
+
+	[Fact]
+	public void DailyRewardAddsThatDaysCoins()
+	{
+		Chosen();
+		Game.Run("click day3/collectDaily");
+		Assert.Equal(360, CoinManager.coins);
+	}
+
+	[Fact]
+	public void ShopSaysNoConnectionOfflineAndBillingAnswersUnpaid()
+	{
+		Chosen();
+		Game.Run("click AddCoins", "wait 0.5");
+		Assert.Contains("\"No Connection\"", Game.Run("show systemText"));
+		Game.Run("click small", "wait 1");
+		Assert.Equal("jewelsmall", OpenIABGoogleInappManager.activeObject.pendingSku);
+		Assert.Equal(300, CoinManager.coins);
+	}
+
+	[Fact]
+	public void PlayLoadsTheMapOnlyAfterTheIntrosFirstSeconds()
+	{
+		Game.Start(prefs: Chosen());
+		Game.Run("wait 0.5", "click ButtonPlay", "wait 3");
+		Assert.Equal("Intro", Application.loadedLevelName);
+		Game.Run("click ButtonPlay", "wait 3");
+		Assert.Equal("MAPA scena", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void ExitSavesTheLivesStateAndQuits()
+	{
+		var prefs = Chosen();
+		Game.Find("LifeManager").SendMessage("ReduceLife");
+		Game.Run("wait 1", "click ButtonExit");
+		Assert.True(Host.Quit);
+		var saved = File.ReadAllText(prefs);
+		foreach (var key in new[] { "\"LIVES\": 4", "\"yearM\"", "\"dayM\"", "\"hoursM\"", "\"minutesM\"", "\"secondsM\"", "\"count\"" })
+			Assert.Contains(key, saved);
+	}
+}
