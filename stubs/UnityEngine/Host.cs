@@ -126,6 +126,7 @@ namespace UnityEngine
 		}
 
 		// Unity's serializer: a serialized field is never null; what nothing set is a blank placeholder.
+		// .NET's own classes (Dictionary...) are not serialized and stay null.
 		static void Defaults(Behaviour b)
 		{
 			for (var t = b.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
@@ -144,7 +145,7 @@ namespace UnityEngine
 						f.SetValue(b, a);
 					}
 					else if (v == null && ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(b, Activator.CreateInstance(ft));
-					else if (v == null && ft.IsClass && ft.IsDefined(typeof(SerializableAttribute), false) && ft.GetConstructor(Type.EmptyTypes) != null) f.SetValue(b, Activator.CreateInstance(ft));
+					else if (v == null && ft.IsClass && ft.IsDefined(typeof(SerializableAttribute), false) && ft.Assembly != typeof(object).Assembly && ft.GetConstructor(Type.EmptyTypes) != null) f.SetValue(b, Activator.CreateInstance(ft));
 				}
 		}
 		static bool Serialized(FieldInfo f) => !f.IsInitOnly && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField)));
