@@ -367,6 +367,7 @@ public partial class InGameManager : MonoBehaviour
                 {
                     listicZaPoteze.Play("Alarm Moves Lista");
                     movesSoFar--;
+                    GameObject.Find("movesText").GetComponent<TextMesh>().text = movesSoFar.ToString();
                 }
                 // pomereneLoptice holds exactly two slots. Resetting the counter here keeps the
                 // two writes below inside the array.

@@ -69,7 +69,11 @@ public partial class InGameManager : MonoBehaviour
 		startBringDown = bringDownNumber;
 		// The same test as Intro2Wait, which then leaves the mission info to the tutorial.
 		if (startStars == 1 && LoadWorld == 1 && LoadLevel < 7 && !PlayerPrefs.HasKey("tutorijalNivo" + LoadLevel))
+		{
 			TutorialHandler();
+			// The tutorial gives its own number of moves.
+			GameObject.Find("movesText").GetComponent<TextMesh>().text = movesSoFar.ToString();
+		}
 		if (glavnaMatrica.Cast<GemScript>().Any(gem => gem != null && gem.tipLoptice.GemType == GemTypeEnum.Jumper))
 			JumperTutorial();
 	}

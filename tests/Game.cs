@@ -42,6 +42,17 @@ public static class Game
 	/// Runs the commands, one a line; returns what `show` printed.
 	public static string Run(params string[] commands) => string.Concat(commands.Select(Player.Run));
 
+	/// Does `act` (starts, commands, calls); returns what the program printed meanwhile.
+	public static string Printed(Action act)
+	{
+		var was = Console.Out;
+		var printed = new StringWriter();
+		Console.SetOut(printed);
+		try { act(); }
+		finally { Console.SetOut(was); }
+		return printed.ToString();
+	}
+
 	public static GameObject Find(string name) => GameObject.Find(name);
 	public static T Get<T>(string name) where T : Component => GameObject.Find(name).GetComponent<T>();
 	public static string Text(string name) => Get<TextMesh>(name).text;

@@ -18,8 +18,11 @@ public delegate void HideUnityDelegate(bool isUnityShown);
 
 public static class FB
 {
-	public static bool IsLoggedIn { get; private set; }
-	public static string UserId { get; private set; } = "";
+	// plain static fields, so that the Player's new run starts signed out
+	static bool isLoggedIn;
+	static string userId = "";
+	public static bool IsLoggedIn { get { return isLoggedIn; } }
+	public static string UserId { get { return userId; } }
 
 	static string Setting(string name, string plain)
 	{
@@ -34,16 +37,16 @@ public static class FB
 
 	public static void Login(string scope = "", FacebookDelegate callback = null)
 	{
-		UserId = Setting("FB_USER_ID", "100001");
-		IsLoggedIn = true;
+		userId = Setting("FB_USER_ID", "100001");
+		isLoggedIn = true;
 		if (callback != null)
 			callback(new FBResult(Json.Serialize(new Dictionary<string, object> { { "user_id", UserId } })));
 	}
 
 	public static void Logout()
 	{
-		IsLoggedIn = false;
-		UserId = "";
+		isLoggedIn = false;
+		userId = "";
 	}
 
 	public static void API(string query, Facebook.HttpMethod method, FacebookDelegate callback = null, Dictionary<string, string> formData = null)

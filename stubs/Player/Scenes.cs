@@ -33,6 +33,7 @@ static class Scenes
 		Obj("Sprite", loptica, typeof(SpriteRenderer));
 		killerBomb = Host.Prefab("killerBomb", typeof(TextMesh));
 		dropDownAlien = Host.Prefab("MALECKI HOLDER ELEMENT 1");
+		Obj("Malecki", dropDownAlien, typeof(Animation), typeof(MaleckiAnimator)).GetComponent<Animation>().clip = new AnimationClip { name = "Malecki odlazi" };
 		jumper = Host.Prefab("MALECKI HOLDER ELEMENT 2");
 		scoreText = Host.Prefab("ScoreText", typeof(TextMesh), typeof(ScoreTextScript));
 		scoreText.GetComponent<ScoreTextScript>().enabled = false;
@@ -49,6 +50,15 @@ static class Scenes
 		Host.AnimationEvent("Malecki idle", "idleDodavanje");
 		Host.AnimationEvent("Malecki trepnuo", "resetIdle");
 		Host.AnimationEvent("Malecki gledagore", "resetIdle");
+		Host.AnimationEvent("Malecki jede", "playSound");
+		Host.AnimationEvent("Malecki odlazi", "kill");
+		// The thief's own clips, which no code names: each object plays its clip when the level's
+		// code turns it on, and the clip's end hands on to the next one.
+		Host.AnimationEvent("Lopov pada", "PustiLopov2");
+		Host.AnimationEvent("Lopov klize", "PustiLopov3");
+		Host.AnimationEvent("Lopov uzima", "PustiLopov5");
+		Host.AnimationEvent("Lopov bezi", "PustDimBezanje");
+		Host.AnimationEvent("Dim", "ugasiodlozen");
 	}
 
 	static void BuildIntro()
@@ -83,6 +93,7 @@ static class Scenes
 		Text("serverProgresText", Btn("cloudProgres", keep));
 		Text("localProgresText", Btn("LocalProgres", keep));
 		Btns(null, "ButtonPlay", "ButtonExit");
+		Entry(Obj("MALECKI", null, typeof(Animator), typeof(MaleckiAnimator)), "Malecki jede", true);
 	}
 
 	static void BuildMap()
@@ -97,7 +108,11 @@ static class Scenes
 		Common();
 		var svetovi = Obj("Svetovi");
 		for (int w = 1; w <= 11; w++)
-			Btn("Mapa Svetovi_" + w, svetovi).GetComponent<Collider>().enabled = w == 1;
+		{
+			var svet = Btn("Mapa Svetovi_" + w, svetovi);
+			svet.AddComponent<SpriteRenderer>().sprite = Spr("planet " + w);
+			svet.GetComponent<Collider>().enabled = w == 1;
+		}
 		var nivoi = Obj("Nivoi", null, typeof(Animation));
 		for (int i = 1; i <= 20; i++)
 		{
@@ -115,7 +130,7 @@ static class Scenes
 		Btns(nolife, "GetButton", "WatchVideo", "ButtonCancelR");
 		Text("lifeText", nolife);
 		Obj("Mapa leteci tanjirBobby", Obj("Mapa leteci tanjir holder"), typeof(SpriteRenderer), typeof(Animation));
-		Obj("MALECKI", null, typeof(Animator), typeof(MaleckiAnimator));
+		Entry(Obj("MALECKI", null, typeof(Animator), typeof(MaleckiAnimator)), "Malecki idle", true);
 	}
 
 	static void BuildGame()
@@ -152,7 +167,14 @@ static class Scenes
 		g.Lopov6 = Off("Lopov6", typeof(LopovAnimacija));
 		g.dim = Off("dim", typeof(LopovAnimacija));
 		g.dim2 = Off("dim2", typeof(LopovAnimacija));
-		Obj("MALECKIp", null, typeof(Animator), typeof(MaleckiAnimator));
+		Entry(g.Lopov, "Lopov pada");
+		Entry(g.Lopov2, "Lopov klize");
+		Entry(g.Lopov3, "Novi LOPOV TEST !", true);
+		Entry(g.Lopov4, "Lopov uzima");
+		Entry(g.Lopov5, "Lopov bezi");
+		Entry(g.dim, "Dim");
+		Entry(g.dim2, "Dim");
+		Entry(Obj("MALECKIp", null, typeof(Animator), typeof(MaleckiAnimator)), "Malecki idle", true);
 		Obj("lopticeHolder");
 		Common();
 		Info();
@@ -174,7 +196,9 @@ static class Scenes
 	static void Common()
 	{
 		Obj("OpenIABGoogleInappManager", null, typeof(OpenIABGoogleInappManager));
-		Text("systemText", Obj("SystemMessage", Obj("SystemMessaging", null, typeof(SystemMessaging)), typeof(Animator)));
+		var message = Obj("SystemMessage", Obj("SystemMessaging", null, typeof(SystemMessaging)), typeof(Animator));
+		Entry(message, "New State");
+		Text("systemText", message);
 		Btns(Obj("CydaRioAdsAds", null, typeof(CydaRioAdsAds), typeof(Animation)), "PlayAdsImage", "Dugmici okrugli_cancel");
 		var shop = Obj("inAppScreen", null, typeof(Animator));
 		Btns(shop, "small", "medium", "large", "mega", "giga", "tera", "fortumo", "fortumoAndroid", "getJarCoins", "SponsorPayCoins", "freeCoinsCms", "Buttonremoveads", "cancel");
@@ -227,6 +251,10 @@ static class Scenes
 		go.SetActive(false);
 		return go;
 	}
+
+	// The object's Animator controller: its default state, played whenever the object is turned on.
+	static void Entry(GameObject go, string clip, bool loop = false) =>
+		go.GetComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController { animationClips = new[] { new AnimationClip { name = clip, wrapMode = loop ? WrapMode.Loop : WrapMode.Once } } };
 
 	static TextMesh Text(string name, GameObject parent = null) => Obj(name, parent, typeof(TextMesh)).GetComponent<TextMesh>();
 

@@ -102,7 +102,7 @@ namespace UnityEngine
 
 	public enum WrapMode { Default, Once, Loop, PingPong = 4, ClampForever = 8 }
 	public enum PlayMode { StopSameLayer, StopAll }
-	public class AnimationClip : Object { public float length = AnimationState.ClipLength; }
+	public class AnimationClip : Object { public float length = AnimationState.ClipLength; public WrapMode wrapMode; }
 	public class AnimationState
 	{
 		public const float ClipLength = 1f;
@@ -183,7 +183,9 @@ namespace UnityEngine
 		public float normalizedTime, length;
 		public bool IsName(string name) => state == name || (state != null && state.EndsWith("." + name));
 	}
-	public class RuntimeAnimatorController : Object { }
+	// The controller keeps only its clips: the first is the default state, which the Animator plays
+	// when enabled and goes back to when any other clip that does not loop has ended.
+	public class RuntimeAnimatorController : Object { public AnimationClip[] animationClips = { }; }
 	public class Animator : Behaviour, IAnimated
 	{
 		string state;
@@ -208,11 +210,18 @@ namespace UnityEngine
 		public void ResetTrigger(string n) => parameters.Remove(n);
 		public void StopPlayback() { }
 		public bool GetBool(string n) => parameters.TryGetValue(n, out var v) && v is bool b && b;
+		AnimationClip[] Clips => runtimeAnimatorController != null ? runtimeAnimatorController.animationClips : new AnimationClip[0];
+		void OnEnable() { if (Clips.Length > 0) Play(Clips[0].name); }
 		public void Tick(float dt)
 		{
 			if (!enabled || state == null) return;
 			time += dt * speed;
-			if (!ended && time >= AnimationState.ClipLength) { ended = true; Host.ClipEnded(this, state); }
+			if (ended || time < AnimationState.ClipLength) return;
+			var s = state;
+			if (Clips.Any(c => c.name == s && c.wrapMode == WrapMode.Loop)) time -= AnimationState.ClipLength;
+			else if (Clips.Length > 0 && Clips[0].name != s) Play(Clips[0].name);
+			else ended = true;
+			Host.ClipEnded(this, s);
 		}
 		internal override void CopyState() { parameters = new Dictionary<string, object>(parameters); }
 	}

@@ -206,7 +206,7 @@ namespace UnityEngine
 		public void Call(string method, params object[] args) => Console.WriteLine("Android " + method);
 		public T Call<T>(string method, params object[] args) { Console.WriteLine("Android " + method); return default; }
 		public T Get<T>(string field) => default;
-		public T GetStatic<T>(string field) => default;
+		public T GetStatic<T>(string field) => typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(field) : default;
 		public void CallStatic(string method, params object[] args) => Console.WriteLine("Android " + method);
 		public T CallStatic<T>(string method, params object[] args) { Console.WriteLine("Android " + method); return default; }
 		public void Dispose() { }
