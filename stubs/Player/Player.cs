@@ -17,9 +17,9 @@ public static class Player
 	static void ResetStatics()
 	{
 		var fields = new[] { typeof(InGameManager), typeof(ZenvirixCMS) }.SelectMany(t => t.Assembly.GetTypes())
-			.Where(t => !t.ContainsGenericParameters)
+			.Where(t => !t.ContainsGenericParameters && !t.Name.Contains("<"))
 			.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-			.Where(f => !f.IsLiteral && !f.Name.Contains("<"));
+			.Where(f => !f.IsLiteral);
 		if (statics == null)
 		{
 			statics = new Dictionary<FieldInfo, object>();
@@ -129,6 +129,7 @@ static class Program
 			Console.WriteLine("> " + line);
 			Console.Write(Player.Run(line));
 		}
+		PlayerPrefs.Save();
 		return 0;
 	}
 }
