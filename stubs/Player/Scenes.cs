@@ -179,12 +179,17 @@ static class Scenes
 		Common();
 		Info();
 		Btns(Obj("Interfejs Gameplay_pauza", null, typeof(Animation)), "ButtonRestart", "ButtonMenu", "ButtonCancel");
-		Btns(Obj("Interfejs Gameplay_Kraj win", null, typeof(Animation)), "ButtonRestart", "ButtonMenu", "ButtonNext", "ButtonNextStar");
-		Btns(Obj("Interfejs Gameplay_Kraj fail", null, typeof(Animation)), "ButtonRestart", "ButtonMenu");
+		var win = Obj("Interfejs Gameplay_Kraj win", null, typeof(Animation));
+		var fail = Obj("Interfejs Gameplay_Kraj fail", null, typeof(Animation));
 		var time = Obj("Interfejs Gameplay_time", null, typeof(Animation));
 		Btns(time, "GetButton", "WatchVideo", "ButtonCancelR", "buyThisLife", "back");
 		Text("lifeText", time);
-		Btns(null, "ButtonPause", "ContinueButton", "EndButton");
+		Btns(null, "ButtonPause");
+		Btns(fail, "ButtonRestart", "ButtonMenu");
+		// The pass screen's buttons and the fail screen's Continue and End wait switched off until
+		// the code shows them.
+		foreach (var b in new[] { Btn("ButtonRestart", win), Btn("ButtonMenu", win), Btn("ButtonNext", win), Btn("ButtonNextStar", win), Btn("ContinueButton"), Btn("EndButton") })
+			b.GetComponent<Collider>().enabled = false;
 		Btn("ButtonSound").AddComponent<SpriteRenderer>().sprite = g.soundOnSprite;
 		Btn("ButtonMusic").AddComponent<SpriteRenderer>().sprite = g.musicOnSprite;
 		foreach (var t in new[] { "scoreText", "movesText", "timeText", "timeText2", "timeText3", "timeText4", "ScorePass", "HighScorePass", "LEVELPass", "ScoreFail", "HighScoreFail", "LEVELFail" })
