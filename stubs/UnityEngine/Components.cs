@@ -7,27 +7,22 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public class Shader : Object { public static Shader Find(string name) => new Shader { name = name }; }
+	public class Shader : Object { }
 	public class Material : Object
 	{
 		public Color color = Color.white;
 		public Texture mainTexture;
-		public Vector2 mainTextureScale = Vector2.one, mainTextureOffset;
+		public Vector2 mainTextureScale = Vector2.one;
 		public int renderQueue;
 		public Shader shader;
 		public Material() { }
 		public Material(Material m) { color = m.color; mainTexture = m.mainTexture; mainTextureScale = m.mainTextureScale; name = m.name; }
-		public void SetColor(string n, Color c) => color = c;
-		public Color GetColor(string n) => color;
-		public void SetFloat(string n, float f) { }
-		public void SetTexture(string n, Texture t) => mainTexture = t;
 	}
 	public class Texture : Object { public int width = 1, height = 1; }
 	public class Texture2D : Texture
 	{
 		public Texture2D() { }
 		public Texture2D(int w, int h) { width = w; height = h; }
-		public bool LoadImage(byte[] data) => data != null && data.Length > 0;
 	}
 	public class Sprite : Object
 	{
@@ -53,8 +48,6 @@ namespace UnityEngine
 		public Material sharedMaterial { get => material; set => material = value; }
 		public Material[] materials { get => new[] { material }; set => material = value.FirstOrDefault(); }
 		public int sortingOrder;
-		public string sortingLayerName = "Default";
-		public bool isVisible => enabled && gameObject.activeInHierarchy;
 		public virtual Bounds bounds
 		{
 			get
@@ -73,23 +66,15 @@ namespace UnityEngine
 	{
 		public Sprite sprite;
 		public Color color = Color.white;
-		public bool flipX, flipY;
 	}
 
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-	public enum TextAlignment { Left, Center, Right }
-	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
 	public class TextMesh : Component
 	{
 		public string text = "";
 		public Font font;
-		public float characterSize = 1, lineSpacing = 1, offsetZ;
+		public float characterSize = 1;
 		public int fontSize;
 		public Color color = Color.white;
-		public TextAnchor anchor;
-		public TextAlignment alignment;
-		public FontStyle fontStyle;
-		public bool richText = true;
 		internal override void Created() { if (gameObject.components.OfType<Renderer>().All(r => r.destroyed)) gameObject.AddComponent<MeshRenderer>(); }
 	}
 	public class GUIText : Behaviour
@@ -107,7 +92,7 @@ namespace UnityEngine
 	{
 		public const float ClipLength = 1f;
 		public string name;
-		public float speed = 1, time, weight = 1;
+		public float speed = 1, time;
 		public int layer;
 		public bool enabled;
 		public WrapMode wrapMode;
@@ -119,7 +104,6 @@ namespace UnityEngine
 	{
 		Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 		public AnimationClip clip;
-		public bool playAutomatically = true;
 		public WrapMode wrapMode;
 		public AnimationState this[string name]
 		{
@@ -133,7 +117,6 @@ namespace UnityEngine
 		public bool IsPlaying(string name) => states.TryGetValue(name, out var s) && s.enabled;
 		string Default => clip != null ? clip.name : (object)clip != null ? clip.name : states.Keys.FirstOrDefault() ?? name;
 		public bool Play() => Play(Default);
-		public bool Play(PlayMode mode) => Play();
 		public bool Play(string name, PlayMode mode = PlayMode.StopSameLayer)
 		{
 			var s = this[name];
@@ -142,7 +125,6 @@ namespace UnityEngine
 			s.enabled = true;
 			return true;
 		}
-		public void CrossFade(string name, float fade = 0.3f, PlayMode mode = PlayMode.StopSameLayer) => Play(name, mode);
 		public AnimationState PlayQueued(string name, QueueMode q = QueueMode.CompleteOthers, PlayMode mode = PlayMode.StopSameLayer)
 		{
 			if (q == QueueMode.PlayNow || !isPlaying) Play(name); else queue.Add(name);
@@ -152,9 +134,6 @@ namespace UnityEngine
 		public void Stop() { foreach (var s in states.Values) Stop(s); queue.Clear(); }
 		public void Stop(string name) => Stop(this[name]);
 		static void Stop(AnimationState s) { s.enabled = false; s.time = 0; }
-		public void Rewind(string name) => this[name].time = 0;
-		public void Rewind() { foreach (var s in states.Values) s.time = 0; }
-		public void Sample() { }
 		public void Tick(float dt)
 		{
 			if (!enabled) return;
@@ -200,16 +179,13 @@ namespace UnityEngine
 			time = (float.IsNegativeInfinity(normalizedTime) ? 0 : normalizedTime) * AnimationState.ClipLength;
 			ended = false;
 		}
-		public void CrossFade(string name, float d, int layer = -1, float t = 0) => Play(name, layer, t);
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) =>
 			new AnimatorStateInfo { state = state, normalizedTime = time / AnimationState.ClipLength, length = AnimationState.ClipLength };
 		public void SetBool(string n, bool v) => parameters[n] = v;
 		public void SetFloat(string n, float v) => parameters[n] = v;
 		public void SetInteger(string n, int v) => parameters[n] = v;
 		public void SetTrigger(string n) => parameters[n] = true;
-		public void ResetTrigger(string n) => parameters.Remove(n);
 		public void StopPlayback() { }
-		public bool GetBool(string n) => parameters.TryGetValue(n, out var v) && v is bool b && b;
 		AnimationClip[] Clips => runtimeAnimatorController != null ? runtimeAnimatorController.animationClips : new AnimationClip[0];
 		void OnEnable() { if (Clips.Length > 0) Play(Clips[0].name); }
 		public void Tick(float dt)
@@ -233,28 +209,20 @@ namespace UnityEngine
 		public bool loop, mute, playOnAwake = true;
 		public bool isPlaying { get; private set; }
 		public void Play() => isPlaying = true;
-		public void Play(ulong delay) => isPlaying = true;
 		public void Stop() => isPlaying = false;
 		public void Pause() => isPlaying = false;
 		public void PlayOneShot(AudioClip c, float volume = 1) { }
 	}
-	public class AudioListener : Behaviour { public static float volume = 1; public static bool pause; }
 
 	public class ParticleSystem : Component
 	{
-		public float startSpeed = 5, startSize = 1, startLifetime = 5, emissionRate = 10, playbackSpeed = 1;
-		public Color startColor = Color.white;
-		public bool loop = true, enableEmission = true;
+		public float startSpeed = 5;
+		public bool loop = true;
 		public int particleCount { get; private set; }
 		public bool isPlaying { get; private set; }
-		public bool isStopped => !isPlaying;
 		public void Emit(int count) => particleCount += count;
 		public void Play() => isPlaying = true;
-		public void Play(bool withChildren) => isPlaying = true;
 		public void Stop() => isPlaying = false;
-		public void Stop(bool withChildren) => isPlaying = false;
-		public void Clear() => particleCount = 0;
-		public void Pause() => isPlaying = false;
 	}
 
 	public class Collider : Component
@@ -270,24 +238,16 @@ namespace UnityEngine
 		internal override Vector3 Size => size;
 		internal override Vector3 Center => center;
 	}
-	public class SphereCollider : Collider { public float radius = 0.5f; internal override Vector3 Size => Vector3.one * radius * 2; }
 	public enum ForceMode { Force, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
 	public class Rigidbody : Component
 	{
-		public Vector3 velocity;
-		public bool isKinematic, useGravity = true;
-		public void AddForce(Vector3 f, ForceMode m = ForceMode.Force) => velocity += f;
-		public void AddForce(float x, float y, float z, ForceMode m = ForceMode.Force) => velocity += new Vector3(x, y, z);
+		public void AddForce(Vector3 f, ForceMode m = ForceMode.Force) { }
+		public void AddForce(float x, float y, float z, ForceMode m = ForceMode.Force) { }
 	}
 
-	public enum CameraClearFlags { Skybox = 1, SolidColor, Depth, Nothing }
 	public class Camera : Behaviour
 	{
-		public float orthographicSize = 5, depth, fieldOfView = 60;
-		public bool orthographic = true;
-		public Color backgroundColor;
-		public CameraClearFlags clearFlags;
-		public int cullingMask = -1;
+		public float orthographicSize = 5;
 		public float aspect => (float)Screen.width / Screen.height;
 		public static Camera main => GameObject.FindWithTag("MainCamera")?.GetComponent<Camera>();
 		Vector3 HalfSize => new Vector3(orthographicSize * aspect, orthographicSize, 0);
@@ -297,8 +257,6 @@ namespace UnityEngine
 		public Vector3 WorldToScreenPoint(Vector3 p) => new Vector3(
 			((p.x - transform.position.x) / HalfSize.x + 1) / 2 * Screen.width,
 			((p.y - transform.position.y) / HalfSize.y + 1) / 2 * Screen.height, p.z - transform.position.z);
-		public Vector3 ScreenToViewportPoint(Vector3 p) => new Vector3(p.x / Screen.width, p.y / Screen.height, p.z);
 		public Ray ScreenPointToRay(Vector3 p) { var w = ScreenToWorldPoint(p); w.z = transform.position.z; return new Ray(w, Vector3.forward); }
 	}
-	public class Light : Behaviour { public float intensity = 1; public Color color = Color.white; }
 }

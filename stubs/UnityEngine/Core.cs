@@ -12,22 +12,15 @@ namespace UnityEngine
 {
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 	public enum Space { World, Self }
-	public enum HideFlags { None }
 
 	[AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public class RequireComponent : Attribute { public RequireComponent(Type t) { } }
-	[AttributeUsage(AttributeTargets.Class)] public class ExecuteInEditMode : Attribute { }
-	[AttributeUsage(AttributeTargets.Class)] public class AddComponentMenu : Attribute { public AddComponentMenu(string s) { } }
-	[AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : Attribute { public RangeAttribute(float a, float b) { } }
-	[AttributeUsage(AttributeTargets.Field)] public class TooltipAttribute : Attribute { public TooltipAttribute(string s) { } }
 
 	public class Object
 	{
 		string _name;
 		internal bool destroyed, placeholder;
 		public virtual string name { get => _name; set => _name = value; }
-		public HideFlags hideFlags { get; set; }
 		public int GetInstanceID() => System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
 		public override string ToString() => name + " (" + GetType().Name + ")";
 
@@ -50,10 +43,6 @@ namespace UnityEngine
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Host.Clone(original, position, rotation);
 		public static T Instantiate<T>(T original) where T : Object => (T)Host.Clone(original, null, null);
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Host.Clone(original, position, rotation);
-		public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
-		public static Object FindObjectOfType(Type t) => FindObjectsOfType(t).FirstOrDefault();
-		public static Object[] FindObjectsOfType(Type t) => Host.Live().Where(g => g.activeInHierarchy)
-			.SelectMany<GameObject, Object>(g => t == typeof(GameObject) ? new Object[] { g } : g.components.Where(c => t.IsInstanceOfType(c) && Alive(c))).ToArray();
 	}
 
 	public class GameObject : Object
@@ -77,7 +66,6 @@ namespace UnityEngine
 
 		public bool activeSelf => active;
 		public bool activeInHierarchy => active && !destroyed && !asset && (ReferenceEquals(transform.parent, null) || transform.parent.gameObject.activeInHierarchy);
-		public bool active_ { get => active; }
 		public void SetActive(bool value)
 		{
 			if (active == value) return;
@@ -116,12 +104,9 @@ namespace UnityEngine
 		}
 		public void SendMessage(string method, object value = null, SendMessageOptions o = SendMessageOptions.RequireReceiver) => Host.Send(this, method, value, o, false);
 		public void SendMessage(string method, SendMessageOptions o) => Host.Send(this, method, null, o, false);
-		public void BroadcastMessage(string method, object value = null, SendMessageOptions o = SendMessageOptions.RequireReceiver) => Host.Send(this, method, value, o, true);
 
 		public static GameObject Find(string name) => Host.Find(name);
 		public static GameObject FindWithTag(string tag) => Host.Live().FirstOrDefault(g => g.activeInHierarchy && g.tag == tag);
-		public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
-		public static GameObject[] FindGameObjectsWithTag(string tag) => Host.Live().Where(g => g.activeInHierarchy && g.tag == tag).ToArray();
 	}
 
 	public class Component : Object
@@ -142,7 +127,6 @@ namespace UnityEngine
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
 		public void SendMessage(string method, object value = null, SendMessageOptions o = SendMessageOptions.RequireReceiver) => go.SendMessage(method, value, o);
 		public void SendMessage(string method, SendMessageOptions o) => go.SendMessage(method, o);
-		public void BroadcastMessage(string method, object value = null, SendMessageOptions o = SendMessageOptions.RequireReceiver) => go.BroadcastMessage(method, value, o);
 		public bool CompareTag(string t) => go.tag == t;
 	}
 
@@ -184,7 +168,6 @@ namespace UnityEngine
 			var e = (IEnumerator)m.Invoke(this, m.GetParameters().Length == 1 ? new[] { value } : null);
 			return Host.StartCoroutine(this, e, method);
 		}
-		public Coroutine StartCoroutine_Auto(IEnumerator routine) => StartCoroutine(routine);
 		public void StopCoroutine(string method) => Host.StopCoroutines(this, c => c.methodName == method);
 		public void StopCoroutine(IEnumerator routine) => Host.StopCoroutines(this, c => c.routine == routine);
 		public void StopCoroutine(Coroutine routine) => Host.StopCoroutines(this, c => c == routine);
@@ -193,9 +176,6 @@ namespace UnityEngine
 		public void InvokeRepeating(string method, float time, float rate) => Host.AddInvoke(this, method, time, rate);
 		public void CancelInvoke() => Host.invokes.RemoveAll(i => i.owner == (object)this);
 		public void CancelInvoke(string method) => Host.invokes.RemoveAll(i => i.owner == (object)this && i.method == method);
-		public bool IsInvoking(string method) => Host.invokes.Any(i => i.owner == (object)this && i.method == method);
-		public bool IsInvoking() => Host.invokes.Any(i => i.owner == (object)this);
-		public bool useGUILayout { get; set; }
 	}
 
 	public class Transform : Component, IEnumerable
@@ -231,8 +211,6 @@ namespace UnityEngine
 			get => (object)_parent == null ? localPosition : _parent.TransformPoint(localPosition);
 			set => localPosition = (object)_parent == null ? value : _parent.InverseTransformPoint(value);
 		}
-		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-		public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
 		public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
 		public Vector3 InverseTransformPoint(Vector3 p) => Div(Quaternion.Inverse(rotation) * (p - position), lossyScale);
 		public Vector3 forward => rotation * Vector3.forward;
@@ -262,9 +240,6 @@ namespace UnityEngine
 			return t;
 		}
 		public Transform FindChild(string path) => Find(path);
-		public bool IsChildOf(Transform p) => ReferenceEquals(this, p) || ((object)_parent != null && _parent.IsChildOf(p));
-		public void DetachChildren() { foreach (var c in children.ToList()) c.SetParent(null); }
-		public int GetSiblingIndex() => (object)_parent == null ? 0 : _parent.children.IndexOf(this);
 		public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 	}
 }

@@ -15,11 +15,7 @@ namespace UnityEngine
 	{
 		public static float timeScale = 1;
 		public static float deltaTime => Host.FrameTime * timeScale;
-		public static float unscaledDeltaTime => Host.FrameTime;
 		public static float time => Host.time;
-		public static float timeSinceLevelLoad => Host.time;
-		public static float realtimeSinceStartup => Host.realTime;
-		public static int frameCount => Host.frame;
 	}
 
 	public enum KeyCode { None, Escape = 27, Space = 32, Return = 13, Backspace = 8, Menu = 319 }
@@ -29,12 +25,9 @@ namespace UnityEngine
 		public static bool GetMouseButtonDown(int b) => b == 0 && Host.PointerDown;
 		public static bool GetMouseButtonUp(int b) => b == 0 && Host.PointerUp;
 		public static bool GetMouseButton(int b) => b == 0 && Host.PointerHeld;
-		public static bool GetKeyDown(KeyCode k) => Host.KeysDown.Contains(k);
 		public static bool GetKeyUp(KeyCode k) => Host.KeysUp.Contains(k);
-		public static bool GetKey(KeyCode k) => Host.KeysDown.Contains(k);
 		public static Vector3 acceleration => Vector3.zero;
 		public static bool multiTouchEnabled { get; set; }
-		public static int touchCount => 0;
 	}
 
 	public struct RaycastHit
@@ -75,12 +68,9 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static int targetFrameRate = -1;
-		public static bool runInBackground;
 		public static string loadedLevelName => Host.sceneIndex < 0 ? "" : Host.SceneName(Host.sceneIndex);
 		public static int loadedLevel => Host.sceneIndex;
 		public static RuntimePlatform platform => RuntimePlatform.Android;
-		public static bool isEditor => false;
-		public static string persistentDataPath => Path.GetDirectoryName(Path.GetFullPath(Host.PrefsPath));
 		public static void LoadLevel(string name) => Host.LoadScene(name);
 		public static void LoadLevel(int index) => Host.LoadScene(index);
 		public static void OpenURL(string url) => Console.WriteLine("OpenURL " + url);
@@ -150,25 +140,14 @@ namespace UnityEngine
 	public static class Screen
 	{
 		public static int width = 720, height = 1280;
-		public static int sleepTimeout;
-		public static bool fullScreen;
 	}
-	public static class SleepTimeout { public const int NeverSleep = -1; }
 	public static class SystemInfo
 	{
 		public static int systemMemorySize = 2048;
 		public static string operatingSystem = "Android OS 9 / API-28";
-		public static string deviceUniqueIdentifier = "stand-in-device";
-		public static string deviceModel = "stand-in";
 	}
 	public static class QualitySettings { public static int masterTextureLimit; }
 
-	public class WWWForm
-	{
-		internal readonly Dictionary<string, string> fields = new Dictionary<string, string>();
-		public void AddField(string k, string v) => fields[k] = v;
-		public void AddField(string k, int v) => fields[k] = v.ToString();
-	}
 	/// Real HTTP, done when made (a frame of the simulation waits for it), so runs are repeatable.
 	public class WWW : IDisposable
 	{
@@ -179,8 +158,7 @@ namespace UnityEngine
 		public string error { get; private set; }
 		public bool isDone => true;
 		public float progress => 1;
-		public WWW(string url) : this(url, (WWWForm)null) { }
-		public WWW(string url, WWWForm form)
+		public WWW(string url)
 		{
 			this.url = url;
 			if (Host.WebBase == null) { error = "Could not resolve host"; return; }
@@ -188,7 +166,7 @@ namespace UnityEngine
 			{
 				var u = new Uri(url);
 				var target = Host.WebBase.TrimEnd('/') + u.PathAndQuery;
-				var resp = form == null ? client.GetAsync(target).Result : client.PostAsync(target, new FormUrlEncodedContent(form.fields)).Result;
+				var resp = client.GetAsync(target).Result;
 				bytes = resp.Content.ReadAsByteArrayAsync().Result;
 				text = System.Text.Encoding.UTF8.GetString(bytes);
 				if (!resp.IsSuccessStatusCode) error = (int)resp.StatusCode + " " + resp.ReasonPhrase;
