@@ -89,8 +89,7 @@ public class StartScreenTests
 		Assert.Equal(LifeManager.lifePrice - 1, CoinManager.coins);
 		Assert.Equal("4", Game.Text("lifes"));
 
-		LifeManager.startCount = 2;
-		Game.Run("wait 3.1");
+		Game.Run("wait 1800");
 		Assert.Equal("5", Game.Text("lifes"));
 		Assert.Equal(5, PlayerPrefs.GetInt("LIVES"));
 	}

@@ -153,7 +153,7 @@ namespace UnityEngine
 		internal IEnumerator routine;
 		internal string methodName;
 		internal object waitFor;
-		internal float resumeAt;
+		internal double resumeAt;
 		internal bool done;
 	}
 

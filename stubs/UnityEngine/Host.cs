@@ -23,13 +23,13 @@ namespace UnityEngine
 		static readonly List<GameObject> all = new List<GameObject>();
 		static readonly Dictionary<string, GameObject> placeholders = new Dictionary<string, GameObject>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
-		internal static readonly List<(MonoBehaviour owner, string method, float at, float rate)> invokes = new List<(MonoBehaviour, string, float, float)>();
-		static readonly List<(Object obj, float at)> toDestroy = new List<(Object, float)>();
+		internal static readonly List<(MonoBehaviour owner, string method, double at, float rate)> invokes = new List<(MonoBehaviour, string, double, float)>();
+		static readonly List<(Object obj, double at)> toDestroy = new List<(Object, double)>();
 		static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
 		static bool building;
 		static int? pendingScene;
 		internal static int sceneIndex = -1, frame;
-		internal static float time, realTime;
+		internal static double time;
 		public static bool Quit;
 		public static int Frame => frame;
 
@@ -251,7 +251,7 @@ namespace UnityEngine
 		{
 			switch (c.waitFor)
 			{
-				case WaitForSeconds _: return time >= c.resumeAt - 1e-4f;
+				case WaitForSeconds _: return time >= c.resumeAt - 1e-6;
 				case WaitForEndOfFrame _: return false;
 				case Coroutine other: return other.done;
 				case WWW www: return www.isDone;
@@ -379,25 +379,26 @@ namespace UnityEngine
 		public static void Step()
 		{
 			if (pendingScene.HasValue) { int s = pendingScene.Value; pendingScene = null; LoadNow(s); }
-			if (frame > 0) { time += FrameTime * Time.timeScale; realTime += FrameTime; }
+			if (frame > 0) time += 0.02 * Time.timeScale;
 			frame++;
-			foreach (var b in Running()) if (!b.started && !b.destroyed && b.isActiveAndEnabled) { b.started = true; Call(b, "Start"); }
-			foreach (var b in Running()) if (b.started && b.isActiveAndEnabled) Call(b, "Update");
+			var running = Running();
+			foreach (var b in running) if (!b.started && !b.destroyed && b.isActiveAndEnabled) { b.started = true; Call(b, "Start"); }
+			foreach (var b in running) if (b.started && !b.destroyed && b.isActiveAndEnabled) Call(b, "Update");
 			foreach (var c in coroutines.ToList())
 				if (!c.done && c.resumeAt != frame && Ready(c)) Advance(c);
 			foreach (var inv in invokes.ToList())
 			{
-				if (inv.at > time + 1e-4f || !invokes.Contains(inv)) continue;
+				if (inv.at > time + 1e-6 || !invokes.Contains(inv)) continue;
 				invokes.Remove(inv);
 				if (inv.rate >= 0) invokes.Add((inv.owner, inv.method, inv.at + Math.Max(inv.rate, FrameTime), inv.rate));
 				if (!inv.owner.destroyed) Call(inv.owner, inv.method);
 			}
 			foreach (var g in all.Where(g => InScene(g) && g.activeInHierarchy).ToList())
 				foreach (var c in g.components.ToList()) (c as IAnimated)?.Tick(FrameTime * Time.timeScale);
-			foreach (var b in Running()) if (b.started && b.isActiveAndEnabled) Call(b, "LateUpdate");
+			foreach (var b in running) if (b.started && !b.destroyed && b.isActiveAndEnabled) Call(b, "LateUpdate");
 			foreach (var c in coroutines.Where(c => c.waitFor is WaitForEndOfFrame).ToList())
 				if (!c.done) Advance(c);
-			foreach (var d in toDestroy.Where(d => d.at <= time + 1e-4f).ToList()) { toDestroy.Remove(d); DestroyNow(d.obj); }
+			foreach (var d in toDestroy.Where(d => d.at <= time + 1e-6).ToList()) { toDestroy.Remove(d); DestroyNow(d.obj); }
 		}
 		public static void Start(int scene = 0)
 		{
@@ -406,7 +407,7 @@ namespace UnityEngine
 		}
 		public static void Wait(float seconds)
 		{
-			for (float t = 0; t < seconds - 1e-4f && !Quit; t += FrameTime) Step();
+			for (int i = (int)Math.Round(seconds / 0.02); i > 0 && !Quit; i--) Step();
 		}
 		internal static void SendAll(string method, object arg)
 		{
@@ -416,7 +417,7 @@ namespace UnityEngine
 		{
 			foreach (var g in all.ToList()) g.destroyed = true;
 			all.Clear(); placeholders.Clear(); coroutines.Clear(); invokes.Clear(); toDestroy.Clear(); prefabs.Clear(); scenes.Clear(); animEvents.Clear(); Errors.Clear();
-			time = realTime = 0; frame = 0; sceneIndex = -1; pendingScene = null; Quit = false; Time.timeScale = 1;
+			time = 0; frame = 0; sceneIndex = -1; pendingScene = null; Quit = false; Time.timeScale = 1;
 			PlayerPrefs.Unload();
 			PointerHeld = PointerDown = PointerUp = false; ClickTarget = null; KeysDown.Clear(); KeysUp.Clear();
 		}

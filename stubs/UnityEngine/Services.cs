@@ -15,7 +15,7 @@ namespace UnityEngine
 	{
 		public static float timeScale = 1;
 		public static float deltaTime => Host.FrameTime * timeScale;
-		public static float time => Host.time;
+		public static float time => (float)Host.time;
 	}
 
 	public enum KeyCode { None, Escape = 27, Space = 32, Return = 13, Backspace = 8, Menu = 319 }
