@@ -115,7 +115,7 @@ namespace UnityEngine
 		}
 		public bool isPlaying => states.Values.Any(s => s.enabled);
 		public bool IsPlaying(string name) => states.TryGetValue(name, out var s) && s.enabled;
-		string Default => clip != null ? clip.name : (object)clip != null ? clip.name : states.Keys.FirstOrDefault() ?? name;
+		string Default => (object)clip != null ? clip.name : states.Keys.FirstOrDefault() ?? name;
 		public bool Play() => Play(Default);
 		public bool Play(string name, PlayMode mode = PlayMode.StopSameLayer)
 		{
