@@ -242,7 +242,7 @@ public partial class InGameManager : MonoBehaviour {
 													go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.Anchor);
 												} else if (bombDropRate != 0 && bombOnScreen < 2) {
 													if (Random.Range (0f, brojRazlBoja + bombDropRate) >= brojRazlBoja) {
-														go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.Bomb);
+														go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.KillerBomb);
 														// Bombs get ActivateBomb with bombDefault after
 														// being recolored, and chameleons likewise get
 														// ActivateChameleon after OfarbajSe.
@@ -261,7 +261,7 @@ public partial class InGameManager : MonoBehaviour {
 												}
 											} else if (bombDropRate != 0 && bombOnScreen < 2) {
 												if (Random.Range (0f, brojRazlBoja + bombDropRate) >= brojRazlBoja) {
-													go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.Bomb);
+													go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.KillerBomb);
 													go4.ActivateBomb (bombDefault);
 												} else if (chameleonRate != 0 && (Random.Range (0f, brojRazlBoja + chameleonRate) >= brojRazlBoja) || chameleonRate > 99) {
 													go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.Chameleon);
@@ -294,7 +294,7 @@ public partial class InGameManager : MonoBehaviour {
 														go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.Anchor);
 													} else if (bombDropRate != 0 && bombOnScreen < 2) {
 														if (Random.Range (0f, brojRazlBoja + bombDropRate) >= brojRazlBoja) {
-															go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.Bomb);
+															go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.KillerBomb);
 															go4.ActivateBomb (bombDefault);
 														} else if (chameleonRate != 0 && (Random.Range (0f, brojRazlBoja + chameleonRate) >= brojRazlBoja) || chameleonRate > 99) {
 															go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.Chameleon);
@@ -310,7 +310,7 @@ public partial class InGameManager : MonoBehaviour {
 													}
 												} else if (bombDropRate != 0 && bombOnScreen < 2) {
 													if (Random.Range (0f, brojRazlBoja + bombDropRate) >= brojRazlBoja) {
-														go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.Bomb);
+														go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.KillerBomb);
 														go4.ActivateBomb (bombDefault);
 													} else if (chameleonRate != 0 && (Random.Range (0f, brojRazlBoja + chameleonRate) >= brojRazlBoja) || chameleonRate > 99) {
 														go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.Chameleon);
@@ -332,7 +332,7 @@ public partial class InGameManager : MonoBehaviour {
 													go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.Anchor);
 												} else if (bombDropRate != 0 && bombOnScreen < 2) {
 													if (Random.Range (0f, brojRazlBoja + bombDropRate) >= brojRazlBoja) {
-														go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.Bomb);
+														go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.KillerBomb);
 														go4.ActivateBomb (bombDefault);
 													} else if (chameleonRate != 0 && (Random.Range (0f, brojRazlBoja + chameleonRate) >= brojRazlBoja) || chameleonRate > 99) {
 														go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.Chameleon);
@@ -348,7 +348,7 @@ public partial class InGameManager : MonoBehaviour {
 												}
 											} else if (bombDropRate != 0 && bombOnScreen < 2) {
 												if (Random.Range (0f, brojRazlBoja + bombDropRate) >= brojRazlBoja) {
-													go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.Bomb);
+													go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.KillerBomb);
 													go4.ActivateBomb (bombDefault);
 												} else if (chameleonRate != 0 && (Random.Range (0f, brojRazlBoja + chameleonRate) >= brojRazlBoja) || chameleonRate > 99) {
 													go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.Chameleon);
@@ -372,7 +372,7 @@ public partial class InGameManager : MonoBehaviour {
 												go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.Anchor);
 											} else if (bombDropRate != 0 && bombOnScreen < 2) {
 												if (Random.Range (0f, brojRazlBoja + bombDropRate) >= brojRazlBoja) {
-													go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.Bomb);
+													go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.KillerBomb);
 													go4.ActivateBomb (bombDefault);
 												} else if (chameleonRate != 0 && (Random.Range (0f, brojRazlBoja + chameleonRate) >= brojRazlBoja) || chameleonRate > 99) {
 													go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.Chameleon);
@@ -388,7 +388,7 @@ public partial class InGameManager : MonoBehaviour {
 											}
 										} else if (bombDropRate != 0 && bombOnScreen < 2) {
 											if (Random.Range (0f, brojRazlBoja + bombDropRate) >= brojRazlBoja) {
-												go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.Bomb);
+												go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.KillerBomb);
 												go4.ActivateBomb (bombDefault);
 											} else if (chameleonRate != 0 && (Random.Range (0f, brojRazlBoja + chameleonRate) >= brojRazlBoja) || chameleonRate > 99) {
 												go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.Chameleon);
@@ -410,7 +410,7 @@ public partial class InGameManager : MonoBehaviour {
 											go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.Anchor);
 										} else if (bombDropRate != 0 && bombOnScreen < 2) {
 											if (Random.Range (0f, brojRazlBoja + bombDropRate) >= brojRazlBoja) {
-												go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.Bomb);
+												go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.KillerBomb);
 												go4.ActivateBomb (bombDefault);
 											} else if (chameleonRate != 0 && (Random.Range (0f, brojRazlBoja + chameleonRate) >= brojRazlBoja) || chameleonRate > 99) {
 												go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.Chameleon);
@@ -426,7 +426,7 @@ public partial class InGameManager : MonoBehaviour {
 										}
 									} else if (bombDropRate != 0 && bombOnScreen < 2) {
 										if (Random.Range (0f, brojRazlBoja + bombDropRate) >= brojRazlBoja) {
-											go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.Bomb);
+											go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.KillerBomb);
 											go4.ActivateBomb (bombDefault);
 										} else if (chameleonRate != 0 && (Random.Range (0f, brojRazlBoja + chameleonRate) >= brojRazlBoja) || chameleonRate > 99) {
 											go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.Chameleon);
@@ -450,7 +450,7 @@ public partial class InGameManager : MonoBehaviour {
 										go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.Anchor);
 									} else if (bombDropRate != 0 && bombOnScreen < 2) {
 										if (Random.Range (0f, brojRazlBoja + bombDropRate) >= brojRazlBoja) {
-											go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.Bomb);
+											go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.KillerBomb);
 											go4.ActivateBomb (bombDefault);
 										} else if (chameleonRate != 0 && (Random.Range (0f, brojRazlBoja + chameleonRate) >= brojRazlBoja) || chameleonRate > 99) {
 											go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.Chameleon);
@@ -466,7 +466,7 @@ public partial class InGameManager : MonoBehaviour {
 									}
 								} else if (bombDropRate != 0 && bombOnScreen < 2) {
 									if (Random.Range (0f, brojRazlBoja + bombDropRate) >= brojRazlBoja) {
-										go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.Bomb);
+										go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.KillerBomb);
 										go4.ActivateBomb (bombDefault);
 									} else if (chameleonRate != 0 && (Random.Range (0f, brojRazlBoja + chameleonRate) >= brojRazlBoja) || chameleonRate > 99) {
 										go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.Chameleon);
@@ -490,7 +490,7 @@ public partial class InGameManager : MonoBehaviour {
 									go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.Anchor);
 								} else if (bombDropRate != 0 && bombOnScreen < 2) {
 									if (Random.Range (0f, brojRazlBoja + bombDropRate) >= brojRazlBoja) {
-										go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.Bomb);
+										go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.KillerBomb);
 										go4.ActivateBomb (bombDefault);
 									} else if (chameleonRate != 0 && (Random.Range (0f, brojRazlBoja + chameleonRate) >= brojRazlBoja) || chameleonRate > 99) {
 										go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.Chameleon);
@@ -506,7 +506,7 @@ public partial class InGameManager : MonoBehaviour {
 								}
 							} else if (bombDropRate != 0 && bombOnScreen < 2) {
 								if (Random.Range (0f, brojRazlBoja + bombDropRate) >= brojRazlBoja) {
-									go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.Bomb);
+									go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.KillerBomb);
 									go4.ActivateBomb (bombDefault);
 								} else if (chameleonRate != 0 && (Random.Range (0f, brojRazlBoja + chameleonRate) >= brojRazlBoja) || chameleonRate > 99) {
 									go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.Chameleon);
@@ -670,7 +670,7 @@ public partial class InGameManager : MonoBehaviour {
 													go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.Anchor);
 												} else if (bombDropRate != 0 && bombOnScreen < 2) {
 													if (Random.Range (0f, brojRazlBoja + bombDropRate) >= brojRazlBoja) {
-														go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.Bomb);
+														go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.KillerBomb);
 														go4.ActivateBomb (bombDefault);
 													} else if (chameleonRate != 0 && (Random.Range (0f, brojRazlBoja + chameleonRate) >= brojRazlBoja) || chameleonRate > 99) {
 														go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.Chameleon);
@@ -686,7 +686,7 @@ public partial class InGameManager : MonoBehaviour {
 												}
 											} else if (bombDropRate != 0 && bombOnScreen < 2) {
 												if (Random.Range (0f, brojRazlBoja + bombDropRate) >= brojRazlBoja) {
-													go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.Bomb);
+													go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.KillerBomb);
 													go4.ActivateBomb (bombDefault);
 												} else if (chameleonRate != 0 && (Random.Range (0f, brojRazlBoja + chameleonRate) >= brojRazlBoja) || chameleonRate > 99) {
 													go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.Chameleon);
@@ -713,7 +713,7 @@ public partial class InGameManager : MonoBehaviour {
 														go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.Anchor);
 													} else if (bombDropRate != 0 && bombOnScreen < 2) {
 														if (Random.Range (0f, brojRazlBoja + bombDropRate) >= brojRazlBoja) {
-															go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.Bomb);
+															go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.KillerBomb);
 															go4.ActivateBomb (bombDefault);
 														} else if (chameleonRate != 0 && (Random.Range (0f, brojRazlBoja + chameleonRate) >= brojRazlBoja) || chameleonRate > 99) {
 															go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.Chameleon);
@@ -729,7 +729,7 @@ public partial class InGameManager : MonoBehaviour {
 													}
 												} else if (bombDropRate != 0 && bombOnScreen < 2) {
 													if (Random.Range (0f, brojRazlBoja + bombDropRate) >= brojRazlBoja) {
-														go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.Bomb);
+														go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.KillerBomb);
 														go4.ActivateBomb (bombDefault);
 													} else if (chameleonRate != 0 && (Random.Range (0f, brojRazlBoja + chameleonRate) >= brojRazlBoja) || chameleonRate > 99) {
 														go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.Chameleon);
@@ -751,7 +751,7 @@ public partial class InGameManager : MonoBehaviour {
 													go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.Anchor);
 												} else if (bombDropRate != 0 && bombOnScreen < 2) {
 													if (Random.Range (0f, brojRazlBoja + bombDropRate) >= brojRazlBoja) {
-														go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.Bomb);
+														go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.KillerBomb);
 														go4.ActivateBomb (bombDefault);
 													} else if (chameleonRate != 0 && (Random.Range (0f, brojRazlBoja + chameleonRate) >= brojRazlBoja) || chameleonRate > 99) {
 														go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.Chameleon);
@@ -767,7 +767,7 @@ public partial class InGameManager : MonoBehaviour {
 												}
 											} else if (bombDropRate != 0 && bombOnScreen < 2) {
 												if (Random.Range (0f, brojRazlBoja + bombDropRate) >= brojRazlBoja) {
-													go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.Bomb);
+													go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.KillerBomb);
 													go4.ActivateBomb (bombDefault);
 												} else if (chameleonRate != 0 && (Random.Range (0f, brojRazlBoja + chameleonRate) >= brojRazlBoja) || chameleonRate > 99) {
 													go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.Chameleon);
@@ -789,7 +789,7 @@ public partial class InGameManager : MonoBehaviour {
 												go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.Anchor);
 											} else if (bombDropRate != 0 && bombOnScreen < 2) {
 												if (Random.Range (0f, brojRazlBoja + bombDropRate) >= brojRazlBoja) {
-													go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.Bomb);
+													go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.KillerBomb);
 													go4.ActivateBomb (bombDefault);
 												} else if (chameleonRate != 0 && (Random.Range (0f, brojRazlBoja + chameleonRate) >= brojRazlBoja) || chameleonRate > 99) {
 													go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.Chameleon);
@@ -805,7 +805,7 @@ public partial class InGameManager : MonoBehaviour {
 											}
 										} else if (bombDropRate != 0 && bombOnScreen < 2) {
 											if (Random.Range (0f, brojRazlBoja + bombDropRate) >= brojRazlBoja) {
-												go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.Bomb);
+												go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.KillerBomb);
 												go4.ActivateBomb (bombDefault);
 											} else if (chameleonRate != 0 && (Random.Range (0f, brojRazlBoja + chameleonRate) >= brojRazlBoja) || chameleonRate > 99) {
 												go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.Chameleon);
@@ -827,7 +827,7 @@ public partial class InGameManager : MonoBehaviour {
 											go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.Anchor);
 										} else if (bombDropRate != 0 && bombOnScreen < 2) {
 											if (Random.Range (0f, brojRazlBoja + bombDropRate) >= brojRazlBoja) {
-												go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.Bomb);
+												go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.KillerBomb);
 												go4.ActivateBomb (bombDefault);
 											} else if (chameleonRate != 0 && (Random.Range (0f, brojRazlBoja + chameleonRate) >= brojRazlBoja) || chameleonRate > 99) {
 												go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.Chameleon);
@@ -843,7 +843,7 @@ public partial class InGameManager : MonoBehaviour {
 										}
 									} else if (bombDropRate != 0 && bombOnScreen < 2) {
 										if (Random.Range (0f, brojRazlBoja + bombDropRate) >= brojRazlBoja) {
-											go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.Bomb);
+											go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.KillerBomb);
 											go4.ActivateBomb (bombDefault);
 										} else if (chameleonRate != 0 && (Random.Range (0f, brojRazlBoja + chameleonRate) >= brojRazlBoja) || chameleonRate > 99) {
 											go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.Chameleon);
@@ -865,7 +865,7 @@ public partial class InGameManager : MonoBehaviour {
 										go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.Anchor);
 									} else if (bombDropRate != 0 && bombOnScreen < 2) {
 										if (Random.Range (0f, brojRazlBoja + bombDropRate) >= brojRazlBoja) {
-											go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.Bomb);
+											go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.KillerBomb);
 											go4.ActivateBomb (bombDefault);
 										} else if (chameleonRate != 0 && (Random.Range (0f, brojRazlBoja + chameleonRate) >= brojRazlBoja) || chameleonRate > 99) {
 											go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.Chameleon);
@@ -881,7 +881,7 @@ public partial class InGameManager : MonoBehaviour {
 									}
 								} else if (bombDropRate != 0 && bombOnScreen < 2) {
 									if (Random.Range (0f, brojRazlBoja + bombDropRate) >= brojRazlBoja) {
-										go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.Bomb);
+										go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.KillerBomb);
 										go4.ActivateBomb (bombDefault);
 									} else if (chameleonRate != 0 && (Random.Range (0f, brojRazlBoja + chameleonRate) >= brojRazlBoja) || chameleonRate > 99) {
 										go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.Chameleon);
@@ -903,7 +903,7 @@ public partial class InGameManager : MonoBehaviour {
 									go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.Anchor);
 								} else if (bombDropRate != 0 && bombOnScreen < 2) {
 									if (Random.Range (0f, brojRazlBoja + bombDropRate) >= brojRazlBoja) {
-										go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.Bomb);
+										go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.KillerBomb);
 										go4.ActivateBomb (bombDefault);
 									} else if (chameleonRate != 0 && (Random.Range (0f, brojRazlBoja + chameleonRate) >= brojRazlBoja) || chameleonRate > 99) {
 										go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.Chameleon);
@@ -919,7 +919,7 @@ public partial class InGameManager : MonoBehaviour {
 								}
 							} else if (bombDropRate != 0 && bombOnScreen < 2) {
 								if (Random.Range (0f, brojRazlBoja + bombDropRate) >= brojRazlBoja) {
-									go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.Bomb);
+									go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.KillerBomb);
 									go4.ActivateBomb (bombDefault);
 								} else if (chameleonRate != 0 && (Random.Range (0f, brojRazlBoja + chameleonRate) >= brojRazlBoja) || chameleonRate > 99) {
 									go4.OfarbajSe (Random.Range (0, brojRazlBoja), GemTypeEnum.Chameleon);

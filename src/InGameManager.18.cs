@@ -60,6 +60,20 @@ public partial class InGameManager : MonoBehaviour
 			else
 				lineCounter += 5;
 		}
+		// The teleporters follow the tail (drop rate, bomb rate, bomb default, the bomb grid, the
+		// rockets, their rate and the chameleon rate): "x:y:x1:y1$" for each, entry cell x:y fed
+		// from exit cell x1:y1.
+		lineCounter += 6 + vrsta;
+		if (lines.Length > lineCounter && lines[lineCounter].Contains(":"))
+		{
+			teleporteri = new Dictionary<string, TeleporterClass>();
+			string[] tp = lines[lineCounter].Split('$');
+			for (int i = 0; i < tp.Length-1; i++)
+			{
+				string[] t = tp[i].Split(':');
+				teleporteri[t[0] + ":" + t[1]] = new TeleporterClass { x1 = int.Parse(t[2]), y1 = int.Parse(t[3]) };
+			}
+		}
 		rotateDeadDig = IsDigMission();
 		SetUpMissionText();
 		// The scale pans are shown before UcitajTablu fills the jar.
@@ -67,6 +81,28 @@ public partial class InGameManager : MonoBehaviour
 			EnableScale();
 		StartCoroutine(UcitajTablu());
 		startBringDown = bringDownNumber;
+		// The refill's order: each column from the bottom up to the first exit cell or hole; an
+		// entry cell goes on through its exit with NastaviListu.
+		if (teleporteri != null)
+		{
+			_teleportList = new List<List<Vector2>>();
+			for (int i = 0; i < kolona; i++)
+			{
+				List<Vector2> lista = new List<Vector2>();
+				for (int j = 0; j < vrsta && glavnaMatrica[i, j] != null && !teleporteri.Values.Any(t => t.x1 == i && t.y1 == j); j++)
+				{
+					glavnaMatrica[i, j].cuSeKrecem = true;
+					lista.Add(new Vector2(i, j));
+					if (teleporteri.ContainsKey(i + ":" + j))
+					{
+						NastaviListu(i, j, lista);
+						break;
+					}
+				}
+				_teleportList.Add(lista);
+			}
+			SortTpList();
+		}
 		// The same test as Intro2Wait, which then leaves the mission info to the tutorial.
 		if (startStars == 1 && LoadWorld == 1 && LoadLevel < 7 && !PlayerPrefs.HasKey("tutorijalNivo" + LoadLevel))
 		{

@@ -89,4 +89,25 @@ public class BoardRulesTests
 		Board.Swap(2, 5, 2, 4);
 		Assert.Equal(new[] { 24 }, Left());
 	}
+
+	[Fact]
+	public void AColumnUnderATeleporterFillsThroughIt()
+	{
+		string printed = Game.Printed(() =>
+		{
+			// TableLevel18: the top of column 0 is fed from (8, 4), the middle of column 8.
+			Board.Level(18);
+			var fed = At(8, 4);
+			// A line across columns 0 to 2, and a move left on the board so that it isn't shuffled.
+			Board.Paint((0, 0), (1, 0), (2, 1), (4, 6), (5, 6), (6, 7));
+			Board.Swap(2, 1, 2, 0);
+			Assert.True(fed == At(0, 8));
+			Assert.True(At(8, 4) != null && At(8, 4) != fed);
+			Assert.Equal(81, Board.G.glavnaMatrica.Cast<GemScript>().Count(g => g != null));
+			for (int i = 0; i < 40 && !InGameManager.endOfGame; i++)
+				Board.PlayBest();
+			Assert.True(Board.G.win);
+		});
+		Assert.DoesNotContain("Exception", printed);
+	}
 }

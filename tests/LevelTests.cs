@@ -57,12 +57,19 @@ public class LevelTests
 
 	[Theory]
 	[InlineData("ScoreInTurns")]
+	[InlineData("ScoreInTime")]
+	[InlineData("CollectInTurns")]
 	[InlineData("CollectInTime")]
 	[InlineData("RocketInTurns")]
+	[InlineData("RocketInTime")]
+	[InlineData("BalanceInTurns")]
 	[InlineData("BalanceInTime")]
 	[InlineData("BringDownInTurns")]
+	[InlineData("BringDownInTime")]
+	[InlineData("JellyInTurns")]
 	[InlineData("JellyInTime")]
 	[InlineData("DigInTurns")]
+	[InlineData("DigInTime")]
 	public void EachGoalIsCountedOnScreenAndReachingItWins(string goal)
 	{
 		Board.Level(Board.LevelOf(goal), 1000);
@@ -72,10 +79,10 @@ public class LevelTests
 		Assert.True(Board.G.win);
 		string end = Game.Text("timeText");
 		var left = System.Text.RegularExpressions.Regex.Matches(end, @"(\d+)<quad").Select(m => m.Groups[1].Value).ToArray();
-		if (goal == "ScoreInTurns")
-			Assert.True(int.Parse(Game.Text("scoreText")) >= int.Parse(start));
-		else if (goal == "DigInTurns")
-			Assert.Equal(("0/1", "1/1"), (start, end));
+		if (goal.StartsWith("Score"))
+			Assert.True(int.Parse(Game.Text("scoreText")) >= int.Parse(start.Split('\n')[0]));
+		else if (goal.StartsWith("Dig"))
+			Assert.Equal(("0/1", "1/1"), (start.Split('\n')[0], end.Split('\n')[0]));
 		else
 			Assert.True(left.Length > 0 && left.All(n => n == "0") && start != end, start + " -> " + end);
 		// A time level counts its seconds down.
@@ -346,13 +353,13 @@ static class Board
 			Game.Run("wait 0.5");
 		var g = G;
 		var c = Colors();
-		var cells = Enumerable.Range(0, 81).Select(i => (x: i / 9, y: i % 9));
+		var cells = Enumerable.Range(0, g.brojKolona * g.brojVrsta).Select(i => (x: i / g.brojVrsta, y: i % g.brojVrsta));
 		var jelly = cells.Where(p => g.jellyMatrica != null && g.jellyMatrica[p.x, p.y] != null).ToList();
 		var (more, less) = g.collectCandy.Sum(k => k.number) >= g.collectCandy2.Sum(k => k.number) ? (g.collectCandy, g.collectCandy2) : (g.collectCandy2, g.collectCandy);
 		int Worth(int x, int y, int colour) =>
 			worth != null ? worth(x, y, colour) :
-			g.LevelTypeContains(GameTypes.JellyTime) ? (jelly.Contains((x, y)) ? 100 : -jelly.Min(p => Math.Abs(p.x - x) + Math.Abs(p.y - y))) :
-			g.LevelTypeContains(GameTypes.BalanceTime) ? (more.Any(k => (int)k.boja == colour && k.number > 0) ? 10 + y : less.Any(k => (int)k.boja == colour) ? -30 : y) :
+			jelly.Count > 0 ? (jelly.Contains((x, y)) ? 100 : -jelly.Min(p => Math.Abs(p.x - x) + Math.Abs(p.y - y))) :
+			g.collectCandy2.Length > 0 ? (more.Any(k => (int)k.boja == colour && k.number > 0) ? 10 + y : less.Any(k => (int)k.boja == colour) ? -30 : y) :
 			10 - y;
 		// A piece to bring down that waits on the last gem under it: the sniper takes that gem.
 		var stuck = cells.Where(p => p.y == 1 && g.glavnaMatrica[p.x, 1] != null && g.glavnaMatrica[p.x, 1].tipLoptice.GemType == GemTypeEnum.DropDown).ToList();
@@ -363,11 +370,11 @@ static class Board
 		}
 		int best = int.MinValue;
 		(int, int, int, int) move = default;
-		for (int x = 0; x < 9; x++)
-			for (int y = 0; y < 9; y++)
+		for (int x = 0; x < g.brojKolona; x++)
+			for (int y = 0; y < g.brojVrsta; y++)
 				foreach (var (x2, y2) in new[] { (x + 1, y), (x, y + 1) })
 				{
-					if (x2 > 8 || y2 > 8 || c[x, y] < 0 || c[x2, y2] < 0 || !g.glavnaMatrica[x, y].tipLoptice.Movable() || !g.glavnaMatrica[x2, y2].tipLoptice.Movable()) continue;
+					if (x2 >= g.brojKolona || y2 >= g.brojVrsta || c[x, y] < 0 || c[x2, y2] < 0 || !g.glavnaMatrica[x, y].tipLoptice.Movable() || !g.glavnaMatrica[x2, y2].tipLoptice.Movable()) continue;
 					(c[x, y], c[x2, y2]) = (c[x2, y2], c[x, y]);
 					var lines = Lines(c);
 					int sum = lines.Sum(p => Worth(p.x, p.y, c[p.x, p.y]));
@@ -379,7 +386,7 @@ static class Board
 
 	/// The level of world 1 whose table holds this goal.
 	public static int LevelOf(string goal) =>
-		Enumerable.Range(1, 7).First(n => (Resources.Load("Tables/TableLevel" + n) as TextAsset).text.Contains(goal));
+		Enumerable.Range(1, 20).First(n => (Resources.Load("Tables/TableLevel" + n) as TextAsset).text.Contains(goal));
 
 	/// The first neighbour swap of plain gems whose result passes the test.
 	public static (int, int, int, int) FindSwap(Func<int[,], bool> test)

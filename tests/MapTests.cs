@@ -102,6 +102,19 @@ public class MapTests
 	}
 
 	[Fact]
+	public void ALevelOfAnotherWorldPlaysItsOwnTable()
+	{
+		Map(("coins", 800));
+		Game.Run("click otkljucaj2", "wait 3", "click Mapa Svetovi_2", "wait 2", "click nivo1", "wait 1");
+		Assert.Equal(("21", "22"), (Game.Text("Level"), Game.Text("nivo2/textnivo")));
+		Assert.Equal(LanguageManager.scoreText + " " + LanguageManager.pointsInMovesText.Replace("#", "1650").Replace("$", "25"), Game.Text("Goal"));
+		Game.Run("click Interfejs Mapa_0/ButtonPlay", "wait 4");
+		Assert.Equal((2, 1), (InGameManager.LoadWorld, InGameManager.LoadLevel));
+		// TableLevel21's goal, not TableLevel1's 1500.
+		Assert.Equal("1650", Game.Text("timeText"));
+	}
+
+	[Fact]
 	public void WithNoLivesAPickOpensTheNoLivesPanel()
 	{
 		Map();
