@@ -110,4 +110,21 @@ public class BoardRulesTests
 		});
 		Assert.DoesNotContain("Exception", printed);
 	}
+
+	[Fact]
+	public void BombsDropInCountingDownFromTheTablesDefault()
+	{
+		string printed = Game.Printed(() =>
+		{
+			// TableLevel20: a bomb at 20 on the board, and more falling in at rate 0.5, set to 20.
+			Board.Level(20, 1000);
+			GemScript[] Bombs() => Board.G.glavnaMatrica.Cast<GemScript>().Where(g => g != null && g.tipLoptice.GemType == GemTypeEnum.KillerBomb).ToArray();
+			var first = Bombs().Single();
+			for (int i = 0; i < 12 && Bombs().Length < 2; i++)
+				Board.PlayBest();
+			Assert.Equal("20", Bombs().Single(b => b != first).GetComponentInChildren<TextMesh>().text);
+			Assert.Equal(2, Board.G.bombOnScreen);
+		});
+		Assert.DoesNotContain("Exception", printed);
+	}
 }
