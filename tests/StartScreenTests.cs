@@ -95,10 +95,18 @@ public class StartScreenTests
 	}
 
 	[Fact]
-	public void DailyRewardAddsThatDaysCoins()
+	public void DailyRewardAddsTheDueDaysCoins()
 	{
-		Chosen();
-		Game.Run("click day3/collectDaily");
+		// Day 3 of the streak is due: day 2 was collected some 30 hours ago.
+		var prefs = Path.GetTempFileName();
+		File.WriteAllText(prefs, "{\"choosenLanguage\":\"_en\",\"DailyRewadsLevel-1\":2,\"LastDailyRewards-1\":\"" + System.DateTime.Now.AddHours(-30) + "\"}");
+		Game.Start(prefs: prefs);
+		Assert.Contains("DailyScreen/day3/mediumText (0, 0) \"Collect\"", Game.Run("wait 2", "show day3"));
+		Game.Run("click day1/collectDaily", "click day3/collectDaily");
+		Assert.Equal(360, CoinManager.coins);
+		// On the next start no reward is due and no screen is shown: the day collected pays no more.
+		Game.Start(prefs: prefs);
+		Game.Run("wait 2", "click day3/collectDaily");
 		Assert.Equal(360, CoinManager.coins);
 	}
 

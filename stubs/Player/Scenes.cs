@@ -112,6 +112,7 @@ static class Scenes
 			var svet = Btn("Mapa Svetovi_" + w, svetovi);
 			svet.AddComponent<SpriteRenderer>().sprite = Spr("planet " + w);
 			svet.GetComponent<Collider>().enabled = w == 1;
+			if (w > 1) Btn("otkljucaj" + w, Obj("1Mapa zakljucana planeta", svet));
 		}
 		var nivoi = Obj("Nivoi", null, typeof(Animation));
 		for (int i = 1; i <= 20; i++)
@@ -123,7 +124,6 @@ static class Scenes
 		}
 		Text("zvezdceUkupnoL");
 		for (int w = 1; w <= 11; w++) Text("skupljeneZvezde" + w);
-		for (int w = 2; w <= 11; w++) Btn("otkljucaj" + w);
 		Btns(null, "ButtonBack", "ButtonBackNesto", "ButtonLeft", "ButtonRight", "NextWorld", "MORE Apps", "Mapa Svetovi_12");
 		Btn("ButtonCancel", Info());
 		var nolife = Obj("nolife", null, typeof(Animation));
@@ -214,7 +214,7 @@ static class Scenes
 		for (int d = 1; d <= 5; d++)
 		{
 			var day = Obj("day" + d, daily);
-			Btn("collectDaily", day);
+			Btn("collectDaily", day).GetComponent<Collider>().enabled = false;
 			foreach (var t in new[] { "dayText", "CollectedText", d < 3 ? "largeText" : d < 5 ? "mediumText" : "smallText" })
 				Text(t, day);
 		}
