@@ -52,8 +52,9 @@ static class Scenes
 		Host.AnimationEvent("Malecki gledagore", "resetIdle");
 		Host.AnimationEvent("Malecki jede", "playSound");
 		Host.AnimationEvent("Malecki odlazi", "kill");
-		// The thief's own clips, which no code names: each object plays its clip when the level's
-		// code turns it on, and the clip's end hands on to the next one.
+		// The thief's own clips, which no code names: each object plays its clip when it comes on
+		// (Lopov with the scene, the others when the code turns them on), and the clip's end hands
+		// on to the next one.
 		Host.AnimationEvent("Lopov pada", "PustiLopov2");
 		Host.AnimationEvent("Lopov klize", "PustiLopov3");
 		Host.AnimationEvent("Lopov uzima", "PustiLopov5");
@@ -159,7 +160,7 @@ static class Scenes
 		g.HolderKill = Obj("HolderKill"); Btn("KillOneButton", g.HolderKill);
 		g.HolderMake = Obj("HolderMake"); Btn("MakeButton", g.HolderMake);
 		g.HolderShuffle = Obj("HolderShuffle"); Btn("ShuffleButton", g.HolderShuffle);
-		g.Lopov = Off("Lopov", typeof(LopovAnimacija));
+		g.Lopov = Obj("Lopov", null, typeof(LopovAnimacija), typeof(Animator));
 		g.Lopov2 = Off("Lopov2", typeof(LopovAnimacija));
 		g.Lopov3 = Off("Lopov3", typeof(LopovScript));
 		g.Lopov4 = Off("Lopov4", typeof(LopovAnimacija));
