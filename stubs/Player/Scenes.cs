@@ -178,7 +178,7 @@ static class Scenes
 		Entry(Obj("MALECKIp", null, typeof(Animator), typeof(MaleckiAnimator)), "Malecki idle", true);
 		Obj("lopticeHolder");
 		Common();
-		Info();
+		Text("HighScoreST", Info());
 		Btns(Obj("Interfejs Gameplay_pauza", null, typeof(Animation)), "ButtonRestart", "ButtonMenu", "ButtonCancel");
 		var win = Obj("Interfejs Gameplay_Kraj win", null, typeof(Animation));
 		var fail = Obj("Interfejs Gameplay_Kraj fail", null, typeof(Animation));
