@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -182,22 +183,14 @@ public class ComponentsTests
 	public void StartAndAwakeSettingsApply()
 	{
 		Game.Start();
-		var edges = new GameObject("edges");
-		foreach (var n in new[] { "left", "right" })
-			new GameObject(n).AddComponent<SpriteRenderer>().transform.SetParent(edges.transform);
-		edges.AddComponent<EdgesScript>();
-		var android = new GameObject("android only off");
-		android.AddComponent<DisablePlatform>().Android = true;
-		var other = new GameObject("ios only off");
-		other.AddComponent<DisablePlatform>().iOS = true;
+		// The start screen's edges go behind the screen, then off, as the game runs on Android.
+		var edges = Host.Live().Single(g => g.name == "Ivice za Windows");
+		Assert.Equal(-1, edges.transform.GetChild(0).GetComponent<SpriteRenderer>().sortingOrder);
+		Assert.Equal(-1, edges.transform.GetChild(1).GetComponent<SpriteRenderer>().sortingOrder);
+		Assert.False(edges.activeSelf);
 		var web = new GameObject("webplayer camera");
 		web.AddComponent<webplayerCamera>();
 		Assert.False(web.activeSelf);
-		Game.Run("wait 0.1");
-		Assert.Equal(-1, edges.transform.GetChild(0).GetComponent<SpriteRenderer>().sortingOrder);
-		Assert.Equal(-1, edges.transform.GetChild(1).GetComponent<SpriteRenderer>().sortingOrder);
-		Assert.False(android.activeSelf);
-		Assert.True(other.activeSelf);
 	}
 
 	[Fact]

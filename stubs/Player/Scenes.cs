@@ -197,10 +197,13 @@ static class Scenes
 			Text(t);
 	}
 
-	// What every scene holds: the system message, the ad panel, the billing manager, the coin shop,
-	// the daily reward, rate and life screens.
+	// What every scene holds: the screen's edges (off on Android), the system message, the ad
+	// panel, the billing manager, the coin shop, the daily reward, rate and life screens.
 	static void Common()
 	{
+		var edges = Obj("Ivice za Windows", null, typeof(EdgesScript), typeof(DisablePlatform));
+		edges.GetComponent<DisablePlatform>().Android = true;
+		foreach (var e in new[] { "left", "right" }) Obj(e, edges, typeof(SpriteRenderer));
 		Obj("OpenIABGoogleInappManager", null, typeof(OpenIABGoogleInappManager));
 		var message = Obj("SystemMessage", Obj("SystemMessaging", null, typeof(SystemMessaging)), typeof(Animator));
 		Entry(message, "New State");
