@@ -6,7 +6,7 @@ using System.Linq;
 /// LanguageManager.AdjustFontSize measures it: characterSize shrinks by a tenth while the text is
 /// wider than the box (checkWidth, scaleToWidthContainer) or else taller than it.
 /// ignoreLatinFonts leaves a text of Latin letters only as it is; scaleDown false leaves the text
-/// as it is. A text makes no picture here, so the shadow switches change nothing.
+/// as it is. castShadows and receiveShadows are taken but not used.
 /// </summary>
 public static class TextMeshExtensions
 {
