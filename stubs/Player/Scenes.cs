@@ -52,8 +52,9 @@ static class Scenes
 		Host.AnimationEvent("Malecki gledagore", "resetIdle");
 		Host.AnimationEvent("Malecki jede", "playSound");
 		Host.AnimationEvent("Malecki odlazi", "kill");
-		// The thief's own clips, which no code names: each object plays its clip when the level's
-		// code turns it on, and the clip's end hands on to the next one.
+		// The thief's own clips, which no code names: each object plays its clip when it comes on
+		// (Lopov with the scene, the others when the code turns them on), and the clip's end hands
+		// on to the next one.
 		Host.AnimationEvent("Lopov pada", "PustiLopov2");
 		Host.AnimationEvent("Lopov klize", "PustiLopov3");
 		Host.AnimationEvent("Lopov uzima", "PustiLopov5");
@@ -112,6 +113,7 @@ static class Scenes
 			var svet = Btn("Mapa Svetovi_" + w, svetovi);
 			svet.AddComponent<SpriteRenderer>().sprite = Spr("planet " + w);
 			svet.GetComponent<Collider>().enabled = w == 1;
+			if (w > 1) Btn("otkljucaj" + w, Obj("1Mapa zakljucana planeta", svet));
 		}
 		var nivoi = Obj("Nivoi", null, typeof(Animation));
 		for (int i = 1; i <= 20; i++)
@@ -123,7 +125,6 @@ static class Scenes
 		}
 		Text("zvezdceUkupnoL");
 		for (int w = 1; w <= 11; w++) Text("skupljeneZvezde" + w);
-		for (int w = 2; w <= 11; w++) Btn("otkljucaj" + w);
 		Btns(null, "ButtonBack", "ButtonBackNesto", "ButtonLeft", "ButtonRight", "NextWorld", "MORE Apps", "Mapa Svetovi_12");
 		Btn("ButtonCancel", Info());
 		var nolife = Obj("nolife", null, typeof(Animation));
@@ -159,7 +160,7 @@ static class Scenes
 		g.HolderKill = Obj("HolderKill"); Btn("KillOneButton", g.HolderKill);
 		g.HolderMake = Obj("HolderMake"); Btn("MakeButton", g.HolderMake);
 		g.HolderShuffle = Obj("HolderShuffle"); Btn("ShuffleButton", g.HolderShuffle);
-		g.Lopov = Off("Lopov", typeof(LopovAnimacija));
+		g.Lopov = Obj("Lopov", null, typeof(LopovAnimacija), typeof(Animator));
 		g.Lopov2 = Off("Lopov2", typeof(LopovAnimacija));
 		g.Lopov3 = Off("Lopov3", typeof(LopovScript));
 		g.Lopov4 = Off("Lopov4", typeof(LopovAnimacija));
@@ -177,7 +178,7 @@ static class Scenes
 		Entry(Obj("MALECKIp", null, typeof(Animator), typeof(MaleckiAnimator)), "Malecki idle", true);
 		Obj("lopticeHolder");
 		Common();
-		Info();
+		Text("HighScoreST", Info());
 		Btns(Obj("Interfejs Gameplay_pauza", null, typeof(Animation)), "ButtonRestart", "ButtonMenu", "ButtonCancel");
 		var win = Obj("Interfejs Gameplay_Kraj win", null, typeof(Animation));
 		var fail = Obj("Interfejs Gameplay_Kraj fail", null, typeof(Animation));
@@ -196,10 +197,13 @@ static class Scenes
 			Text(t);
 	}
 
-	// What every scene holds: the system message, the ad panel, the billing manager, the coin shop,
-	// the daily reward, rate and life screens.
+	// What every scene holds: the screen's edges (off on Android), the system message, the ad
+	// panel, the billing manager, the coin shop, the daily reward, rate and life screens.
 	static void Common()
 	{
+		var edges = Obj("Ivice za Windows", null, typeof(EdgesScript), typeof(DisablePlatform));
+		edges.GetComponent<DisablePlatform>().Android = true;
+		foreach (var e in new[] { "left", "right" }) Obj(e, edges, typeof(SpriteRenderer));
 		Obj("OpenIABGoogleInappManager", null, typeof(OpenIABGoogleInappManager));
 		var message = Obj("SystemMessage", Obj("SystemMessaging", null, typeof(SystemMessaging)), typeof(Animator));
 		Entry(message, "New State");
@@ -214,7 +218,7 @@ static class Scenes
 		for (int d = 1; d <= 5; d++)
 		{
 			var day = Obj("day" + d, daily);
-			Btn("collectDaily", day);
+			Btn("collectDaily", day).GetComponent<Collider>().enabled = false;
 			foreach (var t in new[] { "dayText", "CollectedText", d < 3 ? "largeText" : d < 5 ? "mediumText" : "smallText" })
 				Text(t, day);
 		}
