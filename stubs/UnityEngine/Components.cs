@@ -14,29 +14,26 @@ namespace UnityEngine
 		public Texture mainTexture;
 		public Vector2 mainTextureScale = Vector2.one;
 		public int renderQueue;
-		public Shader shader;
 		public Material() { }
 		public Material(Material m) { color = m.color; mainTexture = m.mainTexture; mainTextureScale = m.mainTextureScale; name = m.name; }
 	}
-	public class Texture : Object { public int width = 1, height = 1; }
+	public class Texture : Object { }
 	public class Texture2D : Texture
 	{
 		public Texture2D() { }
-		public Texture2D(int w, int h) { width = w; height = h; }
+		public Texture2D(int w, int h) { }
 	}
 	public class Sprite : Object
 	{
 		public Texture2D texture = new Texture2D();
-		public Bounds bounds => new Bounds(Vector3.zero, Vector3.one);
 		public static Sprite Create(Texture2D t, Rect r, Vector2 pivot) => new Sprite { texture = t, name = t?.name };
 		public static Sprite Create(Texture2D t, Rect r, Vector2 pivot, float ppu) => Create(t, r, pivot);
 	}
 	public class Font : Object { public Material material = new Material(); }
-	public class AudioClip : Object { public float length = 1; }
+	public class AudioClip : Object { }
 	public class TextAsset : Object
 	{
 		public string text { get; internal set; } = "";
-		public byte[] bytes => System.Text.Encoding.UTF8.GetBytes(text);
 		public override string ToString() => text;
 	}
 
@@ -86,7 +83,6 @@ namespace UnityEngine
 	}
 
 	public enum WrapMode { Default, Once, Loop, PingPong = 4, ClampForever = 8 }
-	public enum PlayMode { StopSameLayer, StopAll }
 	public class AnimationClip : Object { public float length = AnimationState.ClipLength; public WrapMode wrapMode; }
 	public class AnimationState
 	{
@@ -97,7 +93,6 @@ namespace UnityEngine
 		public bool enabled;
 		public WrapMode wrapMode;
 		public float length => ClipLength;
-		public AnimationClip clip => new AnimationClip { name = name };
 		public float normalizedTime { get => time / ClipLength; set => time = value * ClipLength; }
 	}
 	public class Animation : Behaviour, IAnimated, System.Collections.IEnumerable
@@ -117,7 +112,7 @@ namespace UnityEngine
 		public bool IsPlaying(string name) => states.TryGetValue(name, out var s) && s.enabled;
 		string Default => (object)clip != null ? clip.name : states.Keys.FirstOrDefault() ?? name;
 		public bool Play() => Play(Default);
-		public bool Play(string name, PlayMode mode = PlayMode.StopSameLayer)
+		public bool Play(string name)
 		{
 			var s = this[name];
 			foreach (var o in states.Values) if (o != s && o.layer == s.layer) Stop(o);
@@ -125,7 +120,7 @@ namespace UnityEngine
 			s.enabled = true;
 			return true;
 		}
-		public AnimationState PlayQueued(string name, QueueMode q = QueueMode.CompleteOthers, PlayMode mode = PlayMode.StopSameLayer)
+		public AnimationState PlayQueued(string name, QueueMode q = QueueMode.CompleteOthers)
 		{
 			if (q == QueueMode.PlayNow || !isPlaying) Play(name); else queue.Add(name);
 			return this[name];
@@ -159,7 +154,6 @@ namespace UnityEngine
 	public struct AnimatorStateInfo
 	{
 		internal string state;
-		public float normalizedTime, length;
 		public bool IsName(string name) => state == name || (state != null && state.EndsWith("." + name));
 	}
 	// The controller keeps only its clips: the first is the default state, which the Animator plays
@@ -180,11 +174,9 @@ namespace UnityEngine
 			ended = false;
 		}
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) =>
-			new AnimatorStateInfo { state = state, normalizedTime = time / AnimationState.ClipLength, length = AnimationState.ClipLength };
+			new AnimatorStateInfo { state = state };
 		public void SetBool(string n, bool v) => parameters[n] = v;
 		public void SetFloat(string n, float v) => parameters[n] = v;
-		public void SetInteger(string n, int v) => parameters[n] = v;
-		public void SetTrigger(string n) => parameters[n] = true;
 		public void StopPlayback() { }
 		AnimationClip[] Clips => runtimeAnimatorController != null ? runtimeAnimatorController.animationClips : new AnimationClip[0];
 		void OnEnable() { if (Clips.Length > 0) Play(Clips[0].name); }
@@ -205,19 +197,15 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1, pitch = 1, time;
-		public bool loop, mute, playOnAwake = true;
 		public bool isPlaying { get; private set; }
 		public void Play() => isPlaying = true;
 		public void Stop() => isPlaying = false;
-		public void Pause() => isPlaying = false;
 		public void PlayOneShot(AudioClip c, float volume = 1) { }
 	}
 
 	public class ParticleSystem : Component
 	{
 		public float startSpeed = 5;
-		public bool loop = true;
 		public int particleCount { get; private set; }
 		public bool isPlaying { get; private set; }
 		public void Emit(int count) => particleCount += count;
@@ -227,7 +215,7 @@ namespace UnityEngine
 
 	public class Collider : Component
 	{
-		public bool enabled = true, isTrigger;
+		public bool enabled = true;
 		internal virtual Vector3 Size => Vector3.one;
 		internal virtual Vector3 Center => Vector3.zero;
 		public Bounds bounds => new Bounds(transform.TransformPoint(Center), new Vector3(Math.Abs(Size.x * transform.lossyScale.x), Math.Abs(Size.y * transform.lossyScale.y), Math.Abs(Size.z * transform.lossyScale.z)));
@@ -238,11 +226,11 @@ namespace UnityEngine
 		internal override Vector3 Size => size;
 		internal override Vector3 Center => center;
 	}
-	public enum ForceMode { Force, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
+	public enum ForceMode { Impulse = 1, Acceleration = 5 }
 	public class Rigidbody : Component
 	{
-		public void AddForce(Vector3 f, ForceMode m = ForceMode.Force) { }
-		public void AddForce(float x, float y, float z, ForceMode m = ForceMode.Force) { }
+		public void AddForce(Vector3 f, ForceMode m) { }
+		public void AddForce(float x, float y, float z, ForceMode m) { }
 	}
 
 	public class Camera : Behaviour

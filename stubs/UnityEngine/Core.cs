@@ -11,9 +11,7 @@ using System.Reflection;
 namespace UnityEngine
 {
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-	public enum Space { World, Self }
 
-	[AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
 
 	public class Object
@@ -21,7 +19,6 @@ namespace UnityEngine
 		string _name;
 		internal bool destroyed, placeholder;
 		public virtual string name { get => _name; set => _name = value; }
-		public int GetInstanceID() => System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
 		public override string ToString() => name + " (" + GetType().Name + ")";
 
 		internal static bool Alive(Object o) => !ReferenceEquals(o, null) && !o.destroyed && !o.placeholder;
@@ -33,7 +30,6 @@ namespace UnityEngine
 
 		public static void Destroy(Object o, float t = 0) { if (!ReferenceEquals(o, null)) Host.DestroyLater(o, t); }
 		public static void DestroyObject(Object o, float t = 0) => Destroy(o, t);
-		public static void DestroyImmediate(Object o) { if (!ReferenceEquals(o, null)) Host.DestroyNow(o); }
 		public static void DontDestroyOnLoad(Object o)
 		{
 			var go = o as GameObject ?? (o as Component)?.gameObject;
@@ -73,7 +69,6 @@ namespace UnityEngine
 			active = value;
 			if (was != activeInHierarchy) Host.ActiveChanged(this, !was);
 		}
-		public bool CompareTag(string t) => tag == t;
 
 		public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
 		public Component GetComponent(Type t)
@@ -87,7 +82,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-		public Component GetComponent(string type) => components.FirstOrDefault(c => c.GetType().Name == type);
 		public T[] GetComponents<T>() => components.OfType<T>().ToArray();
 		public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) =>
@@ -121,13 +115,11 @@ namespace UnityEngine
 		internal Component CloneRaw() => (Component)MemberwiseClone();
 		public T GetComponent<T>() => go.GetComponent<T>();
 		public Component GetComponent(Type t) => go.GetComponent(t);
-		public Component GetComponent(string t) => go.GetComponent(t);
 		public T[] GetComponents<T>() => go.GetComponents<T>();
 		public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
 		public void SendMessage(string method, object value = null, SendMessageOptions o = SendMessageOptions.RequireReceiver) => go.SendMessage(method, value, o);
 		public void SendMessage(string method, SendMessageOptions o) => go.SendMessage(method, o);
-		public bool CompareTag(string t) => go.tag == t;
 	}
 
 	public class Behaviour : Component
@@ -145,12 +137,10 @@ namespace UnityEngine
 	public class YieldInstruction { }
 	public class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float s) { seconds = s; } }
 	public class WaitForEndOfFrame : YieldInstruction { }
-	public class WaitForFixedUpdate : YieldInstruction { }
 	public class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour owner;
 		internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
-		internal IEnumerator routine;
 		internal string methodName;
 		internal object waitFor;
 		internal double resumeAt;
@@ -169,12 +159,7 @@ namespace UnityEngine
 			return Host.StartCoroutine(this, e, method);
 		}
 		public void StopCoroutine(string method) => Host.StopCoroutines(this, c => c.methodName == method);
-		public void StopCoroutine(IEnumerator routine) => Host.StopCoroutines(this, c => c.routine == routine);
-		public void StopCoroutine(Coroutine routine) => Host.StopCoroutines(this, c => c == routine);
-		public void StopAllCoroutines() => Host.StopCoroutines(this, c => true);
-		public void Invoke(string method, float time) => Host.AddInvoke(this, method, time, -1);
-		public void InvokeRepeating(string method, float time, float rate) => Host.AddInvoke(this, method, time, rate);
-		public void CancelInvoke() => Host.invokes.RemoveAll(i => i.owner == (object)this);
+		public void Invoke(string method, float time) => Host.AddInvoke(this, method, time);
 		public void CancelInvoke(string method) => Host.invokes.RemoveAll(i => i.owner == (object)this && i.method == method);
 	}
 
@@ -213,15 +198,9 @@ namespace UnityEngine
 		}
 		public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
 		public Vector3 InverseTransformPoint(Vector3 p) => Div(Quaternion.Inverse(rotation) * (p - position), lossyScale);
-		public Vector3 forward => rotation * Vector3.forward;
-		public Vector3 up => rotation * Vector3.up;
-		public Vector3 right => rotation * Vector3.right;
 		public Transform root => (object)_parent == null ? this : _parent.root;
-		public void Translate(Vector3 v, Space space = Space.Self) => position += space == Space.Self ? rotation * v : v;
-		public void Translate(float x, float y, float z, Space space = Space.Self) => Translate(new Vector3(x, y, z), space);
-		public void Rotate(Vector3 e, Space space = Space.Self) =>
-			localRotation = space == Space.Self ? localRotation * Quaternion.Euler(e) : Quaternion.Euler(e) * localRotation;
-		public void Rotate(float x, float y, float z, Space space = Space.Self) => Rotate(new Vector3(x, y, z), space);
+		public void Translate(float x, float y, float z) => position += rotation * new Vector3(x, y, z);
+		public void Rotate(float x, float y, float z) => localRotation = localRotation * Quaternion.Euler(x, y, z);
 
 		public int childCount => children.Count;
 		public Transform GetChild(int i)

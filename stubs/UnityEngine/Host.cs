@@ -15,7 +15,6 @@ namespace UnityEngine
 		public static string PrefsPath = "prefs.json";
 		public static string WebBase;
 		public const float FrameTime = 0.02f;
-		public static readonly List<string> Errors = new List<string>();
 
 		static readonly List<(string name, Action build)> scenes = new List<(string, Action)>();
 		static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
@@ -23,7 +22,7 @@ namespace UnityEngine
 		static readonly List<GameObject> all = new List<GameObject>();
 		static readonly Dictionary<string, GameObject> placeholders = new Dictionary<string, GameObject>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
-		internal static readonly List<(MonoBehaviour owner, string method, double at, float rate)> invokes = new List<(MonoBehaviour, string, double, float)>();
+		internal static readonly List<(MonoBehaviour owner, string method, double at)> invokes = new List<(MonoBehaviour, string, double)>();
 		static readonly List<(Object obj, double at)> toDestroy = new List<(Object, double)>();
 		static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
 		static bool building;
@@ -31,7 +30,6 @@ namespace UnityEngine
 		internal static int sceneIndex = -1, frame;
 		internal static double time;
 		public static bool Quit;
-		public static int Frame => frame;
 
 		// Input, set by the host before a frame
 		public static Vector3 Pointer;
@@ -148,7 +146,7 @@ namespace UnityEngine
 					else if (v == null && ft.IsClass && ft.IsDefined(typeof(SerializableAttribute), false) && ft.Assembly != typeof(object).Assembly && ft.GetConstructor(Type.EmptyTypes) != null) f.SetValue(b, Activator.CreateInstance(ft));
 				}
 		}
-		static bool Serialized(FieldInfo f) => !f.IsInitOnly && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField)));
+		static bool Serialized(FieldInfo f) => !f.IsInitOnly && !f.IsNotSerialized && f.IsPublic;
 		internal static Object Blank(Type t, string name)
 		{
 			if (t == typeof(GameObject) || t == typeof(Object)) return new GameObject(name) { placeholder = true };
@@ -195,7 +193,6 @@ namespace UnityEngine
 		internal static void Report(Exception ex)
 		{
 			string s = ex.GetType().Name + ": " + ex.Message + "\n" + string.Join("\n", (ex.StackTrace ?? "").Split('\n').Take(4));
-			Errors.Add(s);
 			Console.WriteLine(s);
 		}
 		internal static void Send(GameObject go, string method, object value, SendMessageOptions o, bool broadcast)
@@ -219,7 +216,7 @@ namespace UnityEngine
 				Debug.Log("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
-			var c = new Coroutine { owner = owner, routine = routine, methodName = name };
+			var c = new Coroutine { owner = owner, methodName = name };
 			c.stack.Push(routine);
 			coroutines.Add(c);
 			Advance(c);
@@ -262,7 +259,7 @@ namespace UnityEngine
 		{
 			foreach (var c in coroutines.Where(c => c.owner == (object)owner && which(c)).ToList()) { c.done = true; coroutines.Remove(c); }
 		}
-		internal static void AddInvoke(MonoBehaviour owner, string method, float delay, float rate) => invokes.Add((owner, method, time + delay, rate));
+		internal static void AddInvoke(MonoBehaviour owner, string method, float delay) => invokes.Add((owner, method, time + delay));
 
 		// ---- Instantiate and Destroy ----
 		internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
@@ -390,7 +387,6 @@ namespace UnityEngine
 			{
 				if (inv.at > time + 1e-6 || !invokes.Contains(inv)) continue;
 				invokes.Remove(inv);
-				if (inv.rate >= 0) invokes.Add((inv.owner, inv.method, inv.at + Math.Max(inv.rate, FrameTime), inv.rate));
 				if (!inv.owner.destroyed) Call(inv.owner, inv.method);
 			}
 			foreach (var g in all.Where(g => InScene(g) && g.activeInHierarchy).ToList())
@@ -416,7 +412,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			foreach (var g in all.ToList()) g.destroyed = true;
-			all.Clear(); placeholders.Clear(); coroutines.Clear(); invokes.Clear(); toDestroy.Clear(); prefabs.Clear(); scenes.Clear(); animEvents.Clear(); Errors.Clear();
+			all.Clear(); placeholders.Clear(); coroutines.Clear(); invokes.Clear(); toDestroy.Clear(); prefabs.Clear(); scenes.Clear(); animEvents.Clear();
 			time = 0; frame = 0; sceneIndex = -1; pendingScene = null; Quit = false; Time.timeScale = 1;
 			PlayerPrefs.Unload();
 			PointerHeld = PointerDown = PointerUp = false; ClickTarget = null; KeysDown.Clear(); KeysUp.Clear();

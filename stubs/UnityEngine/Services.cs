@@ -18,7 +18,7 @@ namespace UnityEngine
 		public static float time => (float)Host.time;
 	}
 
-	public enum KeyCode { None, Escape = 27, Space = 32, Return = 13, Backspace = 8, Menu = 319 }
+	public enum KeyCode { None, Escape = 27 }
 	public static class Input
 	{
 		public static Vector3 mousePosition => Host.Pointer;
@@ -33,10 +33,7 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Collider collider;
-		public Vector3 point;
-		public float distance;
 		public Transform transform => collider?.transform;
-		public Rigidbody rigidbody => collider?.GetComponent<Rigidbody>();
 	}
 	public static class Physics
 	{
@@ -50,27 +47,23 @@ namespace UnityEngine
 				if (!t.activeInHierarchy || !(t.placeholder || (layerMask & (1 << t.layer)) != 0)) return false;
 				var c = t.components.OfType<Collider>().FirstOrDefault();
 				if (!t.placeholder && (c == null || !c.enabled)) return false;
-				hit = new RaycastHit { collider = c ?? t.GetComponent<Collider>(), point = t.transform.position };
+				hit = new RaycastHit { collider = c ?? t.GetComponent<Collider>() };
 				return true;
 			}
 			var best = Host.Live().Where(g => g.activeInHierarchy && !g.placeholder && (layerMask & (1 << g.layer)) != 0)
 				.SelectMany(g => g.components.OfType<Collider>()).Where(c => c.enabled && !c.placeholder && c.bounds.Contains(ray.origin))
 				.OrderBy(c => c.bounds.center.z).FirstOrDefault();
 			if (best == null) return false;
-			hit = new RaycastHit { collider = best, point = new Vector3(ray.origin.x, ray.origin.y, best.bounds.center.z), distance = best.bounds.center.z - ray.origin.z };
+			hit = new RaycastHit { collider = best };
 			return true;
 		}
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) =>
-			Raycast(new Ray(origin, direction), out hit, distance, layerMask);
 	}
 
-	public enum RuntimePlatform { OSXEditor, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, WebGLPlayer = 17 }
 	public static class Application
 	{
 		public static int targetFrameRate = -1;
 		public static string loadedLevelName => Host.sceneIndex < 0 ? "" : Host.SceneName(Host.sceneIndex);
 		public static int loadedLevel => Host.sceneIndex;
-		public static RuntimePlatform platform => RuntimePlatform.Android;
 		public static void LoadLevel(string name) => Host.LoadScene(name);
 		public static void LoadLevel(int index) => Host.LoadScene(index);
 		public static void OpenURL(string url) => Console.WriteLine("OpenURL " + url);
@@ -113,7 +106,6 @@ namespace UnityEngine
 	{
 		public static string Folder = Path.Combine(AppContext.BaseDirectory, "Resources");
 		public static Object Load(string path) => Load(path, typeof(Object));
-		public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
 		public static Object Load(string path, Type t)
 		{
 			if (t == typeof(Object) || t == typeof(TextAsset))
@@ -125,16 +117,11 @@ namespace UnityEngine
 			if (t == typeof(Object) || t == typeof(GameObject)) return Host.FindPrefab(path) ?? Host.FindPrefab(Path.GetFileName(path));
 			return Host.Blank(t, path);
 		}
-		public static void UnloadUnusedAssets() { }
 	}
 
 	public static class Debug
 	{
 		public static void Log(object o) => Console.WriteLine(o);
-		public static void Log(object o, Object context) => Console.WriteLine(o);
-		public static void LogWarning(object o) => Console.WriteLine(o);
-		public static void LogError(object o) => Console.WriteLine(o);
-		public static void LogException(Exception e) => Host.Report(e);
 	}
 
 	public static class Screen
@@ -154,10 +141,8 @@ namespace UnityEngine
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 		public readonly string url;
 		public string text { get; private set; } = "";
-		public byte[] bytes { get; private set; } = new byte[0];
 		public string error { get; private set; }
 		public bool isDone => true;
-		public float progress => 1;
 		public WWW(string url)
 		{
 			this.url = url;
@@ -167,8 +152,7 @@ namespace UnityEngine
 				var u = new Uri(url);
 				var target = Host.WebBase.TrimEnd('/') + u.PathAndQuery;
 				var resp = client.GetAsync(target).Result;
-				bytes = resp.Content.ReadAsByteArrayAsync().Result;
-				text = System.Text.Encoding.UTF8.GetString(bytes);
+				text = resp.Content.ReadAsStringAsync().Result;
 				if (!resp.IsSuccessStatusCode) error = (int)resp.StatusCode + " " + resp.ReasonPhrase;
 			}
 			catch (Exception e) { error = e.InnerException?.Message ?? e.Message; }
@@ -182,10 +166,7 @@ namespace UnityEngine
 	{
 		public AndroidJavaObject(string className, params object[] args) { }
 		public void Call(string method, params object[] args) => Console.WriteLine("Android " + method);
-		public T Call<T>(string method, params object[] args) { Console.WriteLine("Android " + method); return default; }
-		public T Get<T>(string field) => default;
 		public T GetStatic<T>(string field) => typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(field) : default;
-		public void CallStatic(string method, params object[] args) => Console.WriteLine("Android " + method);
 		public T CallStatic<T>(string method, params object[] args) { Console.WriteLine("Android " + method); return default; }
 		public void Dispose() { }
 	}
@@ -194,9 +175,9 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-	public static class SceneManager { public static void LoadScene(string name) => Host.LoadScene(name); public static void LoadScene(int i) => Host.LoadScene(i); }
+	public static class SceneManager { }
 }
 namespace UnityEngine.UI
 {
-	public class Text : Component { public string text = ""; }
+	public class Text : Component { }
 }
