@@ -1,10 +1,10 @@
 // Stand-in for the Facebook SDK for Unity (FB, its delegates, Facebook.HttpMethod): no Facebook
 // behind it. Login signs in one stand-in user whose id and profile come from the environment
 // (FB_USER_ID, FB_FIRST_NAME, FB_LAST_NAME, FB_LOCATION, FB_HOMETOWN, FB_BIRTHDAY MM/DD/YYYY);
-// API answers that user's profile, permissions, picture and (empty) friends; callbacks are synchronous.
+// API answers that user's profile; callbacks are synchronous.
 using System;
 using System.Collections.Generic;
-using Facebook.MiniJSON;
+using System.Text.Json;
 using UnityEngine;
 
 namespace Facebook
@@ -40,7 +40,7 @@ public static class FB
 		userId = Setting("FB_USER_ID", "100001");
 		isLoggedIn = true;
 		if (callback != null)
-			callback(new FBResult(Json.Serialize(new Dictionary<string, object> { { "user_id", UserId } })));
+			callback(new FBResult("{\"user_id\":\"" + UserId + "\"}"));
 	}
 
 	public static void Logout()
@@ -54,8 +54,6 @@ public static class FB
 		FBResult result;
 		if (!IsLoggedIn)
 			result = new FBResult("", "not logged in");
-		else if (query.StartsWith("/me/permissions"))
-			result = new FBResult("{\"data\":[{\"publish_actions\":1}]}");
 		else if (query.StartsWith("/me"))
 		{
 			Dictionary<string, object> me = new Dictionary<string, object>();
@@ -65,12 +63,8 @@ public static class FB
 			me["location"] = new Dictionary<string, object> { { "name", Setting("FB_LOCATION", "Serbia") } };
 			me["hometown"] = new Dictionary<string, object> { { "name", Setting("FB_HOMETOWN", "Serbia") } };
 			me["birthday"] = Setting("FB_BIRTHDAY", "01/01/1990");
-			result = new FBResult(Json.Serialize(me));
+			result = new FBResult(JsonSerializer.Serialize(me));
 		}
-		else if (query.Contains("/picture"))
-			result = new FBResult("", null, new Texture2D(128, 128));
-		else if (query.StartsWith("/fql"))
-			result = new FBResult("{\"data\":[]}");
 		else
 			result = new FBResult("", "unsupported query: " + query);
 		if (callback != null)

@@ -5,12 +5,11 @@ public class FBResult
 {
 	public string Text { get; private set; }
 	public string Error { get; private set; }
-	public Texture2D Texture { get; private set; }
+	public Texture2D Texture { get; }
 
-	public FBResult(string text, string error = null, Texture2D texture = null)
+	public FBResult(string text, string error = null)
 	{
 		Text = text;
 		Error = error;
-		Texture = texture;
 	}
 }

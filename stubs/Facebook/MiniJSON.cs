@@ -48,10 +48,5 @@ namespace Facebook.MiniJSON
 				default: return null;
 			}
 		}
-
-		public static string Serialize(object obj)
-		{
-			return JsonSerializer.Serialize(obj);
-		}
 	}
 }
