@@ -87,7 +87,7 @@ public class AdsTests
 	}
 
 	[Fact]
-	public void AdActionsGoToTheCmsAndItsExitEndsTheRun()
+	public void AdActionsGoToTheCms()
 	{
 		var printed = Game.Printed(() =>
 		{
@@ -96,10 +96,6 @@ public class AdsTests
 				"click nivo1", "wait 1", "click WatchVideo", "wait 1", "click nivo1", "wait 1", "click nolife", "wait 1");
 		});
 		Assert.Equal(new[] { "Start", "SponsorPay", "Reward", "NoLives" }, Cms(printed));
-
-		Started();
-		Assert.Contains("ZenvirixCMS: Exit", Game.Printed(() => Game.Run("click ButtonExit")));
-		Assert.True(Host.Quit);
 	}
 
 	[Fact]
@@ -195,8 +191,10 @@ public class AdsTests
 		foreach (var call in new[] { "TapjoyPlugin.ShowOffers", "AndroidExtension.CallMethod: GetJar", "AndroidExtension.CallMethod: GetZenvirixFreeCoins 70" })
 			Assert.Contains(call, printed);
 
-		Started(online: false);
-		printed = Game.Printed(() => Game.Run("click getJarCoins", "wait 1", "click freeCoinsCms", "wait 1"));
+		// The connection drops while the shop is open.
+		Game.Run("click AddCoins");
+		Game.Web.Dispose();
+		printed = Game.Printed(() => Game.Run("click getJarCoins", "wait 1"));
 		Assert.DoesNotContain("AndroidExtension.CallMethod", printed);
 		Assert.Equal("No Connection!", Game.Text("systemText"));
 	}

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -82,7 +83,7 @@ public class ComponentsTests
 	[Fact]
 	public void TheAlienIdlesLooksAroundAndChillsWithoutSound()
 	{
-		var g = Level();
+		Level();
 		var malecki = Game.Find("MALECKIp");
 		var m = malecki.GetComponent<MaleckiAnimator>();
 		for (int i = 0; i < 40 && Plays(malecki, "Malecki idle"); i++)
@@ -94,10 +95,11 @@ public class ComponentsTests
 		Game.Run("click ButtonSound", "click ButtonMusic");
 		Assert.True(Plays(malecki, "Malecki kulira"));
 
-		var alien = (GameObject)Object.Instantiate(g.dropDownAlien);
-		alien.transform.GetChild(0).GetComponent<Animation>().Play();
-		Game.Run("wait 1.1");
-		Assert.True(alien == null);
+		// A piece brought down leaves the board with its alien, which goes when its clip ends.
+		Board.Level(Board.LevelOf("BringDownInTurns"), 1000);
+		for (int i = 0; i < 40 && Board.G.bringDownNumber == Board.G.startBringDown; i++)
+			Board.PlayBest();
+		Assert.Equal((1, Board.G.bringDownOnScreen), (Board.G.bringDownNumber, Host.Live().Count(a => a.name == "MALECKI HOLDER ELEMENT 1(Clone)")));
 	}
 
 	[Fact]

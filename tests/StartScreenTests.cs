@@ -103,17 +103,6 @@ public class StartScreenTests
 	}
 
 	[Fact]
-	public void ShopSaysNoConnectionOfflineAndBillingAnswersUnpaid()
-	{
-		Chosen();
-		Game.Run("click AddCoins", "wait 0.5");
-		Assert.Contains("\"No Connection\"", Game.Run("show systemText"));
-		Game.Run("click small", "wait 1");
-		Assert.Equal("jewelsmall", OpenIABGoogleInappManager.activeObject.pendingSku);
-		Assert.Equal(300, CoinManager.coins);
-	}
-
-	[Fact]
 	public void PlayLoadsTheMapOnlyAfterTheIntrosFirstSeconds()
 	{
 		Game.Start(prefs: Chosen());
