@@ -127,4 +127,22 @@ public class BoardRulesTests
 		});
 		Assert.DoesNotContain("Exception", printed);
 	}
+
+	[Fact]
+	public void ADigBoardWithDeadCellsIsWon()
+	{
+		string printed = Game.Printed(() =>
+		{
+			// TableLevel19: dead cells (D) and cells that gems fall through (M) over a row of stones.
+			Board.Level(19);
+			// Refills that this player, taking the lines beside the stones first, wins.
+			Random.seed = 1;
+			Assert.Equal(4, Board.G.glavnaMatrica.Cast<GemScript>().Count(g => g != null && g.tipLoptice.IsDead()));
+			for (int i = 0; i < 40 && !InGameManager.endOfGame; i++)
+				Board.PlayBest((x, y, c) => y <= 1 && At(x, 0) != null && At(x, 0).tipLoptice.IsStone() ? 100 : 10 - y);
+			Assert.True(Board.G.win);
+			Assert.Equal("1/1", Game.Text("timeText").Split('\n')[0]);
+		});
+		Assert.DoesNotContain("Exception", printed);
+	}
 }
