@@ -298,7 +298,11 @@ public class FacebookManager : MonoBehaviour {
 	{
 		
 		help2 = calback;
-        FB.API("/" + who + "/picture?redirect=true&height=128&type=normal&width=128", Facebook.HttpMethod.GET, MyPictureCallback, null);
+        FB.API("/" + who + "/picture?redirect=true&height=128&type=normal&width=128", Facebook.HttpMethod.GET, (FBResult result) =>
+        {
+            help2 = calback;
+            MyPictureCallback(result);
+        }, null);
 		
 	}
 
@@ -369,12 +373,13 @@ public class FacebookManager : MonoBehaviour {
 					Ids += (((friend as Dictionary<string,object>)["uid"]).ToString() + (i<friendsList.Count-1?"|":string.Empty));
 					i++;
 					Debug.Log (((friend as Dictionary<string,object>)["uid"]));
+					string friendUid = ((friend as Dictionary<string,object>)["uid"]).ToString();
 					
 					GetPicture(((friend as Dictionary<string,object>)["uid"]).ToString() , (Texture2D textture , bool uspeh) => 
 					           {
 						if(uspeh)
 						{
-							FriendImages.Add(((friend as Dictionary<string,object>)["uid"]).ToString(),textture);
+							FriendImages.Add(friendUid,textture);
 							
 
 						}
