@@ -707,6 +707,12 @@ public class GemScript : MonoBehaviour
             {
                 StartCoroutine(JumpOnNextOne(gemToJumpOn));
             }
+            else
+            {
+                jumpThisTurn = false;
+                _root_.jumping--;
+                NowhereToJump();
+            }
         }
         else if (tipLoptice.gemColor != GemColorEnum.Black)
         {
@@ -759,9 +765,9 @@ public class GemScript : MonoBehaviour
         {
             _root_.jumping--;
             jumpThisTurn = false;
-            // A black jumper with no target is re-run through JumpOnNext immediately. jumping is
-            // lowered first because JumpOnNext raises it again.
-            JumpOnNext(null, null);
+            // A black jumper with no target is restored in place through NowhereToJump, so it
+            // tries again on a later move.
+            NowhereToJump();
         }
     }
     /// <summary>
@@ -775,6 +781,9 @@ public class GemScript : MonoBehaviour
         sprtRenderer.GetComponent<Animation>().Play();
         sprtRenderer.enabled = false;
         jumpThisTurn = true;
+        InGameManager.brojLopticaKojeSeKrecu.Remove(this);
+        InGameManager.potezDozvoljen = true;
+        _root_.gameObject.SendMessage("CheckLopticeKojeSeKrecu");
     }
 
     /// <summary>
