@@ -65,10 +65,10 @@ public partial class InGameManager : MonoBehaviour
 											{
 												if(indKol-1 >=0)
 												{
-													pomocna = FindPathToFallRecursion(indKol-1, vrstaIznad, true,  (++total));
-													if(!pomocna.ToString().Contains("DEADEND"))
+													System.Text.StringBuilder pomocnaLevo = FindPathToFallRecursion(indKol-1, vrstaIznad, true,  (++total));
+													if(!pomocnaLevo.ToString().Contains("DEADEND"))
 													{
-														return pomocna.Append("|").Append(indKol).Append(":").Append(vrstaIznad);
+														return pomocnaLevo.Append("|").Append(indKol).Append(":").Append(vrstaIznad);
 													}
 												}
 												
@@ -208,10 +208,10 @@ public partial class InGameManager : MonoBehaviour
 												if(indKol-1 >=0)
 												{
 													
-													pomocna = FindPathToFallRecursion(indKol-1, vrstaIznad, true,  (++total));
-													if(!pomocna.ToString().Contains("DEADEND"))
+													System.Text.StringBuilder pomocnaLevo = FindPathToFallRecursion(indKol-1, vrstaIznad, true,  (++total));
+													if(!pomocnaLevo.ToString().Contains("DEADEND"))
 													{
-														return pomocna.Append("|").Append(indKol).Append(":").Append(vrstaIznad);
+														return pomocnaLevo.Append("|").Append(indKol).Append(":").Append(vrstaIznad);
 													}
 												}
 												
