@@ -89,7 +89,7 @@ public partial class InGameManager : MonoBehaviour
         // if a bomb still sits in that cell after the refill.
         if (destroyBombAgain)
         {
-            if(glavnaMatrica[(int)wherebomb.x,(int)wherebomb.y].tipLoptice.GemType == GemTypeEnum.Bomb)
+            if(glavnaMatrica[(int)wherebomb.x,(int)wherebomb.y] != null && glavnaMatrica[(int)wherebomb.x,(int)wherebomb.y].tipLoptice.GemType == GemTypeEnum.Bomb)
             {
                 Debug.Log("Revert!!!");
                 destroyBombAgain = false;
@@ -346,11 +346,19 @@ public partial class InGameManager : MonoBehaviour
 
         for (int i = 0; i < brojKolona; i++)
             for (int j = 0; j < brojVrsta; j++)
-                if (glavnaMatrica[niz1random[i], niz2random[j]] != null)
-                    if (glavnaMatrica[niz1random[i], niz2random[j]].tipLoptice.CanBeShuffled())
-                        privremenaMatrica[i, j] = glavnaMatrica[niz1random[i], niz2random[j]];
-                    else
-                        privremenaMatrica[i, j] = glavnaMatrica[i, j];
+                if (glavnaMatrica[i, j] != null && !glavnaMatrica[i, j].tipLoptice.CanBeShuffled())
+                    privremenaMatrica[i, j] = glavnaMatrica[i, j];
+                else
+                {
+                    int si = niz1random[i];
+                    int sj = niz2random[j];
+                    while (glavnaMatrica[si, sj] != null && !glavnaMatrica[si, sj].tipLoptice.CanBeShuffled())
+                    {
+                        si = niz1random[si];
+                        sj = niz2random[sj];
+                    }
+                    privremenaMatrica[i, j] = glavnaMatrica[si, sj];
+                }
 
         for (int i = 0; i < brojKolona; i++)
             for (int j = 0; j < brojVrsta; j++)
