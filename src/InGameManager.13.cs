@@ -690,7 +690,7 @@ public partial class InGameManager : MonoBehaviour
                                             glavna.lanacUspesan = true;
                                             glavna.vecProverena = true;
 
-                                            glavna = glavnaMatrica[(int)matricaZaLanac2[i - 1].x, (int)matricaZaLanac2[i - 1].y];
+                                            glavna = glavnaMatrica[(int)matricaZaLanac[i - 1].x, (int)matricaZaLanac[i - 1].y];
                                             glavna.krecemSe = false;
                                             glavna.redniBrojUlancu = redniBroj++;
                                             glavna.lanacUspesan = false;
@@ -890,7 +890,7 @@ public partial class InGameManager : MonoBehaviour
                                             glavna.lanacUspesan = true;
                                             glavna.vecProverena = true;
 
-                                            glavna = glavnaMatrica[(int)matricaZaLanac2[i - 1].x, (int)matricaZaLanac2[i - 1].y];
+                                            glavna = glavnaMatrica[(int)matricaZaLanac[i - 1].x, (int)matricaZaLanac[i - 1].y];
                                             glavna.krecemSe = false;
                                             glavna.redniBrojUlancu = redniBroj++;
                                             glavna.lanacUspesan = false;
