@@ -379,6 +379,7 @@ public partial class InGameManager : MonoBehaviour
 			for (int i = 0; i < listaKoordinataLanaca.Count; i++)
 			{
 				bool nasaoProvereno = false;
+				menjamXbez = false;
 				// A run that touches any cell already claimed, for example by an L/T above, is
 				// skipped whole.
 				for (int j = 0; j < listaKoordinataLanaca[i].Count; j++)
