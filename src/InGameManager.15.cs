@@ -424,9 +424,8 @@ public partial class InGameManager : MonoBehaviour
         PlayRowOrColumnBlast(pozition, startX, endX, true, brojka);
 
 
-        // Points are based on the centre gem's pointValue only. destryoedPoints, summed above, is
-        // not used here.
-        AddPoints(pozition, glavnaMatrica[(int)pozition.x, (int)pozition.y].pointValue, glavnaMatrica[(int)pozition.x, (int)pozition.y].tipLoptice.VratiBoju(), true, true);
+        // Points are destryoedPoints, the summed pointValue of gems cleared in the row scans.
+        AddPoints(pozition, destryoedPoints, glavnaMatrica[(int)pozition.x, (int)pozition.y].tipLoptice.VratiBoju(), true, true);
     }
 
     /// <summary>
@@ -804,7 +803,7 @@ public partial class InGameManager : MonoBehaviour
         PlayRowOrColumnBlast(pozition, startY, endY, false, brojka);
 
 
-        // Unlike the row case, the column awards destryoedPoints: the summed pointValue of gems
+        // As in the row case, the column awards destryoedPoints: the summed pointValue of gems
         // cleared in the column scans. Stones, thawed gems and colour-sweep gems add nothing to
         // it.
         AddPoints(pozition, destryoedPoints, glavnaMatrica[(int)pozition.x, (int)pozition.y].tipLoptice.VratiBoju(), true, true);
