@@ -259,10 +259,9 @@ public partial class InGameManager : MonoBehaviour {
 				}
 			}
 		}
-		// The row effect spans brojDo to brojDov. Points for the centre piece are then added on
-		// its own, separately from the poeni collected from the row.
+		// The row effect spans brojDo to brojDov. Its points are the poeni collected from the row.
 		PlayRowOrColumnBlast(pozition,brojDo,brojDov,true,brojka);
-		AddPoints(pozition,glavnaMatrica[(int)pozition.x,(int)pozition.y].pointValue,glavnaMatrica[(int)pozition.x,(int)pozition.y].tipLoptice.VratiBoju(),true,true);
+		AddPoints(pozition,poeni,glavnaMatrica[(int)pozition.x,(int)pozition.y].tipLoptice.VratiBoju(),true,true);
 		#region HORIZONTALNIYABE
 		
 		// Same scan along the column (index y). boja is read again from the centre cell, and poeni
@@ -493,7 +492,7 @@ public partial class InGameManager : MonoBehaviour {
 		}
 
 		PlayRowOrColumnBlast(pozition,brojDo,brojDov,false,brojka);
-		// Unlike the row pass, the column's points are the poeni total collected from the column.
+		// As in the row pass, the column's points are the poeni total collected from the column.
 		AddPoints(pozition,poeni,glavnaMatrica[(int)pozition.x,(int)pozition.y].tipLoptice.VratiBoju(),true,true);
 		#endregion
 	}
