@@ -192,6 +192,7 @@ public partial class InGameManager : MonoBehaviour
 		InGameManager.EndOfMoveRocket = null;
 		bringDownOnScreen = 0;
 		bringDownNumber = 0;
+		bringDownNumberToSpawn = 0;
 		restarting = true;
 		shuffling = false;
 		shufflingStart = 0;
@@ -663,7 +664,7 @@ public partial class InGameManager : MonoBehaviour
 				if(tipNivoa[i] == GameTypes.BringDownTurns)
 				{
 					// bringDownNumber is replaced, while bringDownNumberToSpawn is added to.
-					// Nothing in this method sets the spawn total back to zero.
+					// The spawn total is set back to zero near the start of this method.
 					bringDownNumberToSpawn += (bringDownNumber = int.Parse(lines[lineCounter++]));
 					movesSoFar = int.Parse(lines[lineCounter++]);
 					startMoves = movesSoFar;
@@ -1378,9 +1379,9 @@ public partial class InGameManager : MonoBehaviour
 			}
 			if (lines.Length > lineCounter)
 			{
-				// If the bomb rate fails to parse, play is re-enabled and the coroutine ends here.
-				// That skips the balance jar, the countdown, the mission text and the
-				// available-move check further down.
+				// If the bomb rate fails to parse, play is re-enabled and the remaining optional
+				// lines are skipped. The balance jar, the countdown, the mission text and the
+				// available-move check further down still run.
 				if(!float.TryParse(lines[lineCounter++], NumberStyles.Number, CultureInfo.InvariantCulture, out bombDropRate))
 				{
 					bombDropRate = 0.0f;
@@ -1388,12 +1389,11 @@ public partial class InGameManager : MonoBehaviour
 					potezDozvoljen = true;
 					endOfGame = false;
 					UnityEngine.Debug.Log(1111112222);
-					yield break;
+					goto FinishRestart;
 				}
 				if (lines.Length > lineCounter)
 				{
-					// A bomb default that fails to parse ends the restart early, the same way as
-					// the bomb rate above.
+					// A bomb default that fails to parse ends the restart early.
 					if(!int.TryParse (lines[lineCounter++], out bombDefault))
 					{
 						bombDefault = 0;
@@ -1455,6 +1455,7 @@ public partial class InGameManager : MonoBehaviour
 			}
 		}
 		// The balance jar is filled after the balance goals have been parsed.
+		FinishRestart:
 		if (LevelTypeContains(GameTypes.BalanceTime) || LevelTypeContains(GameTypes.BalanceTurns))
 			DodajUTeglu();
 		if (IsTimeMission())
