@@ -478,12 +478,12 @@ public partial class InGameManager : MonoBehaviour
             {
                 // Partial removal converts weighted units to pieces by integer division. Example:
                 // 5 bomb goals (weight 4) with removeNum 6 take 6 / 4 = 1 piece off, then
-                // removeNum becomes 6 - 1 = 5 and the loop stops. The subtraction uses the piece
-                // count, not the weighted amount.
+                // removeNum becomes 6 - 4 = 2 and the loop stops. The subtraction uses the weighted
+                // amount, not the piece count.
                 if (collectCandy2[removeCurrent].number * BalanceMult(collectCandy2[removeCurrent]) > removeNum)
                 {
                     collectCandy2[removeCurrent].number -= removeNum / BalanceMult(collectCandy2[removeCurrent]);
-                    removeNum -= removeNum / BalanceMult(collectCandy2[removeCurrent]);
+                    removeNum %= BalanceMult(collectCandy2[removeCurrent]);
                     break;
                 }
                 else
@@ -528,7 +528,7 @@ public partial class InGameManager : MonoBehaviour
                 if (collectCandy[removeCurrent].number * BalanceMult(collectCandy[removeCurrent]) > removeNum)
                 {
                     collectCandy[removeCurrent].number -= removeNum / BalanceMult(collectCandy[removeCurrent]);
-                    removeNum -= removeNum / BalanceMult(collectCandy[removeCurrent]);
+                    removeNum %= BalanceMult(collectCandy[removeCurrent]);
                     break;
                 }
                 else
@@ -547,13 +547,12 @@ public partial class InGameManager : MonoBehaviour
 
             totalSoFar += diff;
 
-            // In this direction each step adds a whole weight's worth of pieces and reduces diff
-            // by only 1. On weighted goals this adds more pieces than the units the diff stands
-            // for. Example: diff 2 on one Stone goal adds 4 pieces.
+            // In this direction each step also adds one piece and reduces diff by that goal's
+            // weight. Example: diff 2 on one Stone goal adds 1 piece.
             while (diff > 0)
             {
-                collectCandy2[currentIndex].number += BalanceMult(collectCandy2[currentIndex]);
-                diff --;
+                collectCandy2[currentIndex].number++;
+                diff -= BalanceMult(collectCandy2[currentIndex]);
                 currentIndex = (currentIndex + 1) % collectCandy2.Length;
             }
         }
