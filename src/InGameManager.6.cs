@@ -79,9 +79,10 @@ public partial class InGameManager : MonoBehaviour {
         {
             // Each pass through the nested loops spends at most one move. If no cell in the
             // reduced grid is a live Empty or Chameleon gem, a pass spends nothing and this loop
-            // keeps scanning.
+            // ends.
             while (preostaliPotezi != 0)
             {
+                int preostaliNaPocetku = preostaliPotezi;
                 // Random.Range(int,int) excludes the upper bound, so the start cell is drawn from
                 // columns 0..brojKolona-2 and rows 0..brojVrsta-2; the last column and row are
                 // never picked here.
@@ -126,6 +127,8 @@ public partial class InGameManager : MonoBehaviour {
                     }
                     randX = (randX + 1) % (brojKolona - 1);
                 }
+                if (preostaliNaPocetku == preostaliPotezi)
+                    break;
             }
             yield return new WaitForSeconds(2);
             GameObject.Find("movesText").GetComponent<TextMesh>().text = "0";
