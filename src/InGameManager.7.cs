@@ -82,9 +82,9 @@ public partial class InGameManager : MonoBehaviour
                         // Only these button names count as a press on this screen. Any other hit
                         // clears clickedOn, so the release does nothing, and a release with
                         // clickedOn null leaves the level. Buttons handled below but not listed
-                        // here (for example "buyLife", "mega", "collectDaily") can never reach
-                        // their branch from this screen.
-                        if (clickedOn.name != "WatchVideo" && clickedOn.name != "GetButton" && clickedOn.name != "buyThisLife" && clickedOn.name != "addLife" && clickedOn.name != "AddCoins" && clickedOn.name != "small" && clickedOn.name != "medium" && clickedOn.name != "large" && clickedOn.name != "back" && clickedOn.name != "cancel")
+                        // here (for example "collectDaily") can never reach their branch from
+                        // this screen.
+                        if (clickedOn.name != "WatchVideo" && clickedOn.name != "GetButton" && clickedOn.name != "buyThisLife" && clickedOn.name != "addLife" && clickedOn.name != "buyLife" && clickedOn.name != "AddCoins" && clickedOn.name != "small" && clickedOn.name != "medium" && clickedOn.name != "large" && clickedOn.name != "mega" && clickedOn.name != "giga" && clickedOn.name != "tera" && clickedOn.name != "back" && clickedOn.name != "cancel")
                         {
                             clickedOn = null;
                             
