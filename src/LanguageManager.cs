@@ -529,7 +529,8 @@ public class LanguageManager : MonoBehaviour
 		
 		//adjust to maximum
 		while(toAdjust.GetComponent<Renderer>().bounds.size.x * 1.1f < toAdjust.GetComponent<Collider>().bounds.size.x 
-        && toAdjust.GetComponent<Renderer>().bounds.size.y * 1.1f < toAdjust.GetComponent<Collider>().bounds.size.y )
+        && toAdjust.GetComponent<Renderer>().bounds.size.y * 1.1f < toAdjust.GetComponent<Collider>().bounds.size.y
+        && toAdjust.GetComponent<Renderer>().bounds.size.x > 0 )
             {
 				toAdjust.characterSize *= 1.1f;	
 			}
@@ -569,7 +570,7 @@ public class LanguageManager : MonoBehaviour
 			// exists.
 			toAdjust.text = wholeText[0];
 			string previous=toAdjust.text;
-			string helpText = string.Empty;
+			string helpText = wholeText.Length > 1 ? string.Empty : wholeText[0];
 		
 			while(counter < wholeText.Length)
 			{
@@ -627,7 +628,8 @@ public class LanguageManager : MonoBehaviour
 		
 		//adjust to maximum
 		while(toAdjust.GetComponent<Renderer>().bounds.size.x * 1.1f < toAdjust.GetComponent<Collider>().bounds.size.x 
-        && toAdjust.GetComponent<Renderer>().bounds.size.y * 1.1f < toAdjust.GetComponent<Collider>().bounds.size.y ) {
+        && toAdjust.GetComponent<Renderer>().bounds.size.y * 1.1f < toAdjust.GetComponent<Collider>().bounds.size.y
+        && toAdjust.GetComponent<Renderer>().bounds.size.x > 0 ) {
 			toAdjust.characterSize *= 1.1f;	
 			}
 		
@@ -673,7 +675,7 @@ public class LanguageManager : MonoBehaviour
 					int counter=1;
 					toAdjust.text = wholeText[0];
 					string previous=toAdjust.text;
-					string helpText = string.Empty;
+					string helpText = wholeText.Length > 1 ? string.Empty : wholeText[0];
 				
 					while(counter < wholeText.Length)
 					{
