@@ -1663,6 +1663,7 @@ public partial class LevelSelectionScript : MonoBehaviour
                                     GameObject.Find("Texture Mapa pozadina monitor").GetComponent<Animation>()["Monitor odlazi"].speed = -1;
                                     GameObject.Find("Texture Mapa pozadina monitor").GetComponent<Animation>()["Monitor odlazi"].normalizedTime = 1;
                                     GameObject.Find("Texture Mapa pozadina monitor").GetComponent<Animation>().Play("Monitor odlazi");
+                                    selectedWorld.GetComponent<Collider>().enabled = true;
                                     selectedWorld.GetComponent<Animation>().Stop();
                                     selectedWorld.GetComponent<Animation>()["Svet se vraca"].speed = 1;
                                     selectedWorld.GetComponent<Animation>()["Svet se vraca"].normalizedTime = 0;
