@@ -245,11 +245,16 @@ IEnumerator SnapToWorldButton(int vred){
 		PlayerPrefs.SetInt("world"+animOtk+"UnlockedAnim", 1);
 		PlayerPrefs.Save();
 		
-		// A world that already has a star is skipped without removing it from toUnlock and without
-		// starting the next entry.
+		// A world that already has a star is skipped. It is removed from toUnlock and the next entry
+		// is started.
 		if(PlayerPrefs.GetInt("world"+animOtk+"star1") > 0){
 			animOtk = -1;
 			Debug.Log(11111);
+			toUnlock.RemoveAt (0);
+			if(toUnlock.Count > 0)
+				StartCoroutine ("OtkljucajSvetNow", toUnlock[0]);
+			else
+				animiranjeOtkljucavanja = -1;
 			yield break;
 		}
 		
@@ -320,7 +325,7 @@ IEnumerator SnapToWorldButton(int vred){
 			yield return new WaitForEndOfFrame();
 		}
 		
-		leteciTanjir.transform.parent.localPosition = new Vector3(6*(int)(animiranjeOtkljucavanja-1),2.790409f,1);
+		leteciTanjir.transform.parent.localPosition = new Vector3(6*(int)(animOtk-1),2.790409f,1);
 		leteciTanjir.GetComponent<Animation>().PlayQueued("Mapa tanjir se javlja",QueueMode.PlayNow);	
 		GameObject.Find("WARP leteceg tanjira").GetComponent<Animator>().Play("Worp za leteci tanjir",0,0);
 		currentWorld = (int)(animOtk-1);
