@@ -275,8 +275,8 @@ public class LifeManager : MonoBehaviour {
 					int dodaj = (int)(razlika / trajanjeZivota);
 					startCount = PlayerPrefs.GetFloat("count");
 					if(PlayerPrefs.GetFloat("count") < razlika){
-						dodaj++;
-						startCount = trajanjeZivota + (startCount - razlika);
+						dodaj = 1 + (int)((razlika - startCount) / trajanjeZivota);
+						startCount = trajanjeZivota - ((razlika - startCount) % trajanjeZivota);
 						razlika = 0;
 					}
 					lifeLeft += dodaj;
