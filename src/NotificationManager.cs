@@ -58,6 +58,7 @@ public class NotificationManager : MonoBehaviour
 			// Stopping by name only works because CountSecounds is always started by its string
 			// name.
 			StopCoroutine ("CountSecounds");
+			StopCoroutine ("CheckServerTime");
 			DateTimeNow ();
 			
 			if (PlayerPrefs.HasKey ("LastDailyRewards" + ServerManager.userID)) {
