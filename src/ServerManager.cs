@@ -463,7 +463,7 @@ public class ServerManager : MonoBehaviour
                 Debug.Log("finito start");
                 XElement xmlNov = XElement.Parse(www.text.Remove(0, 22));
                 IEnumerable<XElement> xmls = xmlNov.Elements();
-                for(int i = 1;i<=10;i++)
+                for(int i = 1;i<=10 && xmls.ElementAt(0).Attribute("status").Value == "YES";i++)
                     {
                 for (int j = 1; j <= 20; j++)
                 {
@@ -518,6 +518,8 @@ public class ServerManager : MonoBehaviour
                                 world1Counter = 0;
                                 unlockStars++;
                             }
+                            if (unlockStars == ((level-1)/20) + 1 && stars > 0)
+                                world1Counter++;
                         }
                         if (!PlayerPrefs.HasKey("world" + (((level-1) / 20) + 1) + "Unlocked"))
                         {
@@ -719,6 +721,7 @@ public class ServerManager : MonoBehaviour
         if (userID != string.Empty && userID != "-1" && serverReady)
         {
             coinsToAdd = PlayerPrefs.GetInt("coinsToAdd");
+            PlayerPrefs.DeleteKey("coinsToAdd");
 
             StartCoroutine("AddCoinsCoroutine", coinsToAdd + value );
         }
@@ -749,7 +752,6 @@ public class ServerManager : MonoBehaviour
 
 
                 Debug.Log(xmls.ElementAt(1).Attribute("coins").Value);
-                PlayerPrefs.DeleteKey("coinsToAdd");
 
                 int testCoins;
                 if (!int.TryParse(xmls.ElementAt(1).Attribute("coins").Value.Trim(),out testCoins))
@@ -768,13 +770,13 @@ public class ServerManager : MonoBehaviour
             else
             {
 
-                PlayerPrefs.SetInt("coinsToAdd", value);
+                PlayerPrefs.SetInt("coinsToAdd", PlayerPrefs.GetInt("coinsToAdd") + value);
                 PlayerPrefs.Save();
             }
         }
         else
         {
-            PlayerPrefs.SetInt("coinsToAdd", value);
+            PlayerPrefs.SetInt("coinsToAdd", PlayerPrefs.GetInt("coinsToAdd") + value);
             PlayerPrefs.Save();
         }
     }
