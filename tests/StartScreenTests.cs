@@ -92,7 +92,20 @@ public class StartScreenTests
 		Game.Run("wait 1800");
 		Assert.Equal("5", Game.Text("lifes"));
 		Assert.Equal(5, PlayerPrefs.GetInt("LIVES"));
+
+		// Away 2500 s with 100 s left on the timer: that life and one more came back, and 600 s of
+		// the next have passed.
+		var prefs = Path.GetTempFileName();
+		System.DateTime full = System.DateTime.Now.AddHours(2), left = System.DateTime.Now.AddSeconds(-2500);
+		File.WriteAllText(prefs, "{\"choosenLanguage\":\"_en\",\"LIVES\":1,\"count\":100," + Time(full, "") + "," + Time(left, "M") + "}");
+		Game.Start(prefs: prefs);
+		Game.Run("wait 1.1");
+		Assert.Equal("3", Game.Text("lifes"));
+		Assert.StartsWith("19:5", Game.Text("lifeTimer"));
 	}
+
+	static string Time(System.DateTime t, string suffix) =>
+		$"\"year{suffix}\":{t.Year},\"month{suffix}\":{t.Month},\"day{suffix}\":{t.Day},\"hours{suffix}\":{t.Hour},\"minutes{suffix}\":{t.Minute},\"seconds{suffix}\":{t.Second}";
 
 	[Fact]
 	public void DailyRewardAddsTheDueDaysCoins()
