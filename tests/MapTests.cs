@@ -190,6 +190,11 @@ public class MapTests
 		Map();
 		Game.Run("click ButtonBackNesto", "wait 1.5");
 		Assert.StartsWith("scene Intro", Game.Run("show"));
+
+		// Another open planet tapped from inside a world leaves it, and the world opens again.
+		Map(("world2Unlocked", 3), ("SvetOtkljucan2", 2), ("world2UnlockedAnim", 1));
+		Game.Run("click Mapa Svetovi_1", "wait 1", "click Mapa Svetovi_2", "wait 1");
+		Assert.True(Game.Get<Collider>("Mapa Svetovi_1").enabled);
 	}
 
 	[Fact]
