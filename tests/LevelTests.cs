@@ -211,6 +211,15 @@ public class LevelTests
 
 		Game.Run("click ButtonPause", "wait 1", "click Interfejs Gameplay_pauza/ButtonMenu", "wait 6");
 		Assert.Equal(("MAPA scena", 3), (Application.loadedLevelName, LifeManager.lifeLeft));
+
+		// Restart on the last life opens the out-of-lives screen; a heart bought there restarts
+		// the level.
+		Board.Level(1, 100);
+		for (int i = 0; i < 4; i++) Game.Find("LifeManager").SendMessage("ReduceLife");
+		Game.Run("click ButtonPause", "wait 1", "click Interfejs Gameplay_pauza/ButtonRestart", "wait 2");
+		Assert.Equal(0, LifeManager.lifeLeft);
+		Game.Run("click addLife", "wait 1", "click buyLife", "wait 4");
+		Assert.Equal(("GameScene", 1, 100 - LifeManager.lifePrice), (Application.loadedLevelName, LifeManager.lifeLeft, CoinManager.coins));
 	}
 
 	[Fact]
