@@ -91,6 +91,10 @@ public class ServerTests
 		Assert.Equal(2, PlayerPrefs.GetInt("world2star1"));
 		Game.Run("click ButtonPlay", "wait 5");
 		Assert.Contains("skupljeneZvezde1 (0, 0) \"7/20\"", Game.Run("show skupljeneZvezde1"));
+
+		// Every level of the first two worlds won: both open their further stars.
+		SignIn(English, 900, Enumerable.Range(1, 40).SelectMany(level => new[] { level, 1, 1000 }).ToArray());
+		Assert.Equal((1, 1), (PlayerPrefs.GetInt("world1UnlockedMoreStars"), PlayerPrefs.GetInt("world2UnlockedMoreStars")));
 	}
 
 	[Fact]
