@@ -145,4 +145,22 @@ public class BoardRulesTests
 		});
 		Assert.DoesNotContain("Exception", printed);
 	}
+
+	[Fact]
+	public void AStripedGemScoresTheGemsItClears()
+	{
+		// The row of eight plain gems beside (4, 4) scores as the column does; both, the second
+		// at the raised combo multiplier.
+		Assert.Equal(80, Scored(g => g.DestroyHorizontal(new Vector2(4, 4), 1, true)));
+		Assert.Equal(80 + 2 * 80, Scored(g => g.DestroyHorizontalAndVertical(new Vector2(4, 4), 1)));
+	}
+
+	static int Scored(System.Action<InGameManager> fire)
+	{
+		Board.Level(1);
+		Board.Paint();
+		int before = InGameManager.score;
+		fire(Board.G);
+		return InGameManager.score - before;
+	}
 }
