@@ -48,6 +48,20 @@ public class BoardRulesTests
 		Board.Paint((3, 1), (3, 2), (3, 4), (2, 3));
 		Board.Swap(2, 3, 3, 3);
 		Assert.Single(Board.G.glavnaMatrica.Cast<GemScript>(), g => g != null && g.tipLoptice.GemType == GemTypeEnum.SpecialHorizontal);
+
+		// A line of four whose third and fourth gems are striped already has no cell to turn;
+		// the line of three found after it is cleared as it is.
+		string printed = Game.Printed(() =>
+		{
+			Board.Paint((0, 0), (1, 0), (2, 0), (3, 0), (7, 5), (7, 6), (7, 7));
+			At(2, 0).OfarbajSe((int)GemColorEnum.Pink, GemTypeEnum.SpecialHorizontal);
+			At(3, 0).OfarbajSe((int)GemColorEnum.Pink, GemTypeEnum.SpecialHorizontal);
+			var three = new[] { At(7, 5), At(7, 6), At(7, 7) };
+			Board.G.proveriLance = true;
+			Game.Run("wait 3");
+			Assert.All(three, g => Assert.True(g == null));
+		});
+		Assert.DoesNotContain("Exception", printed);
 	}
 
 	[Fact]
