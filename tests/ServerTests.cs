@@ -155,6 +155,12 @@ public class ServerTests
 		Game.Run("wait 1");
 		var server = DateTime.Parse(NotificationManager.help, CultureInfo.InvariantCulture);
 		Assert.InRange(NotificationManager.serverNow, server, server.AddSeconds(2));
+		// A resume while the time is still asked for: the clock keeps one second a second.
+		Game.Find("LifeManager").SendMessage("OnApplicationPause", false);
+		Game.Find("LifeManager").SendMessage("OnApplicationPause", false);
+		Game.Run("wait 10");
+		server = DateTime.Parse(NotificationManager.help, CultureInfo.InvariantCulture);
+		Assert.InRange(NotificationManager.serverNow, server.AddSeconds(8), server.AddSeconds(12));
 
 		Game.Start(prefs: Prefs(English));
 		Game.Run("wait 1");
