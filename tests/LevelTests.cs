@@ -220,6 +220,11 @@ public class LevelTests
 		Assert.Equal(0, LifeManager.lifeLeft);
 		Game.Run("click addLife", "wait 1", "click buyLife", "wait 4");
 		Assert.Equal(("GameScene", 1, 100 - LifeManager.lifePrice), (Application.loadedLevelName, LifeManager.lifeLeft, CoinManager.coins));
+
+		// A bring-down level restarted brings down the table's count again, no more.
+		Board.Level(Board.LevelOf("BringDownInTurns"));
+		Game.Run("click ButtonPause", "wait 1", "click Interfejs Gameplay_pauza/ButtonRestart", "wait 4");
+		Assert.Equal(Board.G.bringDownNumber, Board.G.bringDownNumberToSpawn + Board.G.bringDownOnScreen);
 	}
 
 	[Fact]
