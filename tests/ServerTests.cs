@@ -91,6 +91,10 @@ public class ServerTests
 		Assert.Equal(2, PlayerPrefs.GetInt("world2star1"));
 		Game.Run("click ButtonPlay", "wait 5");
 		Assert.Contains("skupljeneZvezde1 (0, 0) \"7/20\"", Game.Run("show skupljeneZvezde1"));
+
+		// Every level of the first two worlds won: both open their further stars.
+		SignIn(English, 900, Enumerable.Range(1, 40).SelectMany(level => new[] { level, 1, 1000 }).ToArray());
+		Assert.Equal((1, 1), (PlayerPrefs.GetInt("world1UnlockedMoreStars"), PlayerPrefs.GetInt("world2UnlockedMoreStars")));
 	}
 
 	[Fact]
@@ -151,6 +155,12 @@ public class ServerTests
 		Game.Run("wait 1");
 		var server = DateTime.Parse(NotificationManager.help, CultureInfo.InvariantCulture);
 		Assert.InRange(NotificationManager.serverNow, server, server.AddSeconds(2));
+		// A resume while the time is still asked for: the clock keeps one second a second.
+		Game.Find("LifeManager").SendMessage("OnApplicationPause", false);
+		Game.Find("LifeManager").SendMessage("OnApplicationPause", false);
+		Game.Run("wait 10");
+		server = DateTime.Parse(NotificationManager.help, CultureInfo.InvariantCulture);
+		Assert.InRange(NotificationManager.serverNow, server.AddSeconds(8), server.AddSeconds(12));
 
 		Game.Start(prefs: Prefs(English));
 		Game.Run("wait 1");
