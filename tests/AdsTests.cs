@@ -3,7 +3,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-/// Ads, offers, free coins and purchases (issue 6), each job as a new user plays it.
+/// Ads, offers, free coins and purchases, each job as a new user plays it.
 public class AdsTests
 {
 	static readonly string[] packs = { "small", "medium", "large", "mega", "giga", "tera" };

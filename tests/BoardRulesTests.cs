@@ -3,7 +3,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-/// Issue 4: the rules the board rests on, on painted boards (Board.Paint: no line, no move, the
+/// The rules the board rests on, on painted boards (Board.Paint: no line, no move, the
 /// named cells pink).
 public class BoardRulesTests
 {

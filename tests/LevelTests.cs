@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// Issue 4: a level, played from the Player as a user would.
+/// A level, played from the Player as a user would.
 public class LevelTests
 {
 	[Fact]
