@@ -373,13 +373,12 @@ public class FacebookManager : MonoBehaviour {
 					Ids += (((friend as Dictionary<string,object>)["uid"]).ToString() + (i<friendsList.Count-1?"|":string.Empty));
 					i++;
 					Debug.Log (((friend as Dictionary<string,object>)["uid"]));
-					string friendUid = ((friend as Dictionary<string,object>)["uid"]).ToString();
 					
 					GetPicture(((friend as Dictionary<string,object>)["uid"]).ToString() , (Texture2D textture , bool uspeh) => 
 					           {
 						if(uspeh)
 						{
-							FriendImages.Add(friendUid,textture);
+							FriendImages.Add(((friend as Dictionary<string,object>)["uid"]).ToString(),textture);
 							
 
 						}
